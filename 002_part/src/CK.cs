@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sfs2X.Entities.Data;
 
 /// <summary>
 /// Keys and command codes for server messages. The strings must match what the server reads, byte

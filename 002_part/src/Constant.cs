@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sfs2X.Entities.Data;
 
 /// <summary>
 /// Shared constants. The const members are copied into calling code when it compiles, while the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Globalization;
-using Sfs2X.Entities.Data;
 
 
 /// <summary>

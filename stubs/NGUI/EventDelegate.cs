@@ -1,0 +1,33 @@
+// Stand-in of NGUI's EventDelegate: a callback kept in a widget's event list.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+	readonly Callback callback;
+
+	public EventDelegate(Callback callback) { this.callback = callback; }
+
+	public void Execute() { if (callback != null) callback(); }
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null)
+			return;
+		foreach (EventDelegate d in list.ToArray())
+			d.Execute();
+	}
+
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	{
+		EventDelegate d = new EventDelegate(callback);
+		list.Add(d);
+		return d;
+	}
+
+	public static void Set(List<EventDelegate> list, Callback callback)
+	{
+		list.Clear();
+		Add(list, callback);
+	}
+}

@@ -1,0 +1,56 @@
+// Stand-in of the NGUI widgets: plain components holding what the scripts write, so it can be read back.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+	public float alpha { get { return color.a; } set { color.a = value; } }
+	public int width = 100;
+	public int height = 100;
+	public int depth;
+}
+
+public class UISlider : MonoBehaviour
+{
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	float value_;
+
+	public float value
+	{
+		get { return value_; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == value_)
+				return;
+			value_ = v;
+			EventDelegate.Execute(onChange);
+		}
+	}
+}
+
+public class UILabel : UIWidget
+{
+	public string text = "";
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName = "";
+	public float fillAmount = 1;
+}
+
+public class UIInput : MonoBehaviour
+{
+	public string value = "";
+	public string defaultText = "";
+}
+
+public class UIButton : MonoBehaviour
+{
+	public static UIButton current;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+	public string normalSprite = "";
+	public bool isEnabled = true;
+}

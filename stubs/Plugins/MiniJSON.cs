@@ -1,0 +1,40 @@
+// Replacement of MiniJSON: Json.Deserialize/Serialize through System.Text.Json, with MiniJSON's types
+// (Dictionary<string, object>, List<object>, long, double, string, bool, null).
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+	public static class Json
+	{
+		/// <summary>Returns null for text that is not JSON.</summary>
+		public static object Deserialize(string json)
+		{
+			try {
+				using (JsonDocument doc = JsonDocument.Parse(json))
+					return Convert(doc.RootElement);
+			} catch (JsonException) {
+				return null;
+			}
+		}
+
+		static object Convert(JsonElement e)
+		{
+			switch (e.ValueKind) {
+			case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+			case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+			case JsonValueKind.String: return e.GetString();
+			case JsonValueKind.Number: long l; return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
+			}
+		}
+
+		public static string Serialize(object obj)
+		{
+			return JsonSerializer.Serialize(obj);
+		}
+	}
+}

@@ -1,0 +1,204 @@
+// Stand-in of Unity's Object, GameObject, Component, Behaviour, MonoBehaviour, Transform and Camera.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		public virtual string name { get; set; }
+		internal bool destroyed;
+
+		// A destroyed object equals null, as in Unity.
+		public static bool operator ==(Object a, Object b)
+		{
+			bool aNull = (object)a == null || a.destroyed, bNull = (object)b == null || b.destroyed;
+			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return o != null; }
+
+		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+		public static void Destroy(Object obj) { Runtime.Destroy(obj); }
+		public static void Destroy(Object obj, float delay) { Runtime.Destroy(obj); }
+		public static void DontDestroyOnLoad(Object obj) { Runtime.KeepOnLoad(obj); }
+		public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object copy = Runtime.Instantiate(original, null);
+			Runtime.GameObjectOf(copy).transform.position = position;
+			return copy;
+		}
+		public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Instantiate(original, null); }
+		public override string ToString() { return name; }
+	}
+
+	public class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelf_ = true;
+		internal bool prefab;
+		internal bool keep;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			AddComponent(typeof(Transform));
+			Runtime.AddRoot(this);
+		}
+
+		internal GameObject(string name, bool prefab)
+		{
+			this.name = name;
+			this.prefab = prefab;
+			AddComponent(typeof(Transform));
+		}
+
+		public Transform transform { get { return (Transform)components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return activeSelf_; } }
+		public bool activeInHierarchy { get { return activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool active { get { return activeSelf_; } set { SetActive(value); } }
+
+		public void SetActive(bool value) { Runtime.SetActive(this, value); }
+
+		public Component AddComponent(Type type) { return Runtime.AddComponent(this, type); }
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		/// <summary>A component type that is missing is added, as the placeholders of the stand-in promise.</summary>
+		public Component GetComponent(Type type)
+		{
+			Component found = components.FirstOrDefault(c => type.IsInstanceOfType(c));
+			if (found == null && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+				found = AddComponent(type);
+			return found;
+		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> found = new List<T>();
+			if (includeInactive || activeInHierarchy)
+				found.AddRange(components.OfType<T>());
+			foreach (Transform child in transform)
+				found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+			return found.ToArray();
+		}
+
+		public void SendMessage(string method) { Runtime.SendMessage(this, method, null); }
+		public void SendMessage(string method, object value) { Runtime.SendMessage(this, method, value); }
+
+		/// <summary>An active object by name, or by a path of names from a root; null when there is none.</summary>
+		public static GameObject Find(string name) { return Runtime.Find(name); }
+	}
+
+	public class Component : Object
+	{
+		internal GameObject go;
+		public GameObject gameObject { get { return go; } }
+		public Transform transform { get { return go.transform; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
+		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T GetComponent<T>() { return go.GetComponent<T>(); }
+		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
+		public void SendMessage(string method) { go.SendMessage(method); }
+		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool enabled_ = true;
+		public bool enabled { get { return enabled_; } set { Runtime.SetEnabled(this, value); } }
+		public bool isActiveAndEnabled { get { return enabled_ && go.activeInHierarchy; } }
+	}
+
+	public class Camera : Behaviour
+	{
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string method) { return Runtime.StartCoroutine(this, (IEnumerator)Runtime.Call(this, method, null)); }
+		public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutines(this, routine); }
+		public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, routine); }
+		public void StopCoroutine(string method) { Runtime.StopCoroutines(this, method); }
+		public void StopAllCoroutines() { Runtime.StopCoroutines(this, null); }
+		public void Invoke(string method, float time) { StartCoroutine(Runtime.Later(this, method, time, -1)); }
+		public void InvokeRepeating(string method, float time, float repeatRate) { StartCoroutine(Runtime.Later(this, method, time, repeatRate)); }
+		public void CancelInvoke() { Runtime.StopCoroutines(this, "Invoke"); }
+		public void CancelInvoke(string method) { Runtime.StopCoroutines(this, "Invoke:" + method); }
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform parent_;
+		internal readonly List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Vector3 localScale = Vector3.one;
+		public Quaternion localRotation = Quaternion.identity;
+
+		public Transform parent { get { return parent_; } set { SetParent(value); } }
+		public void SetParent(Transform value) { Runtime.SetParent(this, value); }
+		public void SetParent(Transform value, bool worldPositionStays) { Runtime.SetParent(this, value); }
+		public Transform root { get { return parent_ == null ? this : parent_.root; } }
+		public int childCount { get { return children.Count; } }
+
+		public Vector3 position
+		{
+			get { return parent_ == null ? localPosition : parent_.position + localPosition; }
+			set { localPosition = parent_ == null ? value : value - parent_.position; }
+		}
+		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return localScale; } }
+
+		/// <summary>A child that is missing is made blank, as the placeholders of the stand-in promise.</summary>
+		public Transform GetChild(int index)
+		{
+			while (children.Count <= index)
+				Runtime.Blank("child" + children.Count, this);
+			return children[index];
+		}
+
+		/// <summary>A path of child names; a missing child is made blank.</summary>
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/')) {
+				Transform next = t.children.FirstOrDefault(c => c.name == part);
+				t = next != null ? next : Runtime.Blank(part, t).transform;
+			}
+			return t;
+		}
+		public Transform FindChild(string path) { return Find(path); }
+
+		public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
+		public void SetAsLastSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Add(this); } }
+		public void SetAsFirstSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Insert(0, this); } }
+		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
+		public bool IsChildOf(Transform other) { return this == other || (parent_ != null && parent_.IsChildOf(other)); }
+		public void Translate(Vector3 v) { localPosition += v; }
+		public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+	}
+}
