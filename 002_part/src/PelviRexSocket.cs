@@ -341,7 +341,7 @@ using System.Threading;
 	}
 	void OnApplicationQuit(){
 		if (Application.platform == RuntimePlatform.WindowsEditor) {
-			sendEsMess (TuSocketSend.logout ());
+			sendEsMess (PelviRexBussinessMessage.logout ());
 		}
 	}
 }

@@ -171,7 +171,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Each rule of the replies file: {"when": {"type": ..., key: value or "*"}, "send": [event, ...]}.
+		/// The first rule of the replies file that matches: {"when": {"type": ..., key: value or "*"}, "send": [event, ...]}.
 		/// A key matches a field of the request at any depth (its parameters, a user variable's name);
 		/// "${key}" in an event is filled from the request.
 		/// </summary>
@@ -181,7 +181,7 @@ namespace GameServerStandIn
 			Flatten(request, fields);
 			foreach (JsonNode rule in rules) {
 				bool match = rule["when"].AsObject().All(kv => fields.ContainsKey(kv.Key)
-					&& ((string)kv.Value == "*" || fields[kv.Key] == Text(kv.Value)));
+					&& (Text(kv.Value) == "*" || fields[kv.Key] == Text(kv.Value)));
 				if (!match)
 					continue;
 				foreach (JsonNode template in rule["send"].AsArray()) {
@@ -190,6 +190,7 @@ namespace GameServerStandIn
 						text = text.Replace("${" + kv.Key + "}", JsonEncodedText.Encode(kv.Value).ToString());
 					Send(client, EsCodec.FromJson(JsonNode.Parse(text).AsObject(), false));
 				}
+				return;
 			}
 		}
 

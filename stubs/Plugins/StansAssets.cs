@@ -84,3 +84,43 @@ public class IOSNotificationController : EventDispatcher
 
 	public void RequestNotificationPermissions() { Debug.Log("iOS notification permissions requested"); }
 }
+
+namespace SA.Common.Models
+{
+	// The namespace of Stan's Assets' models; LoginVC names it.
+	class Namespace { }
+}
+
+namespace SA.Common.Pattern
+{
+	// The namespace of Stan's Assets' patterns; LoginVC names it.
+	class Namespace { }
+}
+
+/// <summary>The device's Google accounts: one a line in accounts.txt in the device folder (Runtime.DataFolder);
+/// a device without the file has one account, written there so it can be changed.</summary>
+public class GooglePlayManager : EventDispatcher
+{
+	public List<string> deviceGoogleAccountList = new List<string>();
+
+	public void RetrieveDeviceGoogleAccounts()
+	{
+		string file = System.IO.Path.Combine(Runtime.DataFolder, "accounts.txt");
+		if (!System.IO.File.Exists(file)) {
+			System.IO.Directory.CreateDirectory(Runtime.DataFolder);
+			System.IO.File.WriteAllText(file, "player." + SystemInfo.deviceUniqueIdentifier.Substring(0, 8) + "@gmail.example\n");
+		}
+		deviceGoogleAccountList = new List<string>(System.Array.FindAll(System.IO.File.ReadAllLines(file), l => l.Trim() != ""));
+		dispatch("availablee_device_accounts_loaded");
+	}
+}
+
+/// <summary>A native Android dialog: printed.</summary>
+public class AndroidMessage
+{
+	public static AndroidMessage Create(string title, string message)
+	{
+		Console.WriteLine("[Android dialog] " + title + ": " + message);
+		return new AndroidMessage();
+	}
+}

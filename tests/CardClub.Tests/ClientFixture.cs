@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text.Json.Nodes;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -21,7 +22,13 @@ namespace CardClub.Tests
         {
             Www = Path.Combine (Path.GetTempPath (), "cardclub-www-" + Guid.NewGuid ().ToString ("N"));
             Directory.CreateDirectory (Path.Combine (Www, "1"));
-            Server = new GameServer (0, 0, Www, Path.Combine (AppContext.BaseDirectory, "replies.json"));
+            // The tests' own rules, then the default replies (the first rule that matches is used).
+            JsonArray rules = JsonNode.Parse (File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "test-replies.json"))).AsArray ();
+            foreach (JsonNode rule in JsonNode.Parse (File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "replies.json"))).AsArray ())
+                rules.Add (rule.DeepClone ());
+            string replies = Path.Combine (Www, "replies.json");
+            File.WriteAllText (replies, rules.ToJsonString ());
+            Server = new GameServer (0, 0, Www, replies);
             Server.Start ();
             File.WriteAllText (Path.Combine (Www, "1", "android2.json"),
                 "{\"ip\": \"127.0.0.1\", \"port\": \"" + Server.EsPort + "\", \"support\": \"0911222333\", \"charing\": \"1\", "
@@ -36,6 +43,35 @@ namespace CardClub.Tests
         {
             Runtime.Reset ();
             Runtime.DataFolder = Path.Combine (Path.GetTempPath (), "cardclub-device-" + Guid.NewGuid ().ToString ("N"));
+        }
+
+        /// <summary>The Login scene of a booted client, pointed at the server.</summary>
+        public LoginVC OpenLogin ()
+        {
+            User.ip = "127.0.0.1";
+            User.port = Server.EsPort;
+            GameInfo.isDisWhenFormGame = false;
+            Runtime.LoadScene ("Login");
+            Runtime.Frame (0.03f);
+            return GameObject.Find ("Login").GetComponent<LoginVC> ();
+        }
+
+        /// <summary>Logs in with an account as a user does, up to the lobby.</summary>
+        public void LogIn (string account, string password)
+        {
+            LoginVC login = OpenLogin ();
+            login.clickLoginBg ();
+            login.tfTk.value = account;
+            login.tfMk.value = password;
+            login.clickDangNhap ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
+        }
+
+        /// <summary>The text the message box shows, once it shows one.</summary>
+        public string Message ()
+        {
+            Runtime.RunUntil (() => PelviRexMess.instance.gameObject.activeSelf, 10);
+            return PelviRexMess.instance.lbText.text;
         }
 
         public void Dispose ()
