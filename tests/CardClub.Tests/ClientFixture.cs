@@ -45,14 +45,15 @@ namespace CardClub.Tests
             Runtime.DataFolder = Path.Combine (Path.GetTempPath (), "cardclub-device-" + Guid.NewGuid ().ToString ("N"));
         }
 
-        /// <summary>The Login scene of a booted client, pointed at the server.</summary>
+        /// <summary>The Login scene of a booted client, pointed at the server, once it has settled (as a user sees it).</summary>
         public LoginVC OpenLogin ()
         {
             User.ip = "127.0.0.1";
             User.port = Server.EsPort;
             GameInfo.isDisWhenFormGame = false;
             Runtime.LoadScene ("Login");
-            Runtime.Frame (0.03f);
+            for (int i = 0; i < 3; i++)
+                Runtime.Frame (0.03f);
             return GameObject.Find ("Login").GetComponent<LoginVC> ();
         }
 
