@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Electrotank.Electroserver5.Api;
 
 /// <summary>
@@ -17,10 +19,35 @@ public class GameInfo
 	// the game picked and the room joined; -1 is none
 	public static string gameName = "";
 	public static string name_plugin_select = "";
+	public static string name_zone_select = "";
 	public static int zoneID = -1;
 	public static int roomID = -1;
 	public static int zoneIDOld = -1;
 	public static int roomIDOld = -1;
 
 	public static List<Player> arrPlayer = new List<Player>();
+
+	// lists from the server: tables of the zone, news rows, lucky wheel packs
+	public static EsObject[] arrPhong;
+	public static List<EsObject> listBanTrongPhong = new List<EsObject>();
+	public static EsObject[] arrNews;
+	public static EsObject[] arrPacks;
+
+	/// <summary>
+	/// The amount with its unit, as Save.convertMoney gives it: "1234567" becomes "1,234,567 V".
+	/// </summary>
+	public static string convertMoney(string value)
+	{
+		return Save.convertMoney(value);
+	}
+
+	/// <summary>
+	/// The digits with separators and no unit: "1234567" becomes "1,234,567"; an empty string stays empty.
+	/// </summary>
+	public static string convertMoneyNum(string value)
+	{
+		if (value.Equals(""))
+			return value;
+		return Convert.ToInt64(value).ToString("#,0", CultureInfo.InvariantCulture);
+	}
 }

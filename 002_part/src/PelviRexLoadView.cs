@@ -9,18 +9,18 @@ public class PelviRexLoadView : MonoBehaviour {
 	public UILabel lbText;
 
 	public void showLoading(){
-		panelLoading.SetActive (true);
+		gameObject.SetActive (true);
 	}
 	public void hiddenLoading(){
-		panelLoading.SetActive (false);
+		gameObject.SetActive (false);
 	}
 	public void setText(string text){
 		lbText.text = text;
 	}
 	public void addTo(GameObject goPa){
-		panelLoading.transform.parent = goPa.transform ;
-		panelLoading.transform.localPosition = new Vector3 (0f, 0f, 0f);
-		panelLoading.transform.localScale = new Vector3 (1f , 1f , 1f);
+		transform.parent = goPa.transform ;
+		transform.localPosition = new Vector3 (0f, 0f, 0f);
+		transform.localScale = new Vector3 (1f , 1f , 1f);
 	}
 	public static PelviRexLoadView instance
 	{

@@ -10,12 +10,12 @@ public class PelviRexMess : MonoBehaviour {
 
 	public void setText(string text){
 		lbText.text = text;
-		panelMess.SetActive (true);
+		gameObject.SetActive (true);
 	}
 	public void addTo(GameObject goPa){
-		panelMess.transform.parent = goPa.transform ;
-		panelMess.transform.localPosition = new Vector3 (0f, 0f, 0f);
-		panelMess.transform.localScale = new Vector3 (1f , 1f , 1f);
+		transform.parent = goPa.transform ;
+		transform.localPosition = new Vector3 (0f, 0f, 0f);
+		transform.localScale = new Vector3 (1f , 1f , 1f);
 	}
 	public static PelviRexMess instance
 	{

@@ -3,7 +3,6 @@ using MiniJSON;
 using Electrotank.Electroserver5.Api;
 using Electrotank.Electroserver5.Core;
 using UnityEngine;
-using AppLog;
 public class ThongTinCaNhanVC : MonoBehaviour {
 
 	private bool isPush;
@@ -26,7 +25,7 @@ public class ThongTinCaNhanVC : MonoBehaviour {
 		goLoading.transform.parent = gameObject.transform;
 		goLoading.transform.localPosition = new Vector3(0,0,0);
 		goLoading.transform.localScale = new Vector3(1,1,1);
-		goLoading.GetComponent<PelviRexLoading>().hiddenLoading();
+		goLoading.GetComponent<PelviRexLoadView>().hiddenLoading();
 		
 		goSocket = GameObject.Find("PelviRexSocket");
 		isPush = false;
@@ -77,7 +76,7 @@ public class ThongTinCaNhanVC : MonoBehaviour {
 		// "605" is change password and "603" is update info. A missing "p" gives "0", which
 		// matches neither.
 		if(ev.PluginName.Contains("UpdateUserInforPlugin")) {
-			goLoading.GetComponent<PelviRexLoading>().hiddenLoading();
+			goLoading.GetComponent<PelviRexLoadView>().hiddenLoading();
 			
 			if(ev.Parameters.getString("p","0").Equals("605")) {
 				OnUpdateChangePass(ev);
@@ -182,7 +181,7 @@ public class ThongTinCaNhanVC : MonoBehaviour {
 		}
 		else {
 			// The loading view is hidden again when any UpdateUserInforPlugin reply arrives.
-			goLoading.GetComponent<PelviRexLoading>().showLoading();
+			goLoading.GetComponent<PelviRexLoadView>().showLoading();
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.changePass(OldPass,NewPass));
 		}
 	}

@@ -10,6 +10,9 @@ public class EventDelegate
 
 	public void Execute() { if (callback != null) callback(); }
 
+	public override bool Equals(object other) { return other is EventDelegate && Equals(((EventDelegate)other).callback, callback); }
+	public override int GetHashCode() { return callback == null ? 0 : callback.GetHashCode(); }
+
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null)

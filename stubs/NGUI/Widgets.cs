@@ -45,6 +45,7 @@ public class UIInput : MonoBehaviour
 {
 	public string value = "";
 	public string defaultText = "";
+	public string text { get { return value; } set { this.value = value; } }
 }
 
 public class UIButton : MonoBehaviour
@@ -53,4 +54,11 @@ public class UIButton : MonoBehaviour
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string normalSprite = "";
 	public bool isEnabled = true;
+	public Color defaultColor = Color.white;
+	public Color hover = Color.white;
+	public Color pressed = Color.gray;
+}
+
+public class UIAtlas : MonoBehaviour
+{
 }

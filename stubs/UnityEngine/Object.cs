@@ -202,3 +202,15 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }
+
+namespace UnityEngine
+{
+	public class Collider : Behaviour
+	{
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+	}
+}

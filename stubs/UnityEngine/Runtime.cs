@@ -37,7 +37,10 @@ namespace UnityEngine
 		public static string LoadedScene = "";
 		public static bool QuitRequested;
 
-		/// <summary>Reads the scene table: "scene Name", then "Path: Component, ... [field=Name1,Name2]" lines; "prefab Name: Component, ...".</summary>
+		/// <summary>
+		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines; "prefab Name: Component, ...".
+		/// A field= gives a number or text field its value, or an array or list field its element names (Name1|Name2).
+		/// </summary>
 		public static void Init(string scenesFile, params Assembly[] scriptAssemblies)
 		{
 			assemblies = scriptAssemblies.Concat(new[] { typeof(Runtime).Assembly }).ToArray();
@@ -129,8 +132,14 @@ namespace UnityEngine
 				go = go.transform.Find(parts[i]).gameObject;
 			foreach (string c in spec.Components)
 				AddComponent(go, FindType(c), false);
-			foreach (Component c in go.components.ToArray())
+			foreach (Component c in go.components.ToArray()) {
+				foreach (var kv in spec.Elements) {
+					FieldInfo f = c.GetType().GetField(kv.Key);
+					if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
+						f.SetValue(c, Convert.ChangeType(kv.Value[0], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				}
 				Placeholders(c, spec.Elements, 0);
+			}
 			return go;
 		}
 

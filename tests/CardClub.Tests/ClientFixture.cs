@@ -75,6 +75,22 @@ namespace CardClub.Tests
             return PelviRexMess.instance.lbText.text;
         }
 
+        /// <summary>The text the message box shows after the user closes it and does this.</summary>
+        public string MessageAfter (System.Action action)
+        {
+            PelviRexMess.instance.gameObject.SetActive (false);
+            action ();
+            return Message ();
+        }
+
+        /// <summary>Logged in, in the lobby, once it has settled.</summary>
+        public SelectZoneVC Lobby ()
+        {
+            LogIn ("nam123", "abc123");
+            Runtime.RunSeconds (0.2f);
+            return GameObject.Find ("SelectZone").GetComponent<SelectZoneVC> ();
+        }
+
         public void Dispose ()
         {
             Runtime.Reset ();
