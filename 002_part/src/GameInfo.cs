@@ -27,6 +27,25 @@ public class GameInfo
 
 	public static List<Player> arrPlayer = new List<Player>();
 
+	// the table joined: its stake and child id, state, banker, bets (Poker: cards and timers)
+	public static string name_banchoi_select = "";
+	public static int childIdRoom;
+	public static int roomGroup = 0;
+	public static int minbet;
+	public static string minMoney = "";
+	public static string maxMoney = "";
+	public static string gameState = "";
+	public static int stateGameINT;
+	public static bool hasBanker;
+	public static string nameNhaCai = "";
+	public static int[] rangeBetting;
+	public static string uuidCurrent = "";
+	public static int[] communityCards;
+	public static int remainingTime;
+	public static int totalTime;
+	public static PluginMessageEvent evInforDealCard;
+	public static bool notReceiInvite = false;
+
 	// lists from the server: tables of the zone, news rows, lucky wheel packs
 	public static EsObject[] arrPhong;
 	public static List<EsObject> listBanTrongPhong = new List<EsObject>();

@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using ChinesePokerGameLogic;
+using ChinesePokerGameLogicLib;
 using System.Collections.Generic;
 using CardGameCommonLib;
-using Connection;
 using Electrotank.Electroserver5.Api;
 
 /// <summary>

@@ -173,33 +173,38 @@ namespace GameServerStandIn
 		/// <summary>
 		/// The first rule of the replies file that matches: {"when": {"type": ..., key: value or "*"}, "send": [event, ...]}.
 		/// A key matches a field of the request at any depth (its parameters, a user variable's name);
-		/// "${key}" in an event is filled from the request.
+		/// "${key}" in an event is filled from the request, "${me}" with the login name of the client.
 		/// </summary>
 		void Reply(Client client, JsonObject request)
 		{
-			Dictionary<string, string> fields = new Dictionary<string, string>();
+			Dictionary<string, JsonNode> fields = new Dictionary<string, JsonNode>();
 			Flatten(request, fields);
+			if (!fields.ContainsKey("me"))
+				fields["me"] = client.UserName;
 			foreach (JsonNode rule in rules) {
 				bool match = rule["when"].AsObject().All(kv => fields.ContainsKey(kv.Key)
-					&& (Text(kv.Value) == "*" || fields[kv.Key] == Text(kv.Value)));
+					&& (Text(kv.Value) == "*" || Text(fields[kv.Key]) == Text(kv.Value)));
 				if (!match)
 					continue;
 				foreach (JsonNode template in rule["send"].AsArray()) {
 					string text = template.ToJsonString();
-					foreach (var kv in fields)
-						text = text.Replace("${" + kv.Key + "}", JsonEncodedText.Encode(kv.Value).ToString());
+					foreach (var kv in fields) {
+						// "${key}" as a whole value keeps the field's type; inside a text it gives the text.
+						text = text.Replace("\"${" + kv.Key + "}\"", kv.Value == null ? "null" : kv.Value.ToJsonString());
+						text = text.Replace("${" + kv.Key + "}", JsonEncodedText.Encode(Text(kv.Value)).ToString());
+					}
 					Send(client, EsCodec.FromJson(JsonNode.Parse(text).AsObject(), false));
 				}
 				return;
 			}
 		}
 
-		static void Flatten(JsonNode node, Dictionary<string, string> fields)
+		static void Flatten(JsonNode node, Dictionary<string, JsonNode> fields)
 		{
 			if (node is JsonObject) {
 				foreach (var kv in node.AsObject()) {
 					if (!fields.ContainsKey(kv.Key))
-						fields[kv.Key] = kv.Value is JsonValue ? Text(kv.Value) : "";
+						fields[kv.Key] = kv.Value is JsonValue ? kv.Value.DeepClone() : "";
 					Flatten(kv.Value, fields);
 				}
 			} else if (node is JsonArray) {

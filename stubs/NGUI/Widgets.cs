@@ -32,13 +32,24 @@ public class UISlider : MonoBehaviour
 
 public class UILabel : UIWidget
 {
+	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+
 	public string text = "";
+	public Overflow overflowMethod = Overflow.ShrinkContent;
+	public Color gradientTop = Color.white;
+	public Color gradientBottom = Color.white;
 }
 
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
 	public float fillAmount = 1;
+	public bool invert;
+}
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
 }
 
 public class UIInput : MonoBehaviour
