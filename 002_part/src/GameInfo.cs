@@ -44,6 +44,7 @@ public class GameInfo
 	public static int remainingTime;
 	public static int totalTime;
 	public static PluginMessageEvent evInforDealCard;
+	public static PluginMessageEvent evTurnNext;
 	public static bool notReceiInvite = false;
 
 	// lists from the server: tables of the zone, news rows, lucky wheel packs

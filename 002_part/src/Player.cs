@@ -12,6 +12,8 @@ public class Player
 	public string avatar = "";
 	public string stringState = "";
 	public int position;
+	public int positionNew;
+	public int numberRemainCardTL;
 	public bool isOwner;
 	public bool isBanker;
 	public bool isPlayingPlayer;

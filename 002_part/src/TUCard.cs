@@ -27,6 +27,6 @@ public class TUCard : MonoBehaviour {
 		if (isDisTouch)
 			return;
 		isPush = !isPush;
-		transform.localPosition = new Vector3 (transform.localPosition.x, isPush ? 30f : 0f, 0f);
+		TweenPosition.Begin (gameObject, 0.1f, new Vector3 (transform.localPosition.x, isPush ? 30f : 0f, 0f));
 	}
 }

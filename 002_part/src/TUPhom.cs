@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -8,8 +9,92 @@ using System.Collections.Generic;
 public class TUPhom : MonoBehaviour {
 	public int[] arrNumberCards;
 	public bool _isBaCay;
+	public bool dealCardEnable = true;
+	/// <summary>Whether a tap raises this row's cards (the own hand), set per row in the scene.</summary>
+	public bool isTouch;
 	public float distance = 40f;
 	protected List<GameObject> arrCardView = new List<GameObject> ();
+
+	/// <summary>Deals arrNumberCards one by one; setting dealCardEnable false stops a running deal.</summary>
+	public void dealCard(){
+		dealCardEnable = true;
+		clearTuPhom ();
+		StartCoroutine (dealing (arrNumberCards));
+	}
+
+	IEnumerator dealing(int[] codes){
+		foreach (int code in codes) {
+			if (!dealCardEnable)
+				yield break;
+			makeCard (code, !_isBaCay);
+			layout ();
+			yield return new WaitForSeconds (0.05f);
+		}
+	}
+
+	/// <summary>Cards at once, no deal; null inserts nothing. Under _isBaCay only faceUp shows their faces.</summary>
+	public void insertNumber(int[] codes, bool faceUp){
+		if (codes == null)
+			return;
+		foreach (int code in codes)
+			makeCard (code, !_isBaCay || faceUp);
+		layout ();
+	}
+
+	/// <summary>Cards built from the codes that fly in from another view's position.</summary>
+	public void addArrCardNumber(int[] codes, Vector3 from, bool faceUp){
+		foreach (int code in codes)
+			makeCard (code, faceUp).transform.localPosition = from;
+		layout ();
+	}
+
+	/// <summary>Takes the cards with these codes out of the row without destroying them.</summary>
+	public List<GameObject> getListCardRemove(int[] codes){
+		List<GameObject> removed = arrCardView.FindAll (card => System.Array.IndexOf (codes, card.GetComponent<TUCard> ().code) >= 0);
+		arrCardView.RemoveAll (card => removed.Contains (card));
+		layout ();
+		return removed;
+	}
+
+	/// <summary>Adopts card objects from another row, lowered, and lays them out.</summary>
+	public void addArrCardViewNew(List<GameObject> cards, bool faceUp){
+		foreach (GameObject card in cards) {
+			TUPhom from = card.transform.parent == null ? null : card.transform.parent.GetComponent<TUPhom> ();
+			if (from != null && from != this)
+				from.arrCardView.Remove (card);
+			card.transform.parent = transform;
+			TUCard tuCard = card.GetComponent<TUCard> ();
+			tuCard.isPush = false;
+			tuCard.isDisTouch = !isTouch;
+			arrCardView.Add (card);
+		}
+		layout ();
+	}
+
+	public List<GameObject> getListAll(){
+		return new List<GameObject> (arrCardView);
+	}
+
+	/// <summary>The codes of the raised cards; empty, never null.</summary>
+	public int[] getArrCardPush(){
+		return arrCardView.FindAll (card => card.GetComponent<TUCard> ().isPush).ConvertAll (card => card.GetComponent<TUCard> ().code).ToArray ();
+	}
+
+	public void resetCardPush(){
+		foreach (GameObject card in arrCardView)
+			card.GetComponent<TUCard> ().isPush = false;
+		layout ();
+	}
+
+	/// <summary>The Tiến Lên order: 3 lowest ... K, A, 2 highest (codes 0-3 are aces, 4-7 twos), then suit.</summary>
+	public void sapXepPhomWhenClickNutDemLA(){
+		arrCardView.Sort ((a, b) => rankTienLen (a.GetComponent<TUCard> ().code).CompareTo (rankTienLen (b.GetComponent<TUCard> ().code)));
+		layout ();
+	}
+
+	static int rankTienLen(int code){
+		return ((code / 4 + 11) % 13) * 4 + code % 4;
+	}
 
 	public void clearTuPhom(){
 		foreach (GameObject card in arrCardView) {
@@ -33,13 +118,16 @@ public class TUPhom : MonoBehaviour {
 		card.transform.parent = transform;
 		card.transform.localScale = new Vector3 (1f, 1f, 1f);
 		card.GetComponent<TUCard> ().setCode (code, faceUp);
+		card.GetComponent<TUCard> ().isDisTouch = !isTouch;
 		arrCardView.Add (card);
 		return card;
 	}
 
+	/// <summary>Left to right in the row's order, raised cards higher; the children follow that order.</summary>
 	protected void layout(){
 		for (int i = 0; i < arrCardView.Count; i++) {
-			TweenPosition.Begin (arrCardView [i], 0.2f, new Vector3 (i * distance, 0f, 0f));
+			arrCardView [i].transform.SetAsLastSibling ();
+			TweenPosition.Begin (arrCardView [i], 0.2f, new Vector3 (i * distance, arrCardView [i].GetComponent<TUCard> ().isPush ? 30f : 0f, 0f));
 		}
 	}
 }

@@ -214,3 +214,12 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 }
+
+namespace UnityEngine
+{
+	/// <summary>There is no sound: Play only logs.</summary>
+	public class AudioSource : Behaviour
+	{
+		public void Play() { Debug.Log("(sound " + name + ")"); }
+	}
+}

@@ -91,6 +91,25 @@ namespace CardClub.Tests
             return GameObject.Find ("SelectZone").GetComponent<SelectZoneVC> ();
         }
 
+        /// <summary>From the lobby, a game's button and the 5,000 table, up to its scene.</summary>
+        public void SitAtTable (string game, string scene)
+        {
+            Lobby ();
+            UnityPlayer.Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/" + game + "/bt"));
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
+            Runtime.RunSeconds (0.2f);
+            UnityPlayer.Commands.Click (GameObject.Find ("SelectRoom/gridRoom/100005000/child0"));
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == scene, 10));
+            Runtime.RunSeconds (0.3f);
+        }
+
+        /// <summary>Pushes a NodePlugin message from the server's console and lets it arrive.</summary>
+        public void Push (string json)
+        {
+            Server.Command ("send NodePlugin " + json);
+            Runtime.RunSeconds (0.3f);
+        }
+
         public void Dispose ()
         {
             Runtime.Reset ();

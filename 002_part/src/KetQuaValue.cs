@@ -1,0 +1,11 @@
+/// <summary>
+/// One player's line of the result panel.
+/// </summary>
+public class KetQuaValue
+{
+	public string userName = "";
+	public string status = "";
+	public string score = "";
+	public string money = "";
+	public int[] arrCard;
+}
