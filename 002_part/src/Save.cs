@@ -19,7 +19,7 @@ public class Save
 	public static bool isXocDia = false;
 	public static bool isTraking = false;
 	public static bool isRegisterAccount = false;
-	public static bool isAutoInvite = false;
+	public static bool isAutoInvite = true;
     // data
     public static string strNotify = "";
     public static string strBonusFirstLogin = "";

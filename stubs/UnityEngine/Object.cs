@@ -77,7 +77,7 @@ namespace UnityEngine
 		{
 			Component found = components.FirstOrDefault(c => type.IsInstanceOfType(c));
 			if (found == null && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-				found = AddComponent(type);
+				found = Runtime.AddMissing(this, type);
 			return found;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

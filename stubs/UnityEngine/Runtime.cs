@@ -218,6 +218,16 @@ namespace UnityEngine
 			return AddComponent(go, type, true);
 		}
 
+		/// <summary>A component a script asks for and the object lacks: added with its placeholders, then woken.</summary>
+		internal static Component AddMissing(GameObject go, Type type)
+		{
+			Component c = AddComponent(go, type, false);
+			Placeholders(c, new Dictionary<string, string[]>(), 0);
+			if (Live(go) && go.activeInHierarchy && c is MonoBehaviour)
+				WakeBehaviour((MonoBehaviour)c);
+			return c;
+		}
+
 		static Component AddComponent(GameObject go, Type type, bool wake)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -416,13 +426,14 @@ namespace UnityEngine
 					object value = f.GetValue(c);
 					if (value is Object && map.ContainsKey((Object)value))
 						f.SetValue(c, map[(Object)value]);
-					else if (value is Array && typeof(Object).IsAssignableFrom(value.GetType().GetElementType())) {
+					else if (value is Array) {
+						// Arrays and lists are copied, as Unity copies serialized fields.
 						Array items = (Array)((Array)value).Clone();
 						for (int i = 0; i < items.Length; i++)
 							if (items.GetValue(i) is Object && map.ContainsKey((Object)items.GetValue(i)))
 								items.SetValue(map[(Object)items.GetValue(i)], i);
 						f.SetValue(c, items);
-					} else if (value is IList && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0])) {
+					} else if (value is IList && value.GetType().IsGenericType) {
 						IList items = (IList)Activator.CreateInstance(value.GetType());
 						foreach (object item in (IList)value)
 							items.Add(item is Object && map.ContainsKey((Object)item) ? map[(Object)item] : item);
