@@ -1,0 +1,113 @@
+using UnityEngine;
+using Xunit;
+
+namespace CardClub.Tests
+{
+    [Collection ("client")]
+    public class ConnectionTests
+    {
+        readonly ClientFixture client;
+
+        public ConnectionTests (ClientFixture client)
+        {
+            this.client = client;
+            client.NewDevice ();
+        }
+
+        [Fact]
+        public void AKickFromAnotherDeviceReturnsToLogin ()
+        {
+            client.Lobby ();
+            client.Server.Command ("event ServerKickUserEvent {\"EsObject\": {\"reasonKick\": \"other device\"}}");
+
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 10));
+            Assert.Equal ("Tài khoản này đã đăng nhập trên thiết bị khác!", client.Message ());
+        }
+
+        [Fact]
+        public void LogoutReturnsToLogin ()
+        {
+            client.Lobby ().logout ();
+
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 10));
+            Assert.Equal ("Bạn đã thoát game !", client.Message ());
+            Assert.Contains (client.Server.Log, l => l.Contains ("LogOutRequest"));
+        }
+
+        [Fact]
+        public void LosingTheServerInTheLobbyReturnsToLogin ()
+        {
+            client.Lobby ();
+            client.Server.Command ("close");
+
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 10));
+            Assert.Equal ("Không thể kết nối đến máy chủ !", client.Message ());
+        }
+
+        [Fact]
+        public void TheEvictionReasonIsShownInTheTableList ()
+        {
+            client.SitAtTable ("DemLa", "TlmnDemLa");
+            client.Server.Command ("event UserEvictedFromRoomEvent {\"UserName\": \"nam123\", \"Reason\": \"100\"}");
+            Runtime.RunSeconds (0.3f);
+            GameObject.Find ("TlmnDemLa").GetComponent<TienLenVC> ().quytGame ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
+            Runtime.RunSeconds (0.2f);
+            UnityPlayer.Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/DemLa/bt"));
+
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
+            Assert.Equal ("Bạn bị chủ phòng kick. ", client.Message ());
+        }
+
+        [Fact]
+        public void ADroppedConnectionInAGameLogsInAgainAndRejoins ()
+        {
+            client.SitAtTable ("DemLa", "TlmnDemLa");
+            int logins = client.Server.Log.FindAll (l => l.Contains ("\"UserName\":\"nam123\"")).Count;
+            client.Server.Command ("close");
+
+            Assert.True (Runtime.RunUntil (() => PelviRexLoadView.instance.gameObject.activeSelf, 10));
+            Assert.Equal ("Đang kết nối lại...", PelviRexLoadView.instance.lbText.text);
+            Assert.True (Runtime.RunUntil (() => client.Server.Log.FindAll (l => l.Contains ("\"UserName\":\"nam123\"")).Count > logins, 10));
+            Assert.True (Runtime.RunUntil (() => client.Server.Log [client.Server.Log.Count - 1].Contains ("JoinRoomRequest")
+                || client.Server.Log.FindLastIndex (l => l.Contains ("JoinRoomRequest")) > client.Server.Log.FindLastIndex (l => l.Contains ("\"UserName\":\"nam123\"")), 10));
+        }
+
+        [Fact]
+        public void ARejoinAtLoginOpensTheGame ()
+        {
+            LoginVC login = client.OpenLogin ();
+            login.clickLoginBg ();
+            login.tfTk.value = "comeback";
+            login.tfMk.value = "abc123";
+            login.clickDangNhap ();
+
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TlmnDemLa", 10));
+            Assert.True (Runtime.RunUntil (() => GameObject.Find ("TlmnDemLa/mePhom").transform.childCount == 2, 10));
+        }
+
+        [Fact]
+        public void SettingsTogglesAreKept ()
+        {
+            client.Lobby ().onClickSettings ();
+            Runtime.Frame (0.03f);
+            PelviRexSetting settings = PelviRexSetting.instance;
+            Assert.True (settings.gameObject.activeSelf);
+            settings.onClickSound ();
+            settings.onClickAutoInvite ();
+            settings.onClickSupport ();
+            Assert.True (Help.instance.gameObject.activeSelf);
+
+            Assert.Equal ("sound_off", settings.goBtnSound.transform.GetChild (0).GetComponent<UISprite> ().spriteName);
+            Assert.Equal ("pp_check_off", settings.goBtnAutoInvited.GetComponent<UIButton> ().normalSprite);
+            Assert.False (Save.isSound);
+            Assert.Equal ("0", PlayerPrefs.GetString ("settingSound"));
+
+            Runtime.Reset ();
+            Save.isSound = true;
+            client.OpenLogin ();
+            Assert.False (Save.isSound);
+            Assert.False (Save.isAutoInvite);
+        }
+    }
+}
