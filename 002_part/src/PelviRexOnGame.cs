@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using Electrotank.Electroserver5.Api;
-using zm.gsn;
-using tpb.api;
 
 public class PelviRexOnGame : MonoBehaviour {
 	private GameObject goSocket ;

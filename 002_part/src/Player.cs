@@ -18,4 +18,8 @@ public class Player
 	public bool isBanker;
 	public bool isPlayingPlayer;
 	public bool isHaveCardPoker;
+	public bool isLaying;
+	public int[] arrCardAn;
+	public int[] arrCardDanh;
+	public int[] arrCardHa;
 }

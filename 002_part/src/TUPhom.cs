@@ -9,6 +9,8 @@ using System.Collections.Generic;
 public class TUPhom : MonoBehaviour {
 	public int[] arrNumberCards;
 	public bool _isBaCay;
+	/// <summary>The cards of the current melds (Phỏm): the sort puts them first.</summary>
+	public int[] _arrPhomKhiAn;
 	public bool dealCardEnable = true;
 	/// <summary>Whether a tap raises this row's cards (the own hand), set per row in the scene.</summary>
 	public bool isTouch;
@@ -58,6 +60,74 @@ public class TUPhom : MonoBehaviour {
 
 	/// <summary>Adopts card objects from another row, lowered, and lays them out.</summary>
 	public void addArrCardViewNew(List<GameObject> cards, bool faceUp){
+		adopt (cards);
+	}
+
+	/// <summary>Adopts card objects (null adopts none); eaten ones are tinted.</summary>
+	public void insertTuCard(List<GameObject> cards, bool fromDrop, bool eaten){
+		if (cards == null)
+			return;
+		adopt (cards);
+		if (eaten)
+			toMau (cards);
+	}
+
+	/// <summary>Face-up cards built from the codes that fly in from another view's position.</summary>
+	public void insertNumberFromOther(int[] codes, bool toHand, Vector3 from, bool asMeld){
+		addArrCardNumber (codes, from, true);
+	}
+
+	/// <summary>Another player's winning melds (Ù), flying in as insertNumberFromOther's.</summary>
+	public void insertNumberU(int[] codes, bool toHand, Vector3 from, bool asMeld){
+		addArrCardNumber (codes, from, true);
+	}
+
+	/// <summary>The card objects with these codes, still in the row; an empty list when none match.</summary>
+	public List<GameObject> convertCardsPush(int[] codes){
+		return arrCardView.FindAll (card => System.Array.IndexOf (codes, card.GetComponent<TUCard> ().code) >= 0);
+	}
+
+	/// <summary>Takes the cards with these codes out of the row without destroying them.</summary>
+	public void removeCardsPush(int[] codes){
+		getListCardRemove (codes);
+	}
+
+	public void removeCardsPhom(List<GameObject> cards){
+		arrCardView.RemoveAll (card => cards.Contains (card));
+		layout ();
+	}
+
+	/// <summary>Raises the cards with these codes, so the next lay, Ù or send takes them.</summary>
+	public void pushPhom(int[] codes){
+		foreach (GameObject card in convertCardsPush (codes))
+			card.GetComponent<TUCard> ().isPush = true;
+		layout ();
+	}
+
+	/// <summary>Tints the eaten cards; null tints none.</summary>
+	public void toMauCardAnReconnect(int[] eaten){
+		if (eaten != null)
+			toMau (convertCardsPush (eaten));
+	}
+
+	static void toMau(List<GameObject> cards){
+		foreach (GameObject card in cards)
+			card.GetComponent<UISprite> ().color = Color.yellow;
+	}
+
+	/// <summary>The Phỏm sort: the cards of _arrPhomKhiAn first, in its order, then the rest ascending.</summary>
+	public void sapXepPhomWhenClickNut(){
+		int[] melds = _arrPhomKhiAn ?? new int[0];
+		arrCardView.Sort ((a, b) => phomKey (melds, a.GetComponent<TUCard> ().code).CompareTo (phomKey (melds, b.GetComponent<TUCard> ().code)));
+		layout ();
+	}
+
+	static int phomKey(int[] melds, int code){
+		int index = System.Array.IndexOf (melds, code);
+		return index >= 0 ? index - 100 : code;
+	}
+
+	void adopt(List<GameObject> cards){
 		foreach (GameObject card in cards) {
 			TUPhom from = card.transform.parent == null ? null : card.transform.parent.GetComponent<TUPhom> ();
 			if (from != null && from != this)

@@ -1,0 +1,114 @@
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+namespace CardClub.Tests
+{
+    [Collection ("client")]
+    public class PhomTests
+    {
+        readonly ClientFixture client;
+        readonly PhomVC table;
+
+        public PhomTests (ClientFixture client)
+        {
+            this.client = client;
+            client.NewDevice ();
+            client.SitAtTable ("Phom", "Phom");
+            table = GameObject.Find ("Phom").GetComponent<PhomVC> ();
+        }
+
+        static int Cards (string row)
+        {
+            return GameObject.Find ("Phom/" + row).transform.childCount;
+        }
+
+        void Deal ()
+        {
+            client.Push ("{\"cmd\": 20, \"20\": [8, 9, 10, 21, 25, 33, 40, 44, 50], \"46\": [{\"47\": [8, 9, 10]}]}");
+            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 9, 10));
+        }
+
+        bool Sent (string text)
+        {
+            return Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains (text)), 10);
+        }
+
+        [Fact]
+        public void ARoundIsDrawnDiscardedLaidAndScored ()
+        {
+            Deal ();
+            client.Push ("{\"cmd\": 24, \"5\": \"nam123\"}");
+            table.bocBai ();
+            Assert.True (Sent ("\"28\":3"));
+            client.Push ("{\"cmd\": 19, \"5\": \"nam123\", \"19\": 30, \"46\": [{\"47\": [8, 9, 10]}]}");
+            Assert.Equal (10, Cards ("mePhom"));
+
+            Commands.Click (GameObject.Find ("Phom/mePhom/30"));
+            table.danhBai ();
+            Assert.True (Sent ("\"28\":4,\"19\":30"));
+            client.Push ("{\"cmd\": 23, \"5\": \"nam123\", \"19\": 30}");
+            Assert.Equal (1, Cards ("Ghe1/goPhomDrop"));
+            Assert.Equal (9, Cards ("mePhom"));
+
+            table.mePhom.GetComponent<TUPhom> ().pushPhom (new[] { 8, 9, 10 });
+            table.haBai ();
+            Assert.True (Sent ("\"52\":[8,9,10]"));
+            client.Push ("{\"cmd\": 62, \"5\": \"nam123\", \"46\": [{\"47\": [8, 9, 10]}], \"48\": []}");
+            Assert.Equal (3, Cards ("Ghe1/goPhomCatch"));
+
+            client.Push ("{\"cmd\": 27, \"41\": 1, \"18\": [{\"u\": \"nam123\", \"5\": \"nam123\", \"6\": \"1260000\", \"11\": true, \"40\": \"10000\", \"42\": 1, \"53\": 12, \"44\": [21, 25]}]}");
+            Assert.Equal ("nam123", GameObject.Find ("Phom/KetQua1/lbName").GetComponent<UILabel> ().text);
+            Assert.Equal ("12 Điểm", GameObject.Find ("Phom/KetQua1/lbScore").GetComponent<UILabel> ().text);
+        }
+
+        [Fact]
+        public void ExactlyOneCardIsDiscarded ()
+        {
+            Deal ();
+            Assert.Equal ("Chọn 1 quân bài để đánh.", client.MessageAfter (table.danhBai));
+            Commands.Click (GameObject.Find ("Phom/mePhom/40"));
+            Commands.Click (GameObject.Find ("Phom/mePhom/44"));
+            Assert.Equal ("Chọn 1 quân bài để đánh.", client.MessageAfter (table.danhBai));
+        }
+
+        [Fact]
+        public void EatingTakesTheCardFromTheOthersDropPile ()
+        {
+            client.Push ("{\"cmd\": 15, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"95000\", \"9\": 1, \"11\": false}");
+            Deal ();
+            client.Push ("{\"cmd\": 23, \"5\": \"lan\", \"19\": 22}");
+            Assert.Equal (1, Cards ("Ghe2/goPhomDrop"));
+
+            table.AnBai ();
+            Assert.True (Sent ("\"28\":5"));
+            client.Push ("{\"cmd\": 63, \"5\": \"nam123\", \"50\": \"lan\", \"19\": 22, \"46\": [{\"47\": [21, 22, 23]}]}");
+
+            Assert.Equal (0, Cards ("Ghe2/goPhomDrop"));
+            Assert.Equal (10, Cards ("mePhom"));
+        }
+
+        [Fact]
+        public void AnothersUShowsTheirMelds ()
+        {
+            client.Push ("{\"cmd\": 15, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"95000\", \"9\": 1, \"11\": false}");
+            Deal ();
+            client.Push ("{\"cmd\": 69, \"5\": \"lan\", \"46\": [{\"47\": [0, 4, 12]}, {\"47\": [16, 17, 18]}], \"48\": [4]}");
+
+            Assert.Equal (6, Cards ("Ghe2/goPhomCatch"));
+        }
+
+        [Fact]
+        public void ReconnectRebuildsTheHandMeldsFirst ()
+        {
+            client.Push ("{\"cmd\": 93, \"b\": 5000, \"p\": {\"5\": \"nam123\", \"u\": \"nam123\"}, \"16\": 2, \"rmT\": 9000,"
+                + " \"cP\": {\"5\": \"nam123\", \"pS\": 6},"
+                + " \"18\": [{\"5\": \"nam123\", \"u\": \"nam123\", \"6\": \"1250000\", \"9\": 0, \"11\": true, \"48\": [], \"49\": [3], \"52\": [], \"iL\": false,"
+                + " \"20\": [40, 8, 9, 10, 2], \"46\": [{\"47\": [8, 9, 10]}]}]}");
+
+            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 5, 10));
+            Assert.Equal ("8", GameObject.Find ("Phom/mePhom").transform.GetChild (0).name);
+            Assert.Equal (1, Cards ("Ghe1/goPhomDrop"));
+        }
+    }
+}
