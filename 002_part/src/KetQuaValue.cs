@@ -8,4 +8,6 @@ public class KetQuaValue
 	public string score = "";
 	public string money = "";
 	public int[] arrCard;
+	/// <summary>2 marks a winning Sâm outcome.</summary>
+	public int typeSam;
 }
