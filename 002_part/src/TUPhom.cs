@@ -12,6 +12,10 @@ public class TUPhom : MonoBehaviour {
 	/// <summary>The cards of the current melds (Phỏm): the sort puts them first.</summary>
 	public int[] _arrPhomKhiAn;
 	public bool dealCardEnable = true;
+	/// <summary>Ba Cây, Liêng: the real values of the face-down cards, shown by latbaiAll.</summary>
+	public int[] arrCardNuberBaCay;
+	/// <summary>Another seat's hand view (no touch).</summary>
+	public bool isMauBinh;
 	/// <summary>Whether a tap raises this row's cards (the own hand), set per row in the scene.</summary>
 	public bool isTouch;
 	public float distance = 40f;
@@ -139,6 +143,14 @@ public class TUPhom : MonoBehaviour {
 			arrCardView.Add (card);
 		}
 		layout ();
+	}
+
+	/// <summary>Turns every card face up to the values of arrCardNuberBaCay, in order.</summary>
+	public void latbaiAll(){
+		if (arrCardNuberBaCay == null)
+			return;
+		for (int i = 0; i < arrCardView.Count && i < arrCardNuberBaCay.Length; i++)
+			arrCardView [i].GetComponent<TUCard> ().setCode (arrCardNuberBaCay [i], true);
 	}
 
 	public List<GameObject> getListAll(){

@@ -47,6 +47,9 @@ namespace Electrotank.Electroserver5.Api
 		{
 			if (value is T)
 				return (T)value;
+			// An empty array written as JSON has no element type: it reads as either kind.
+			if (value is Array && ((Array)value).Length == 0 && typeof(T).IsArray)
+				return (T)(object)Array.CreateInstance(typeof(T).GetElementType(), 0);
 			throw new InvalidCastException("EsObject key " + key + " holds " + value.GetType().Name + ", not " + typeof(T).Name);
 		}
 
