@@ -329,7 +329,7 @@ public class BaCayVC : MonoBehaviour {
 
 		// Login and kick messages from the core plugin are handled before any game routing, and
 		// both return early.
-		if(ev.PluginName.Equals("PelteLinCore")) {
+		if(ev.PluginName.Equals("LaGenteCore")) {
 			if(ev.Parameters.getString("l",null) != null && ev.Parameters.getString("l").Equals("ok")) {
 				goSocket.GetComponent<PelviRexSocket>().handleLoginAgain(ev);
 				return;

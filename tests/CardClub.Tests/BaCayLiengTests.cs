@@ -92,5 +92,17 @@ namespace CardClub.Tests
             Assert.Equal ("9 Điểm", Rank ("Lieng", 1));
             Assert.Equal ("6 Át cụ", Rank ("Lieng", 2));
         }
+
+        [Fact]
+        public void ADroppedConnectionAtBaCayLogsInAgainAndRejoins ()
+        {
+            Enter ("ThreeCards", 901, "BaCay");
+            int count = client.Server.Log.Count;
+            client.Server.Command ("close");
+
+            Assert.True (Runtime.RunUntil (() => client.Server.Log.FindIndex (count, l => l.Contains ("\"UserName\":\"nam123\"")) >= 0, 10));
+            Assert.True (Runtime.RunUntil (() => client.Server.Log.FindLastIndex (l => l.Contains ("JoinRoomRequest"))
+                > client.Server.Log.FindLastIndex (l => l.Contains ("\"UserName\":\"nam123\"")), 10));
+        }
     }
 }
