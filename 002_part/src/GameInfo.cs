@@ -47,6 +47,10 @@ public class GameInfo
 	public static PluginMessageEvent evTurnNext;
 	public static bool notReceiInvite = false;
 
+	// Tài Xỉu: the users online, the chat lines
+	public static int userOnline;
+	public static List<EsObject> arrChatRoom = new List<EsObject>();
+
 	// lists from the server: tables of the zone, news rows, lucky wheel packs
 	public static EsObject[] arrPhong;
 	public static List<EsObject> listBanTrongPhong = new List<EsObject>();

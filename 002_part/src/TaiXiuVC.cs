@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Electrotank.Electroserver5.Api;
-using TienLenDemLa;
 using UnityEngine;
 
 /// <summary>
@@ -617,7 +616,7 @@ public class TaiXiuVC : MonoBehaviour
 		panelHistory.SetActive(false);
 		setUpEventClickButton();
 		// The string overload gives the full grouped amount with " V", for example "1,000 V".
-		title.transform.GetChild(0).GetComponent<UILabel>().text = "MỨC CƯỢC : " + convertMoney(string.Empty + GameInfo.betting);
+		title.transform.GetChild(0).GetComponent<UILabel>().text = "MỨC CƯỢC : " + convertMoney(string.Empty + GameInfo.minbet);
 		lbUserOnline.text = GameInfo.userOnline + "/30";
 		PelviRexLoadView.instance.hiddenLoading();
 		goChatText.transform.parent = base.gameObject.transform;

@@ -82,6 +82,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
