@@ -57,6 +57,14 @@ public class GameInfo
 	public static EsObject[] arrNews;
 	public static EsObject[] arrPacks;
 
+	// reward exchange: cards, items and the reward history, as arrays from the server and as lists
+	public static EsObject[] arrListCardOut;
+	public static List<EsObject> listCardOut = new List<EsObject>();
+	public static EsObject[] arrListItemVatPham;
+	public static List<EsObject> listItemVatPham = new List<EsObject>();
+	public static EsObject[] arrListItemNhanThuong;
+	public static List<EsObject> listItemNhanThuong = new List<EsObject>();
+
 	/// <summary>
 	/// The amount with its unit, as Save.convertMoney gives it: "1234567" becomes "1,234,567 V".
 	/// </summary>

@@ -106,7 +106,7 @@ public class NhanThuongVC : MonoBehaviour
         Util.Log(id.ToString());
         Electrotank.Electroserver5.Api.EsObject obj = GameInfo.listCardOut[id];
         PelviRexLoadView.instance.showLoading();
-        goSocket.GetComponent<PelviRexSocket>().sendEsMess(TuSocketSend.JoinGame("LobbyPluginGold", GameInfo.name_plugin_select, GameInfo.roomID, GameInfo.zoneID, obj.getString("402")));
+        goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.JoinGame("LobbyPluginGold", GameInfo.name_plugin_select, GameInfo.roomID, GameInfo.zoneID, obj.getString("402")));
     }
     // Update is called once per frame
     void Update()

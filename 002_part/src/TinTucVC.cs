@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MiniJSON;
 using Electrotank.Electroserver5.Api;
 using UnityEngine;
-using AppLog;
 public class TinTucVC : MonoBehaviour {
 
     private bool isPush;

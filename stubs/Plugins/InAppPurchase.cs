@@ -79,6 +79,7 @@ public class IOSStoreKitVerificationResponse
 public class ISN_Result
 {
 	public bool IsSucceeded;
+	public IOSStoreKitError error = new IOSStoreKitError();
 }
 
 public class IOSInAppPurchaseManager : EventDispatcher
@@ -86,8 +87,9 @@ public class IOSInAppPurchaseManager : EventDispatcher
 	public static IOSInAppPurchaseManager instance { get { return SA_Singleton<IOSInAppPurchaseManager>.instance; } }
 	public event Action<IOSStoreKitResponse> OnTransactionComplete = delegate { };
 	public event Action<ISN_Result> OnStoreKitInitComplete = delegate { };
+	public List<string> products = new List<string>();
 
-	public void addProductId(string productId) { }
+	public void addProductId(string productId) { products.Add(productId); }
 
 	public void loadStore()
 	{

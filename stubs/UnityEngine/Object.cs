@@ -221,5 +221,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public void Play() { Debug.Log("(sound " + name + ")"); }
+		public void Stop() { }
 	}
 }
