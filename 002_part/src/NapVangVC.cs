@@ -675,13 +675,13 @@ public class NapVangVC : MonoBehaviour {
 		
 		
 		case 69:
-			PelviRexMess.instance.setText("Lỗi khi kích hoạt giftcode.");
+			msg = "Lỗi khi kích hoạt giftcode.";
 			break;
 		case 70:
-			PelviRexMess.instance.setText("Giftcode đã sử dụng hoặc không kích hoạt được.");
+			msg = "Giftcode đã sử dụng hoặc không kích hoạt được.";
 			break;
 		case 71:
-			PelviRexMess.instance.setText("Người chơi chỉ được dùng một giftcode cho sự kiện này.");
+			msg = "Người chơi chỉ được dùng một giftcode cho sự kiện này.";
 			break;
 		default:
 			msg = "Giao dịch không thành công, vui lòng thử lại.";

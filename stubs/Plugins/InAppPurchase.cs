@@ -40,6 +40,9 @@ public class AndroidInAppPurchaseManager
 	public static event Action<BillingResult> ActionProductPurchased = delegate { };
 	public static event Action<BillingResult> ActionBillingSetupFinished = delegate { };
 
+	/// <summary>Set only by a test's own call: the next purchase answers paid with this purchase.</summary>
+	public GooglePurchaseTemplate paidPurchaseForTest;
+
 	public void loadStore(string base64Key)
 	{
 		ActionBillingSetupFinished(new BillingResult { isSuccess = true, message = "billing stand-in" });
@@ -48,6 +51,13 @@ public class AndroidInAppPurchaseManager
 	/// <summary>Answers unpaid: response 1, the user did not pay.</summary>
 	public void purchase(string sku, string payload)
 	{
+		if (paidPurchaseForTest != null) {
+			GooglePurchaseTemplate paid = paidPurchaseForTest;
+			paidPurchaseForTest = null;
+			paid.SKU = sku;
+			ActionProductPurchased(new BillingResult { isSuccess = true, response = 0, purchase = paid });
+			return;
+		}
 		Debug.Log("billing stand-in: purchase of " + sku + " answered unpaid");
 		ActionProductPurchased(new BillingResult { isSuccess = false, response = 1, message = "unpaid", purchase = new GooglePurchaseTemplate { SKU = sku } });
 	}
