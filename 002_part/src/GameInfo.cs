@@ -58,7 +58,7 @@ public class GameInfo
 	public static EsObject[] arrPacks;
 
 	// reward exchange: cards, items and the reward history, as arrays from the server and as lists
-	public static EsObject[] arrListCardOut;
+	public static EsObject[] arrListCardOut = new EsObject[0];
 	public static List<EsObject> listCardOut = new List<EsObject>();
 	public static EsObject[] arrListItemVatPham;
 	public static List<EsObject> listItemVatPham = new List<EsObject>();
