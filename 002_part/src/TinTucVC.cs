@@ -251,7 +251,7 @@ public class TinTucVC : MonoBehaviour {
                     if(arrKinhNghiem != null && arrKinhNghiem.Length > 0) {
                         reloadGirdKinhNghiem(arrKinhNghiem, 5);
                     } else {
-                        PelviRexMess.instance.setText("Không có tin kinh nghiệm !");
+                        PelviRexMess.instance.setText("Không có tin Vip !");
                     }
                     break;
 
@@ -261,7 +261,7 @@ public class TinTucVC : MonoBehaviour {
                     if(arrLevel != null && arrLevel.Length > 0) {
                         reloadGirdKinhNghiem(arrLevel, 6);
                     } else {
-                        PelviRexMess.instance.setText("Không có tin Vip !");
+                        PelviRexMess.instance.setText("Không có tin kinh nghiệm !");
                     }
                     break;
 

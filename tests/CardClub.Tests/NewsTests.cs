@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+namespace CardClub.Tests
+{
+    [Collection ("client")]
+    public class NewsTests
+    {
+        readonly ClientFixture client;
+        readonly TinTucVC news;
+
+        public NewsTests (ClientFixture client)
+        {
+            this.client = client;
+            client.NewDevice ();
+            client.Lobby ().SendTinTuc ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TinTuc", 10));
+            news = GameObject.Find ("TinTuc").GetComponent<TinTucVC> ();
+            Assert.True (Runtime.RunUntil (() => news.gridTinTuc.transform.childCount == 2, 10));
+        }
+
+        [Fact]
+        public void TheNewsListOpensADetail ()
+        {
+            Transform row = news.gridTinTuc.transform.GetChild (0);
+            Assert.Equal ("Khai trương", row.GetChild (2).GetComponent<UILabel> ().text);
+            Assert.Equal ("14/12/2026", row.GetChild (1).GetComponent<UILabel> ().text);
+
+            Commands.Click (row.GetChild (0).gameObject);
+
+            Assert.True (news.panelNewDetail.activeSelf);
+            Assert.Equal ("Khai trương", news.panelNewDetail.transform.GetChild (2).GetComponent<UILabel> ().text);
+        }
+
+        [Fact]
+        public void TheVipTabIsParsedFromJson ()
+        {
+            news.clickVip ();
+
+            Assert.True (Runtime.RunUntil (() => news.gridTinTuc.transform.childCount == 2
+                && news.gridTinTuc.transform.GetChild (0).GetChild (1).GetComponent<UILabel> ().text == "Vip 1", 10));
+            Assert.Equal ("500", news.gridTinTuc.transform.GetChild (1).GetChild (2).GetComponent<UILabel> ().text);
+            Assert.Equal ("Hoàn 2%", news.gridTinTuc.transform.GetChild (1).GetChild (3).GetComponent<UILabel> ().text);
+        }
+
+        [Fact]
+        public void EmptyTabsSayWhatIsMissing ()
+        {
+            string[] texts = { "Không có sự kiện mới !", "Không có hướng dẫn !", "Không có tin Vip !", "Không có tin kinh nghiệm !" };
+            int[] types = { 2, 3, 5, 6 };
+            for (int i = 0; i < types.Length; i++)
+                Assert.Equal (texts [i], client.MessageAfter (() => client.Server.Command ("send NewsPlugin {\"cmd\": 505, \"27\": " + types [i] + ", \"72\": []}")));
+        }
+
+        [Fact]
+        public void ExpLevelOpensFromTheNews ()
+        {
+            Save.lastScene = "SelectZone";
+            Application.LoadLevel ("ExpLevel");
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "ExpLevel", 10));
+            GameObject.Find ("ExpLevel").GetComponent<ExpLevel> ().back ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
+        }
+    }
+}
