@@ -47,9 +47,12 @@ public static class NGUITools
 
 public class UIPlayTween : MonoBehaviour
 {
+	public GameObject tweenTarget;
+
+	/// <summary>Plays the tweens of tweenTarget (of this object when none is set).</summary>
 	public void Play(bool forward)
 	{
-		foreach (UITweener tween in gameObject.GetComponents<UITweener>())
+		foreach (UITweener tween in (tweenTarget != null ? tweenTarget : gameObject).GetComponents<UITweener>())
 			tween.PlayForward();
 	}
 }

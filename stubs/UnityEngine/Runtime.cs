@@ -39,7 +39,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines; "prefab Name: Component, ...".
-		/// A field= gives a number or text field its value, or an array or list field its element names (Name1|Name2).
+		/// A field= gives a number or text field its value, a GameObject field the object at @Path, or an array or
+		/// list field its element names (Name1|Name2).
 		/// </summary>
 		public static void Init(string scenesFile, params Assembly[] scriptAssemblies)
 		{
@@ -135,11 +136,23 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray()) {
 				foreach (var kv in spec.Elements) {
 					FieldInfo f = c.GetType().GetField(kv.Key);
-					if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
+					if (f != null && kv.Value[0].StartsWith("@"))
+						f.SetValue(c, ByPath(kv.Value[0].Substring(1)));
+					else if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
 						f.SetValue(c, Convert.ChangeType(kv.Value[0], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 				}
 				Placeholders(c, spec.Elements, 0);
 			}
+			return go;
+		}
+
+		/// <summary>An object of the scene being built, by its path from a root (active or not).</summary>
+		static GameObject ByPath(string path)
+		{
+			string[] parts = path.Split('/');
+			GameObject go = roots.First(r => r.name == parts[0] && !r.keep);
+			for (int i = 1; i < parts.Length; i++)
+				go = go.transform.Find(parts[i]).gameObject;
 			return go;
 		}
 
@@ -155,7 +168,7 @@ namespace UnityEngine
 		{
 			if (depth > 3 || !(c is MonoBehaviour))
 				return;
-			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t.Assembly != typeof(Runtime).Assembly; t = t.BaseType) {
+			for (Type t = c.GetType(); t.Assembly == assemblies[0]; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null)
 						continue;

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+namespace CardClub.Tests
+{
+    [Collection ("client")]
+    public class LuckyWheelTests
+    {
+        readonly ClientFixture client;
+        readonly VongQuayGiaiDenVC wheel;
+
+        public LuckyWheelTests (ClientFixture client)
+        {
+            this.client = client;
+            client.NewDevice ();
+            client.Lobby ();
+            Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/VQGD/bt"));
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "VongQuayGiaiDen", 10));
+            Runtime.RunSeconds (0.3f);
+            wheel = GameObject.Find ("VongQuayGiaiDen").GetComponent<VongQuayGiaiDenVC> ();
+        }
+
+        [Fact]
+        public void ABoughtTurnIsSpunForAPrize ()
+        {
+            Assert.Equal ("Bạn đã dùng hết lượt quay.", client.MessageAfter (wheel.clickQuay));
+            Assert.Equal ("Chúc mừng bạn có 1 lượt. Chúc may mắn!", client.MessageAfter (wheel.clickMua1));
+            Assert.Equal ("1", wheel._btLuotQuay.transform.GetChild (0).GetComponent<UILabel> ().text);
+
+            Assert.Equal ("Bạn nhận được 50K V", client.MessageAfter (wheel.clickQuay));
+            Assert.Equal ("1290000", User.money);
+            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":704"));
+        }
+
+        [Fact]
+        public void WheelErrorsShowTheirTexts ()
+        {
+            string[] texts = { "Bạn đã dùng hết lượt quay.", "Không đủ tiền để mua gói này.", "Yêu cầu update version mới được quay.",
+                "Số tiền còn lại phải lớn hơn 10 lần mức cược." };
+            int[] codes = { 77, 79, 83, 84 };
+            for (int i = 0; i < codes.Length; i++)
+                Assert.Equal (texts [i], client.MessageAfter (() => client.Server.Command ("send LuckyCyclePlugin {\"cmd\": 4, \"ec\": " + codes [i] + "}")));
+        }
+    }
+}
