@@ -15,6 +15,7 @@ namespace UnityEngine
 		class Spec
 		{
 			public string Path;
+			public bool Inactive;
 			public List<string> Components = new List<string>();
 			public Dictionary<string, string[]> Elements = new Dictionary<string, string[]>();
 		}
@@ -38,7 +39,8 @@ namespace UnityEngine
 		public static bool QuitRequested;
 
 		/// <summary>
-		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines; "prefab Name: Component, ...".
+		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines (a "-" before the path
+		/// leaves the object inactive); "prefab Name: Component, ...".
 		/// A field= gives a number or text field its value, a GameObject field the object at @Path, or an array or
 		/// list field its element names (Name1|Name2).
 		/// </summary>
@@ -61,6 +63,10 @@ namespace UnityEngine
 					line = line.Substring(7);
 				int colon = line.IndexOf(':');
 				Spec spec = new Spec { Path = (colon < 0 ? line : line.Substring(0, colon)).Trim() };
+				if (spec.Path.StartsWith("-")) {
+					spec.Inactive = true;
+					spec.Path = spec.Path.Substring(1);
+				}
 				foreach (string word in (colon < 0 ? "" : line.Substring(colon + 1)).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
 					if (word.Contains("="))
 						spec.Elements[word.Split('=')[0]] = word.Split('=')[1].Split('|');
@@ -143,6 +149,8 @@ namespace UnityEngine
 				}
 				Placeholders(c, spec.Elements, 0);
 			}
+			if (spec.Inactive)
+				go.activeSelf_ = false;
 			return go;
 		}
 

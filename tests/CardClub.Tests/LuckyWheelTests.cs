@@ -8,12 +8,16 @@ namespace CardClub.Tests
     public class LuckyWheelTests
     {
         readonly ClientFixture client;
-        readonly VongQuayGiaiDenVC wheel;
+        VongQuayGiaiDenVC wheel;
 
         public LuckyWheelTests (ClientFixture client)
         {
             this.client = client;
             client.NewDevice ();
+        }
+
+        void OpenFromTheLobby ()
+        {
             client.Lobby ();
             Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/VQGD/bt"));
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "VongQuayGiaiDen", 10));
@@ -24,6 +28,7 @@ namespace CardClub.Tests
         [Fact]
         public void ABoughtTurnIsSpunForAPrize ()
         {
+            OpenFromTheLobby ();
             Assert.Equal ("Bạn đã dùng hết lượt quay.", client.MessageAfter (wheel.clickQuay));
             Assert.Equal ("Chúc mừng bạn có 1 lượt. Chúc may mắn!", client.MessageAfter (wheel.clickMua1));
             Assert.Equal ("1", wheel._btLuotQuay.transform.GetChild (0).GetComponent<UILabel> ().text);
@@ -36,11 +41,26 @@ namespace CardClub.Tests
         [Fact]
         public void WheelErrorsShowTheirTexts ()
         {
+            OpenFromTheLobby ();
             string[] texts = { "Bạn đã dùng hết lượt quay.", "Không đủ tiền để mua gói này.", "Yêu cầu update version mới được quay.",
                 "Số tiền còn lại phải lớn hơn 10 lần mức cược." };
             int[] codes = { 77, 79, 83, 84 };
             for (int i = 0; i < codes.Length; i++)
                 Assert.Equal (texts [i], client.MessageAfter (() => client.Server.Command ("send LuckyCyclePlugin {\"cmd\": 4, \"ec\": " + codes [i] + "}")));
+        }
+
+        [Fact]
+        public void AtATableTheWheelOpensAsAPanel ()
+        {
+            client.SitAtTable ("DemLa", "TlmnDemLa");
+            TienLenVC table = GameObject.Find ("TlmnDemLa").GetComponent<TienLenVC> ();
+            Assert.False (table.pf_VongQuayGiaiDen.activeSelf);
+            int count = client.Server.Log.Count;
+
+            table.clickVQGD ();
+
+            Assert.True (Runtime.RunUntil (() => table.pf_VongQuayGiaiDen.activeSelf, 10));
+            Assert.True (Runtime.RunUntil (() => client.Server.Log.FindIndex (count, l => l.Contains ("\"cmd\":703")) >= 0, 10));
         }
     }
 }
