@@ -27,10 +27,4 @@ public class EventDelegate
 		list.Add(d);
 		return d;
 	}
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		list.Clear();
-		Add(list, callback);
-	}
 }

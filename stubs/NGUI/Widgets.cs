@@ -67,7 +67,7 @@ public class UIButton : MonoBehaviour
 	public bool isEnabled = true;
 	public Color defaultColor = Color.white;
 	public Color hover = Color.white;
-	public Color pressed = Color.gray;
+	public Color pressed = Color.white;
 }
 
 public class UIAtlas : MonoBehaviour

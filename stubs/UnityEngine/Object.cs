@@ -23,7 +23,7 @@ namespace UnityEngine
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
 		public static void Destroy(Object obj) { Runtime.Destroy(obj); }
-		public static void Destroy(Object obj, float delay) { Runtime.Destroy(obj); }
+		public static void Destroy(Object obj, float delay) { Runtime.Destroy(obj, delay); }
 		public static void DontDestroyOnLoad(Object obj) { Runtime.KeepOnLoad(obj); }
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -42,8 +42,6 @@ namespace UnityEngine
 		internal bool activeSelf_ = true;
 		internal bool prefab;
 		internal bool keep;
-		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -65,7 +63,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelf_; } }
 		public bool activeInHierarchy { get { return activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeSelf_; } set { SetActive(value); } }
 
 		public void SetActive(bool value) { Runtime.SetActive(this, value); }
 
@@ -81,19 +78,7 @@ namespace UnityEngine
 			return found;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			List<T> found = new List<T>();
-			if (includeInactive || activeInHierarchy)
-				found.AddRange(components.OfType<T>());
-			foreach (Transform child in transform)
-				found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
-			return found.ToArray();
-		}
 
 		public void SendMessage(string method) { Runtime.SendMessage(this, method, null); }
 		public void SendMessage(string method, object value) { Runtime.SendMessage(this, method, value); }
@@ -108,12 +93,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 	}
@@ -122,7 +103,6 @@ namespace UnityEngine
 	{
 		internal bool enabled_ = true;
 		public bool enabled { get { return enabled_; } set { Runtime.SetEnabled(this, value); } }
-		public bool isActiveAndEnabled { get { return enabled_ && go.activeInHierarchy; } }
 	}
 
 	public class Camera : Behaviour
@@ -134,16 +114,6 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string method) { return Runtime.StartCoroutine(this, (IEnumerator)Runtime.Call(this, method, null)); }
-		public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, routine); }
-		public void StopCoroutine(string method) { Runtime.StopCoroutines(this, method); }
-		public void StopAllCoroutines() { Runtime.StopCoroutines(this, null); }
-		public void Invoke(string method, float time) { StartCoroutine(Runtime.Later(this, method, time, -1)); }
-		public void InvokeRepeating(string method, float time, float repeatRate) { StartCoroutine(Runtime.Later(this, method, time, repeatRate)); }
-		public void CancelInvoke() { Runtime.StopCoroutines(this, "Invoke"); }
-		public void CancelInvoke(string method) { Runtime.StopCoroutines(this, "Invoke:" + method); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -165,10 +135,7 @@ namespace UnityEngine
 			get { return parent_ == null ? localPosition : parent_.position + localPosition; }
 			set { localPosition = parent_ == null ? value : value - parent_.position; }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return localScale; } }
 
 		/// <summary>A child that is missing is made blank, as the placeholders of the stand-in promise.</summary>
 		public Transform GetChild(int index)
@@ -188,14 +155,7 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
-
-		public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
 		public void SetAsLastSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Insert(0, this); } }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-		public bool IsChildOf(Transform other) { return this == other || (parent_ != null && parent_.IsChildOf(other)); }
-		public void Translate(Vector3 v) { localPosition += v; }
 		public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 

@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly List<GameObject> roots = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> toDestroy = new List<Object>();
+		static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, List<Spec>> scenes = new Dictionary<string, List<Spec>>();
 		static readonly Dictionary<string, Spec> prefabSpecs = new Dictionary<string, Spec>();
@@ -88,6 +89,7 @@ namespace UnityEngine
 			roots.Clear();
 			coroutines.Clear();
 			toDestroy.Clear();
+			destroyLater.Clear();
 			pendingScene = null;
 			pendingOperation = null;
 			QuitRequested = false;
@@ -341,6 +343,11 @@ namespace UnityEngine
 			return obj is GameObject ? (GameObject)obj : ((Component)obj).go;
 		}
 
+		internal static void Destroy(Object obj, float delay)
+		{
+			destroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+		}
+
 		internal static void Destroy(Object obj)
 		{
 			if ((object)obj != null && !toDestroy.Contains(obj))
@@ -416,7 +423,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(source.name, false);
 			go.components.Clear();
 			go.activeSelf_ = source.activeSelf_;
-			go.tag = source.tag;
 			map[source] = go;
 			foreach (Component c in source.components) {
 				Component copy = (Component)c.ShallowCopy();
@@ -557,29 +563,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static IEnumerator Later(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			yield return new WaitForSeconds(time);
-			do {
-				Call(owner, method, null);
-				if (repeat >= 0)
-					yield return new WaitForSeconds(repeat);
-			} while (repeat >= 0);
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, object which)
-		{
-			foreach (Coroutine co in coroutines.Where(co => co.owner == owner).ToArray()) {
-				IEnumerator bottom = co.stack.Last();
-				string name = bottom.GetType().Name;
-				bool match = which == null || which == (object)co || which == (object)bottom
-					|| (which is string && (name.Contains("<" + which + ">") || ((string)which == "Invoke" && name.Contains("<Later>"))));
-				if (match)
-					co.done = true;
-			}
-			coroutines.RemoveAll(co => co.done);
-		}
-
 		// phase: 0 update, 1 fixed update, 2 end of frame
 		static void Step(Coroutine co, int phase)
 		{
@@ -666,7 +649,6 @@ namespace UnityEngine
 			}
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && b.awoken && !b.destroyed) {
 					b.started = true;
@@ -687,6 +669,10 @@ namespace UnityEngine
 				if (b.started && !b.destroyed && b.go.components.Any(c => c is Camera))
 					Call(b, "OnPostRender", null);
 			RunCoroutines(2);
+			foreach (var due in destroyLater.Where(d => d.Value <= Time.time).ToArray()) {
+				destroyLater.Remove(due);
+				Destroy(due.Key);
+			}
 			while (toDestroy.Count > 0) {
 				Object o = toDestroy[0];
 				toDestroy.RemoveAt(0);

@@ -17,7 +17,6 @@ namespace UnityEngine
 		/// <summary>The game is an Android game.</summary>
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string loadedLevelName { get { return Runtime.LoadedScene; } }
-		public static int loadedLevel { get { return Runtime.Scenes.IndexOf(Runtime.LoadedScene); } }
 		public static bool isLoadingLevel { get { return Runtime.IsLoading; } }
 		public static void LoadLevel(string name) { Runtime.RequestScene(name, null); }
 		public static void LoadLevel(int index) { Runtime.RequestScene(Runtime.Scenes[index], null); }
@@ -70,7 +69,6 @@ namespace UnityEngine
 		{
 			return HasKey(key) && Values[key].ValueKind == JsonValueKind.Number ? Values[key].GetInt32() : def;
 		}
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Runtime.DataFolder);
@@ -106,7 +104,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void ReadPixels(Rect source, int x, int y) { }
 		public void Apply() { }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 	}
 
 	/// <summary>A real HTTP GET through HttpClient, which honours the http_proxy setting.</summary>
@@ -119,13 +116,10 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			request = client.GetAsync(url);
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return request.IsCompleted; } }
-		public float progress { get { return isDone ? 1 : 0; } }
 
 		void Finish()
 		{
@@ -143,7 +137,6 @@ namespace UnityEngine
 		}
 
 		public string error { get { Finish(); return failure; } }
-		public byte[] bytes { get { Finish(); return body; } }
 		public string text { get { Finish(); return System.Text.Encoding.UTF8.GetString(body); } }
 		public Texture2D texture { get { Finish(); return new Texture2D(1, 1); } }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -52,18 +51,9 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color green { get { return new Color(0, 1, 0); } }
 		public static Color blue { get { return new Color(0, 0, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-		public static Color Lerp(Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
@@ -100,9 +90,6 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static float timeScale = 1;
-		public static int frameCount;
-		public static float realtimeSinceStartup { get { return (float)(DateTime.UtcNow - start).TotalSeconds; } }
-		static readonly DateTime start = DateTime.UtcNow;
 	}
 
 	public static class Screen
@@ -117,7 +104,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
 	}
 
 	public static class SystemInfo
@@ -135,8 +121,6 @@ namespace UnityEngine
 				return System.IO.File.ReadAllText(file).Trim();
 			}
 		}
-		public static string deviceModel { get { return "Stand-in device"; } }
-		public static string operatingSystem { get { return "Android OS (stand-in)"; } }
 	}
 
 	public static class Handheld
@@ -147,8 +131,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
 	}
 
@@ -171,6 +153,5 @@ namespace UnityEngine
 	{
 		public bool allowSceneActivation = true;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : allowSceneActivation ? 0.5f : 0.9f; } }
 	}
 }
