@@ -14,7 +14,7 @@ namespace Electrotank.Electroserver5.Api
 
 	public enum ErrorType
 	{
-		UserLogOutRequested, UserAlreadyInRoom, ServerError
+		ServerError, UserLogOutRequested, UserAlreadyInRoom
 	}
 
 	public abstract class EsMessage
