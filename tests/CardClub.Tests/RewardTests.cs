@@ -36,6 +36,15 @@ namespace CardClub.Tests
         }
 
         [Fact]
+        public void TheItemTabShowsItsOffers ()
+        {
+            rewards.SendListItem ();
+
+            Assert.True (Runtime.RunUntil (() => rewards.gridVatPham.transform.childCount == 1, 10));
+            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":502,\"27\":2"));
+        }
+
+        [Fact]
         public void ExchangeChecksAndErrors ()
         {
             Commands.Click (rewards.gridTuyen.transform.GetChild (1).GetChild (0).gameObject);
