@@ -680,11 +680,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs frames of 1/30 s in real time for that many seconds.</summary>
+		/// <summary>Runs frames of 1/30 s, about 30 a second, until that much frame time has passed.</summary>
 		public static void RunSeconds(float seconds)
 		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (DateTime.UtcNow < end && !QuitRequested) {
+			for (int i = 0; i < seconds * 30 && !QuitRequested; i++) {
 				Frame(1f / 30);
 				System.Threading.Thread.Sleep(33);
 			}
