@@ -57,14 +57,21 @@ namespace CardClub.Tests
             return GameObject.Find ("Login").GetComponent<LoginVC> ();
         }
 
-        /// <summary>Logs in with an account as a user does, up to the lobby.</summary>
-        public void LogIn (string account, string password)
+        /// <summary>At Login, types the account and password and presses the login button, as a user does.</summary>
+        public LoginVC SubmitLogin (string account, string password)
         {
             LoginVC login = OpenLogin ();
             login.clickLoginBg ();
             login.tfTk.value = account;
             login.tfMk.value = password;
             login.clickDangNhap ();
+            return login;
+        }
+
+        /// <summary>Logs in with an account as a user does, up to the lobby.</summary>
+        public void LogIn (string account, string password)
+        {
+            SubmitLogin (account, password);
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
         }
 

@@ -76,11 +76,7 @@ namespace CardClub.Tests
         [Fact]
         public void ARejoinAtLoginOpensTheGame ()
         {
-            LoginVC login = client.OpenLogin ();
-            login.clickLoginBg ();
-            login.tfTk.value = "comeback";
-            login.tfMk.value = "abc123";
-            login.clickDangNhap ();
+            client.SubmitLogin ("comeback", "abc123");
 
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TlmnDemLa", 10));
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("TlmnDemLa/mePhom").transform.childCount == 2, 10));

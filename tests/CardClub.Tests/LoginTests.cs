@@ -63,10 +63,7 @@ namespace CardClub.Tests
         [Fact]
         public void EmptyFieldsAreRefused ()
         {
-            LoginVC login = client.OpenLogin ();
-            login.clickLoginBg ();
-            login.tfTk.value = "nam123";
-            login.clickDangNhap ();
+            client.SubmitLogin ("nam123", "");
 
             Assert.Equal ("Cần cập nhập đầy đủ thông tin.", client.Message ());
         }
@@ -77,11 +74,7 @@ namespace CardClub.Tests
         [InlineData ("locked", "Tài khoản đã bị khóa.")]
         public void LoginErrorsShowTheirMessage (string account, string message)
         {
-            LoginVC login = client.OpenLogin ();
-            login.clickLoginBg ();
-            login.tfTk.value = account;
-            login.tfMk.value = "abc123";
-            login.clickDangNhap ();
+            client.SubmitLogin (account, "abc123");
 
             Assert.Equal (message, client.Message ());
             Assert.Equal ("Login", Application.loadedLevelName);
@@ -90,11 +83,7 @@ namespace CardClub.Tests
         [Fact]
         public void OldClientIsSentToTheUpdate ()
         {
-            LoginVC login = client.OpenLogin ();
-            login.clickLoginBg ();
-            login.tfTk.value = "oldclient";
-            login.tfMk.value = "abc123";
-            login.clickDangNhap ();
+            LoginVC login = client.SubmitLogin ("oldclient", "abc123");
 
             Assert.True (Runtime.RunUntil (() => login.goUpdate.activeSelf, 10));
         }
