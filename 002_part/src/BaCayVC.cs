@@ -448,15 +448,13 @@ public class BaCayVC : MonoBehaviour {
 			diem = " Át cụ";
 		}
 
-		// This check runs before the triple check. Ranks 7, 7 and 7 sum to 21, which reduces to 1,
-		// so the result is " Tịt lòi" and not " Sáp 7".
-		if(diemso == 1 && diem.Equals(string.Empty)) {
-			diem = " Tịt lòi";
+		if(quanbai1 == quanbai2 && quanbai1 == quanbai3) {
+			diem = " Sáp " + quanbai1;
 			return diem ;
 		}
 
-		if(quanbai1 == quanbai2 && quanbai1 == quanbai3) {
-			diem = " Sáp " + quanbai1;
+		if(diemso == 1 && diem.Equals(string.Empty)) {
+			diem = " Tịt lòi";
 			return diem ;
 		}
 		if(diem.Equals(string.Empty)) {

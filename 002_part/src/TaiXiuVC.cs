@@ -1522,8 +1522,8 @@ public class TaiXiuVC : MonoBehaviour
 					gheNgoiCuoc.GetComponent<playView>().player = player;
 				}
 			}
-			// Chooses the chip sprite from the bet value "b". This writes the shared typeMoney
-			// field but does not move the chip highlight.
+			// Chooses the chip sprite from the bet value "b", leaving the user's own chip as it is.
+			int typeMoney = this.typeMoney;
 			if (integer2 == GameInfo.rangeBetting[0])
 			{
 				typeMoney = 0;
@@ -1557,6 +1557,7 @@ public class TaiXiuVC : MonoBehaviour
 	private void onHuyCuocThanhCong(PluginMessageEvent ev)
 	{
 		isDatLai = false;
+		isDatCuoc = false;
 		goTalkAlert.GetComponent<TapTalk>().setText("Bạn đã hủy cược");
 		User.money = ev.Parameters.getString("6", string.Empty);
 		goGheMe.GetComponent<playView>().money.text = convertMoney(User.money);
@@ -1568,6 +1569,7 @@ public class TaiXiuVC : MonoBehaviour
 			{
 				layLaiTienDaDat(listCua[j], betMe[j], betAll[j]);
 			}
+			betMe[j] = 0L;
 		}
 	}
 
@@ -2629,10 +2631,8 @@ public class TaiXiuVC : MonoBehaviour
 	public void clickBanCuaChan()
 	{
 		Util.Log("CLICK BAN CUA " + even);
-		resetSlider();
-		// resetSlider has already run with the previous maxMoneyBet, so its marks come from that
-		// value.
 		maxMoneyBet = even;
+		resetSlider();
 		transfer[0] = 1;
 		ten_Cua = "Bán cửa chẵn";
 		goBanCua.SetActive(true);
@@ -2642,9 +2642,9 @@ public class TaiXiuVC : MonoBehaviour
 	public void clickBanCuaLe()
 	{
 		Util.Log("CLICK BAN CUA " + even);
-		resetSlider();
 		transfer[0] = 2;
 		maxMoneyBet = odd;
+		resetSlider();
 		ten_Cua = "Bán cửa lẻ";
 		goBanCua.SetActive(true);
 		lbTongcuoc.text = convertMoney(maxMoneyBet);

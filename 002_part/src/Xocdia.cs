@@ -1306,6 +1306,7 @@ public class Xocdia : MonoBehaviour {
 			layLaiTienDaDat (goPhu1, fourWhiteMe, fourWhite);
 						Util.Log("LAY TIN CUA Phu 1 "+fourWhite);
 		}
+		evenMe = oddMe = threeBlackMe = threeWhiteMe = fourBlackMe = fourWhiteMe = 0;
 		listXengMe.Clear ();
   	}
 
@@ -2995,11 +2996,9 @@ public class Xocdia : MonoBehaviour {
 		Util.Log ("CLICK BAN CUA");
 
 
-		resetSlider ();
-
-
 		// The most the banker can sell is the table total on that side.
 		maxMoneyBet = even;
+		resetSlider ();
         transfer[0] = 1;
 		ten_Cua = "Bán cửa chẵn";
 		goBanCua.SetActive (true);
@@ -3010,10 +3009,9 @@ public class Xocdia : MonoBehaviour {
 		Util.Log ("CLICK BAN CUA");
 
 
-		resetSlider ();
-
         transfer[0] = 2;
 		maxMoneyBet = odd;
+		resetSlider ();
 
 		ten_Cua = "Bán cửa lẻ";
 		goBanCua.SetActive (true);

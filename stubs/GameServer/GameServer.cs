@@ -23,6 +23,7 @@ namespace GameServerStandIn
 			public TcpClient Tcp;
 			public string UserName = "";
 			public HashSet<string> Rooms = new HashSet<string>();
+			public int[] NamedRoom = { 0, 0 };
 		}
 
 		readonly TcpListener http;
@@ -138,7 +139,7 @@ namespace GameServerStandIn
 				Send(client, new ServerKickUserEvent { Error = ErrorType.UserLogOutRequested });
 			else if (request is JoinRoomRequest) {
 				JoinRoomRequest join = (JoinRoomRequest)request;
-				Join(client, join.RoomName == null ? new[] { join.ZoneId, join.RoomId } : Named(join.ZoneName + "/" + join.RoomName));
+				Join(client, join.RoomName == null ? new[] { join.ZoneId, join.RoomId } : client.NamedRoom = Named(join.ZoneName + "/" + join.RoomName));
 			} else if (request is QuickJoinGameRequest || request is JoinGameRequest || request is CreateRoomRequest)
 				Join(client, new[] { nextId++, nextId++ });
 			else if (request is LeaveRoomRequest) {
@@ -173,7 +174,8 @@ namespace GameServerStandIn
 		/// <summary>
 		/// The first rule of the replies file that matches: {"when": {"type": ..., key: value or "*"}, "send": [event, ...]}.
 		/// A key matches a field of the request at any depth (its parameters, a user variable's name);
-		/// "${key}" in an event is filled from the request, "${me}" with the login name of the client.
+		/// "${key}" in an event is filled from the request, "${me}" with the login name of the client,
+		/// "${namedZone}" and "${namedRoom}" with the ids of the room it last joined by name (a game's room).
 		/// </summary>
 		void Reply(Client client, JsonObject request)
 		{
@@ -181,6 +183,8 @@ namespace GameServerStandIn
 			Flatten(request, fields);
 			if (!fields.ContainsKey("me"))
 				fields["me"] = client.UserName;
+			fields["namedZone"] = client.NamedRoom[0];
+			fields["namedRoom"] = client.NamedRoom[1];
 			foreach (JsonNode rule in rules) {
 				bool match = rule["when"].AsObject().All(kv => fields.ContainsKey(kv.Key)
 					&& (Text(kv.Value) == "*" || Text(fields[kv.Key]) == Text(kv.Value)));

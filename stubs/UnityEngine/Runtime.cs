@@ -42,8 +42,8 @@ namespace UnityEngine
 		/// <summary>
 		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines (a "-" before the path
 		/// leaves the object inactive); "prefab Name: Component, ...".
-		/// A field= gives a number or text field its value, a GameObject field the object at @Path, or an array or
-		/// list field its element names (Name1|Name2).
+		/// A field= gives a number or text field its value, a GameObject or Component field the object at @Path, an
+		/// array or list field its element names (Name1|Name2), or an event list the method it calls (Type.method).
 		/// </summary>
 		public static void Init(string scenesFile, params Assembly[] scriptAssemblies)
 		{
@@ -145,15 +145,29 @@ namespace UnityEngine
 				foreach (var kv in spec.Elements) {
 					FieldInfo f = c.GetType().GetField(kv.Key);
 					if (f != null && kv.Value[0].StartsWith("@"))
-						f.SetValue(c, ByPath(kv.Value[0].Substring(1)));
+						f.SetValue(c, f.FieldType == typeof(GameObject) ? ByPath(kv.Value[0].Substring(1)) : (object)ByPath(kv.Value[0].Substring(1)).GetComponent(f.FieldType));
 					else if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
 						f.SetValue(c, Convert.ChangeType(kv.Value[0], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+					else if (f != null && f.GetValue(c) is IList && kv.Value[0].Contains("."))
+						((IList)f.GetValue(c)).Add(Callback(f.FieldType.GetGenericArguments()[0], go, kv.Value[0]));
 				}
 				Placeholders(c, spec.Elements, 0);
 			}
 			if (spec.Inactive)
 				go.activeSelf_ = false;
 			return go;
+		}
+
+		/// <summary>An event bound in the inspector (an onClick, an onChange): Type.method of that script on the object or its nearest parent.</summary>
+		static object Callback(Type eventType, GameObject go, string target)
+		{
+			Type type = FindType(target.Split('.')[0]);
+			Transform t = go.transform;
+			while (!t.go.components.Any(type.IsInstanceOfType))
+				t = t.parent_;
+			ConstructorInfo ctor = eventType.GetConstructors()[0];
+			Delegate callback = Delegate.CreateDelegate(ctor.GetParameters()[0].ParameterType, t.go.components.First(type.IsInstanceOfType), target.Split('.')[1]);
+			return ctor.Invoke(new object[] { callback });
 		}
 
 		/// <summary>An object of the scene being built, by its path from a root (active or not).</summary>
@@ -204,7 +218,7 @@ namespace UnityEngine
 
 		static object Fill(Component owner, string name, Type type, int depth)
 		{
-			GameObject child = Blank(name, owner.transform);
+			GameObject child = owner.transform.Find(name).gameObject;
 			if (type == typeof(GameObject))
 				return child;
 			Component made = child.GetComponent(type);

@@ -48,7 +48,7 @@ namespace CardClub.Tests
         public void ABaCayRoundIsDealtRevealedAndScored ()
         {
             Enter ("ThreeCards", 901, "BaCay");
-            Assert.Equal ("lan", GameObject.Find ("BaCay/Ghe2/username").GetComponent<UILabel> ().text);
+            Assert.Equal ("lan", GameObject.Find ("BaCay/Ghe2/forView/username").GetComponent<UILabel> ().text);
             client.Push ("{\"cmd\": 20, \"20\": [0, 5, 10], \"tS\": 15000}");
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("BaCay/mePhom").transform.childCount == 3, 10));
             Assert.Equal ("1b", Sprite ("BaCay", 0));
@@ -66,14 +66,14 @@ namespace CardClub.Tests
         public void BaCayPointsAndSpecialThrees ()
         {
             Enter ("ThreeCards", 901, "BaCay");
-            client.Push ("{\"cmd\": 900, \"ps\": [{\"5\": \"nam123\", \"mX\": \"0\", \"20\": [32, 33, 34], \"u\": \"nam123\", \"6\": \"1\", \"11\": true},"
+            client.Push ("{\"cmd\": 900, \"ps\": [{\"5\": \"nam123\", \"mX\": \"0\", \"20\": [4, 32, 36], \"u\": \"nam123\", \"6\": \"1\", \"11\": true},"
                 + " {\"5\": \"lan\", \"mX\": \"0\", \"20\": [34, 1, 12], \"u\": \"lan\", \"6\": \"1\", \"11\": false},"
                 + " {\"5\": \"hoa\", \"mX\": \"0\", \"20\": [24, 25, 26], \"u\": \"hoa\", \"6\": \"1\", \"11\": false},"
                 + " {\"5\": \"binh\", \"mX\": \"0\", \"20\": [2, 33, 12], \"u\": \"binh\", \"6\": \"1\", \"11\": false}]}");
 
-            Assert.Equal (" Sáp 9", Rank ("BaCay", 1));
+            Assert.Equal (" Tịt lòi", Rank ("BaCay", 1));
             Assert.Equal ("4 Cửu sừng", Rank ("BaCay", 2));
-            Assert.Equal (" Tịt lòi", Rank ("BaCay", 3));
+            Assert.Equal (" Sáp 7", Rank ("BaCay", 3));
             Assert.Equal ("4 Át cụ", Rank ("BaCay", 4));
         }
 
@@ -81,7 +81,7 @@ namespace CardClub.Tests
         public void ALiengRoundIsDealtRevealedAndScored ()
         {
             Enter ("Lieng", 951, "Lieng");
-            Assert.Equal ("hoa", GameObject.Find ("Lieng/Ghe3/username").GetComponent<UILabel> ().text);
+            Assert.Equal ("hoa", GameObject.Find ("Lieng/Ghe3/forView/username").GetComponent<UILabel> ().text);
             client.Push ("{\"cmd\": 955, \"20\": [16, 21, 30], \"tS\": 15000}");
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("Lieng/mePhom").transform.childCount == 3, 10));
             GameObject.Find ("Lieng").GetComponent<LiengVC> ().latBai ();
@@ -91,6 +91,12 @@ namespace CardClub.Tests
                 + " {\"5\": \"lan\", \"mX\": \"-5000\", \"rH\": 0, \"20\": [3, 7, 11], \"u\": \"lan\", \"6\": \"85000\", \"11\": false}]}");
             Assert.Equal ("9 Điểm", Rank ("Lieng", 1));
             Assert.Equal ("6 Át cụ", Rank ("Lieng", 2));
+
+            GameObject.Find ("Lieng").GetComponent<LiengVC> ().quytGame ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
+            Runtime.RunSeconds (0.2f);
+            GameObject.Find ("SelectRoom").GetComponent<SelectRoomVC> ().outPhong ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
         }
 
         [Fact]

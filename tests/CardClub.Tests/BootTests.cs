@@ -21,6 +21,7 @@ namespace CardClub.Tests
             Runtime.LoadScene ("Loadding");
 
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 20));
+            Assert.Null (GameObject.Find ("Login/goThongBao"));
             Assert.Equal ("127.0.0.1", User.ip);
             Assert.Equal (client.Server.EsPort, User.port);
             Assert.Equal ("0911222333", User.numberSupport);

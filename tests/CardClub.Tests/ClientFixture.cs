@@ -110,6 +110,12 @@ namespace CardClub.Tests
             Runtime.RunSeconds (0.3f);
         }
 
+        /// <summary>Whether the server gets a request with this text (from the request at that index on) within 10 s.</summary>
+        public bool Sent (string text, int from = 0)
+        {
+            return Runtime.RunUntil (() => Server.Log.FindIndex (from, l => l.Contains (text)) >= 0, 10);
+        }
+
         /// <summary>Pushes a NodePlugin message from the server's console and lets it arrive.</summary>
         public void Push (string json)
         {

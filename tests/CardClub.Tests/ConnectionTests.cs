@@ -51,9 +51,6 @@ namespace CardClub.Tests
             client.Server.Command ("event UserEvictedFromRoomEvent {\"UserName\": \"nam123\", \"Reason\": \"100\"}");
             Runtime.RunSeconds (0.3f);
             GameObject.Find ("TlmnDemLa").GetComponent<TienLenVC> ().quytGame ();
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
-            Runtime.RunSeconds (0.2f);
-            UnityPlayer.Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/DemLa/bt"));
 
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
             Assert.Equal ("Bạn bị chủ phòng kick. ", client.Message ());

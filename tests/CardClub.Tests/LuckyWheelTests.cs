@@ -36,6 +36,9 @@ namespace CardClub.Tests
             Assert.Equal ("Bạn nhận được 50K V", client.MessageAfter (wheel.clickQuay));
             Assert.Equal ("1290000", User.money);
             Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":704"));
+
+            client.MessageAfter (() => client.Server.Command ("send LuckyCyclePlugin {\"cmd\": 704, \"turns\": \"0\", \"27\": 2, \"n\": \"Xe máy\", \"code\": 5}"));
+            Assert.StartsWith ("Xin chúc mừng bạn đã quay thưởng trúng \nXe máy\n", wheel.contentVpdb.text);
         }
 
         [Fact]

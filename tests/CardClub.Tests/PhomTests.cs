@@ -29,31 +29,26 @@ namespace CardClub.Tests
             Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 9, 10));
         }
 
-        bool Sent (string text)
-        {
-            return Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains (text)), 10);
-        }
-
         [Fact]
         public void ARoundIsDrawnDiscardedLaidAndScored ()
         {
             Deal ();
             client.Push ("{\"cmd\": 24, \"5\": \"nam123\"}");
             table.bocBai ();
-            Assert.True (Sent ("\"28\":3"));
+            Assert.True (client.Sent ("\"28\":3"));
             client.Push ("{\"cmd\": 19, \"5\": \"nam123\", \"19\": 30, \"46\": [{\"47\": [8, 9, 10]}]}");
             Assert.Equal (10, Cards ("mePhom"));
 
             Commands.Click (GameObject.Find ("Phom/mePhom/30"));
             table.danhBai ();
-            Assert.True (Sent ("\"28\":4,\"19\":30"));
+            Assert.True (client.Sent ("\"28\":4,\"19\":30"));
             client.Push ("{\"cmd\": 23, \"5\": \"nam123\", \"19\": 30}");
             Assert.Equal (1, Cards ("Ghe1/goPhomDrop"));
             Assert.Equal (9, Cards ("mePhom"));
 
             table.mePhom.GetComponent<TUPhom> ().pushPhom (new[] { 8, 9, 10 });
             table.haBai ();
-            Assert.True (Sent ("\"52\":[8,9,10]"));
+            Assert.True (client.Sent ("\"52\":[8,9,10]"));
             client.Push ("{\"cmd\": 62, \"5\": \"nam123\", \"46\": [{\"47\": [8, 9, 10]}], \"48\": []}");
             Assert.Equal (3, Cards ("Ghe1/goPhomCatch"));
 
@@ -81,7 +76,7 @@ namespace CardClub.Tests
             Assert.Equal (1, Cards ("Ghe2/goPhomDrop"));
 
             table.AnBai ();
-            Assert.True (Sent ("\"28\":5"));
+            Assert.True (client.Sent ("\"28\":5"));
             client.Push ("{\"cmd\": 63, \"5\": \"nam123\", \"50\": \"lan\", \"19\": 22, \"46\": [{\"47\": [21, 22, 23]}]}");
 
             Assert.Equal (0, Cards ("Ghe2/goPhomDrop"));

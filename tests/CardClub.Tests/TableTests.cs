@@ -19,7 +19,7 @@ namespace CardClub.Tests
         public void AnEmptySeatInvitesTheTickedPlayers ()
         {
             client.SitAtTable ("DemLa", "TlmnDemLa");
-            GameObject.Find ("TlmnDemLa/Ghe2").GetComponent<playView> ().clickUserInfo ();
+            Commands.Click (GameObject.Find ("TlmnDemLa/Ghe3"));
             client.Push ("{\"cmd\": 511, \"93\": [{\"5\": \"lan\", \"u\": \"lan\"}, {\"5\": \"hoa\", \"u\": \"hoa\"}]}");
 
             DanhSachMoiChoi invite = DanhSachMoiChoi.instance;
@@ -62,12 +62,15 @@ namespace CardClub.Tests
             Assert.True (GameObject.Find ("TlmnDemLa/Ghe1/imgOwner") != null);
             Assert.Null (GameObject.Find ("TlmnDemLa/Ghe2/imgOwner"));
 
-            seat.clickUserInfo ();
+            Commands.Click (seat.gameObject);
 
             UserInfoVC profile = seat.popupUserInfo.GetComponent<UserInfoVC> ();
             Assert.True (seat.popupUserInfo.activeSelf);
             Assert.Equal ("lan", profile.lblName.text);
             Assert.Equal ("95,000 V", profile.lblMoney.text);
+
+            client.Push ("{\"cmd\": 14, \"5\": \"lan\"}");
+            Assert.Null (GameObject.Find ("TlmnDemLa/Ghe2/forView/username"));
         }
 
         [Fact]
@@ -80,7 +83,7 @@ namespace CardClub.Tests
             Runtime.LoadScene ("Pocker");
             Runtime.Frame (0.03f);
 
-            GameObject.Find ("Pocker/Ghe3").GetComponent<playView> ().clickUserInfo ();
+            Commands.Click (GameObject.Find ("Pocker/Ghe3"));
 
             Assert.True (Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains ("\"ZoneId\":30,\"RoomId\":15") && l.Contains ("\"28\":5,\"sI\":2")), 10));
         }
@@ -99,8 +102,9 @@ namespace CardClub.Tests
             Assert.True (Runtime.RunUntil (() => bubble.gameObject.activeSelf && bubble.lblChat.text == "xin chào", 10));
 
             table.clickChat ();
-            Commands.Click (GameObject.Find ("TlmnDemLa/goChat/Nhanh lên nào"));
+            Commands.Click (GameObject.Find ("TlmnDemLa/pf_panel_chat/Nhanh lên nào"));
             Assert.True (Runtime.RunUntil (() => bubble.lblChat.text == "Nhanh lên nào", 10));
+            Assert.False (table.goChat.activeSelf);
         }
     }
 }

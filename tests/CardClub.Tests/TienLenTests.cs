@@ -24,7 +24,7 @@ namespace CardClub.Tests
         [Fact]
         public void ARoundIsDealtPlayedAndScored ()
         {
-            Assert.Equal ("nam123", GameObject.Find ("TlmnDemLa/Ghe1/username").GetComponent<UILabel> ().text);
+            Assert.Equal ("nam123", GameObject.Find ("TlmnDemLa/Ghe1/forView/username").GetComponent<UILabel> ().text);
             client.Push ("{\"cmd\": 20, \"20\": [12, 5, 40, 33, 0, 17, 22, 9, 50, 28, 44, 3, 14]}");
             Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 13, 10));
             client.Push ("{\"cmd\": 26, \"5\": \"nam123\"}");
@@ -77,7 +77,7 @@ namespace CardClub.Tests
                 + " {\"nCs\": 9, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"90000\", \"9\": 1, \"cB\": \"\", \"11\": false}], \"cDC\": [8, 9]}");
 
             Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 3, 10));
-            Assert.Equal ("lan", GameObject.Find ("TlmnDemLa/Ghe2/username").GetComponent<UILabel> ().text);
+            Assert.Equal ("lan", GameObject.Find ("TlmnDemLa/Ghe2/forView/username").GetComponent<UILabel> ().text);
         }
     }
 }

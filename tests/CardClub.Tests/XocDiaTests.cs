@@ -17,17 +17,12 @@ namespace CardClub.Tests
             table = GameObject.Find ("XocDia").GetComponent<Xocdia> ();
         }
 
-        bool Sent (string text)
-        {
-            return Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains (text)), 10);
-        }
-
         void BetOnEven ()
         {
             client.Push ("{\"cmd\": 16, \"15\": 9}");
             table.selectMoney2 ();
             table.BetChan ();
-            Assert.True (Sent ("\"28\":16,\"b\":[1,5000]"));
+            Assert.True (client.Sent ("\"28\":16,\"b\":[1,5000]"));
             client.Push ("{\"cmd\": 80, \"5\": \"nam123\", \"27\": 1, \"6\": \"1245000\", \"61\": 5000, \"60\": 15000}");
         }
 
@@ -48,11 +43,17 @@ namespace CardClub.Tests
         {
             BetOnEven ();
             table.clickHuyCuoc ();
-            Assert.True (Sent ("\"28\":18"));
+            Assert.True (client.Sent ("\"28\":18"));
+            client.Push ("{\"cmd\": 85, \"6\": \"1250000\", \"39\": \"5000\"}");
+            Assert.Equal ("Bạn chưa đặt cược.", client.MessageAfter (table.clickHuyCuoc));
 
+            client.Push ("{\"cmd\": 87, \"21\": \"30000\", \"22\": \"0\", \"23\": \"0\", \"24\": \"0\", \"25\": \"0\", \"26\": \"0\"}");
             table.clickBanCuaChan ();
+            Assert.Equal ("9 K", table.goMuc1.transform.GetChild (0).GetComponent<UILabel> ().text);
+            table.selectall ();
+            Assert.Equal ("30 K", table._lbAllIn.GetComponent<UILabel> ().text);
             table.sendBanCua ();
-            Assert.True (Sent ("\"28\":19,\"63\":[1,"));
+            Assert.True (client.Sent ("\"28\":19,\"63\":[1,30000]"));
         }
 
         [Fact]
