@@ -827,8 +827,8 @@ public class DoiThuongVC : MonoBehaviour
 		string _PluginName = ev.PluginName;
 		// A missing "cmd" falls back to 7777, which matches no case, so the message is ignored.
 		int _cmd = esob.getInteger("cmd", 7777);
-		// Key "27" selects the list kind in a 502 reply: 1 fills the card list and 2 fills the
-		// item list. Other values rebuild nothing.
+		// Key "27" selects the list kind in a 502 reply: 1 (cards) and 3 (bank transfers) fill the
+		// card list and 2 fills the item list. Other values rebuild nothing.
 		int type = esob.getInteger("27", 0);
 
 		// A cmd of 4 is treated as an error from any plugin and is checked before the plugin name.
@@ -910,7 +910,7 @@ public class DoiThuongVC : MonoBehaviour
 						{
 							panelHuongdan.SetActive(false);
 							// add mảng đổi thưởng vào list 
-							if (type == 1)
+							if (type == 1 || type == 3)
 							{
 
 								// The list is cleared and refilled before the rebuild so cell

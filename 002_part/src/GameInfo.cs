@@ -58,11 +58,11 @@ public class GameInfo
 	public static EsObject[] arrPacks;
 
 	// reward exchange: cards, items and the reward history, as arrays from the server and as lists
-	public static EsObject[] arrListCardOut = new EsObject[0];
+	public static EsObject[] arrListCardOut;
 	public static List<EsObject> listCardOut = new List<EsObject>();
 	public static EsObject[] arrListItemVatPham;
 	public static List<EsObject> listItemVatPham = new List<EsObject>();
-	public static EsObject[] arrListItemNhanThuong;
+	public static EsObject[] arrListItemNhanThuong = new EsObject[0];
 	public static List<EsObject> listItemNhanThuong = new List<EsObject>();
 
 	/// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 /// <summary>
-/// Lists the player's past reward redemptions, one row per entry in GameInfo.listCardOut.
+/// Lists the player's past reward redemptions (GameInfo.arrListItemNhanThuong, copied into
+/// GameInfo.listCardOut), one row per entry.
 /// </summary>
 public class NhanThuongVC : MonoBehaviour
 {
@@ -28,13 +29,13 @@ public class NhanThuongVC : MonoBehaviour
         isPush = false;
         goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage += new PelviRexSocket.DelegatePluginMessageOnProcess(onPluginMessageEvent);
         goSocket.GetComponent<PelviRexSocket>().MyPrivateMessageEvent += new PelviRexSocket.DelegatePrivateMessageEvent(onPrivateMessageEvent);
-        // listCardOut is cleared and refilled from arrListCardOut on every Start, so re-entering
+        // listCardOut is cleared and refilled from the history on every Start, so re-entering
         // the screen never duplicates rows.
         if (GameInfo.listCardOut.Count != 0)
         {
             GameInfo.listCardOut.Clear();
         }
-        foreach (Electrotank.Electroserver5.Api.EsObject esObj in GameInfo.arrListCardOut)
+        foreach (Electrotank.Electroserver5.Api.EsObject esObj in GameInfo.arrListItemNhanThuong)
         {
             GameInfo.listCardOut.Add(esObj);
         }

@@ -26,7 +26,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, List<Spec>> scenes = new Dictionary<string, List<Spec>>();
-		static readonly Dictionary<string, Spec> prefabSpecs = new Dictionary<string, Spec>();
+		static readonly Dictionary<string, List<Spec>> prefabSpecs = new Dictionary<string, List<Spec>>();
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static Assembly[] assemblies = new Assembly[0];
@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Reads the scene table: "scene Name", then "Path: Component, ... [field=value]" lines (a "-" before the path
-		/// leaves the object inactive); "prefab Name: Component, ...".
+		/// leaves the object inactive); "prefab Name: Component, ..." and "prefab Name/Child: Component, ...", in child order.
 		/// A field= gives a number or text field its value, a GameObject or Component field the object at @Path, an
 		/// array or list field its element names (Name1|Name2), or an event list the method it calls (Type.method).
 		/// </summary>
@@ -74,9 +74,12 @@ namespace UnityEngine
 					else
 						spec.Components.Add(word);
 				}
-				if (isPrefab)
-					prefabSpecs[spec.Path] = spec;
-				else
+				if (isPrefab) {
+					string root = spec.Path.Split('/')[0];
+					if (!prefabSpecs.ContainsKey(root))
+						prefabSpecs[root] = new List<Spec>();
+					prefabSpecs[root].Add(spec);
+				} else
 					current.Add(spec);
 			}
 		}
@@ -136,7 +139,7 @@ namespace UnityEngine
 		static GameObject Build(Spec spec, bool prefab)
 		{
 			string[] parts = spec.Path.Split('/');
-			GameObject go = prefab ? new GameObject(parts[0], true) : roots.FirstOrDefault(r => r.name == parts[0] && !r.keep) ?? NewRoot(parts[0]);
+			GameObject go = prefab ? prefabs[parts[0]] : roots.FirstOrDefault(r => r.name == parts[0] && !r.keep) ?? NewRoot(parts[0]);
 			for (int i = 1; i < parts.Length; i++)
 				go = go.transform.Find(parts[i]).gameObject;
 			foreach (string c in spec.Components)
@@ -145,7 +148,7 @@ namespace UnityEngine
 				foreach (var kv in spec.Elements) {
 					FieldInfo f = c.GetType().GetField(kv.Key);
 					if (f != null && kv.Value[0].StartsWith("@"))
-						f.SetValue(c, f.FieldType == typeof(GameObject) ? ByPath(kv.Value[0].Substring(1)) : (object)ByPath(kv.Value[0].Substring(1)).GetComponent(f.FieldType));
+						f.SetValue(c, f.FieldType == typeof(GameObject) ? ByPath(kv.Value[0].Substring(1), prefab) : (object)ByPath(kv.Value[0].Substring(1), prefab).GetComponent(f.FieldType));
 					else if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
 						f.SetValue(c, Convert.ChangeType(kv.Value[0], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 					else if (f != null && f.GetValue(c) is IList && kv.Value[0].Contains("."))
@@ -170,11 +173,11 @@ namespace UnityEngine
 			return ctor.Invoke(new object[] { callback });
 		}
 
-		/// <summary>An object of the scene being built, by its path from a root (active or not).</summary>
-		static GameObject ByPath(string path)
+		/// <summary>An object of the scene or prefab being built, by its path from a root (active or not).</summary>
+		static GameObject ByPath(string path, bool prefab)
 		{
 			string[] parts = path.Split('/');
-			GameObject go = roots.First(r => r.name == parts[0] && !r.keep);
+			GameObject go = prefab ? prefabs[parts[0]] : roots.First(r => r.name == parts[0] && !r.keep);
 			for (int i = 1; i < parts.Length; i++)
 				go = go.transform.Find(parts[i]).gameObject;
 			return go;
@@ -238,7 +241,9 @@ namespace UnityEngine
 			if (!prefabs.ContainsKey(name)) {
 				if (!prefabSpecs.ContainsKey(name))
 					return null;
-				prefabs[name] = Build(prefabSpecs[name], true);
+				prefabs[name] = new GameObject(name, true);
+				foreach (Spec spec in prefabSpecs[name])
+					Build(spec, true);
 			}
 			return prefabs[name];
 		}

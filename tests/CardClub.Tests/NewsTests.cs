@@ -54,6 +54,41 @@ namespace CardClub.Tests
         }
 
         [Fact]
+        public void TheTopUpPopupTakesCardsAndGiftCodes ()
+        {
+            news.onClickNapTien ();
+            Runtime.RunSeconds (0.2f);
+            GameObject popup = GameObject.Find ("TinTuc/pf_napthe(Clone)");
+            GameObject cardView = GameObject.Find ("TinTuc/pf_napthe(Clone)/viewNapThe");
+            Assert.NotNull (GameObject.Find ("TinTuc/pf_napthe(Clone)/viewNapThe/Mobi"));
+            Assert.Null (GameObject.Find ("TinTuc/pf_napthe(Clone)/viewTyGia"));
+            Assert.Null (GameObject.Find ("TinTuc/pf_napthe(Clone)/PopupArchiveVip"));
+            PelviRexNapThe topUp = popup.GetComponent<PelviRexNapThe> ();
+            topUp.clickTyGia ();
+            Assert.False (cardView.activeSelf);
+            Assert.NotNull (GameObject.Find ("TinTuc/pf_napthe(Clone)/viewTyGia"));
+            topUp.clickNapThe ();
+
+            Commands.Click (cardView.transform.GetChild (3).gameObject);
+            Assert.Equal ("Hãy nhập Serial và Mã thẻ", client.MessageAfter (topUp.SendNapThe));
+            cardView.transform.GetChild (0).GetComponent<UIInput> ().value = "SERI123";
+            cardView.transform.GetChild (1).GetComponent<UIInput> ().value = "MATHE456";
+            topUp.SendNapThe ();
+            Assert.True (Runtime.RunUntil (() => topUp.goNapThanhCong.activeSelf && topUp.lbNapThanhCong.text == "Nạp thẻ thành công 50,000 V", 10));
+            Assert.Contains (client.Server.Log, l => l.Contains ("GBVCharging") && l.Contains ("\"3\":\"VNP\""));
+
+            int count = client.Server.Log.Count;
+            topUp.clickMua1 ();
+            topUp.clickGiftCode ();
+            topUp.tfGiftCode.value = "TET2027";
+            Assert.Equal ("Chúc mừng bạn đã nhận được 50000 V từ GIFTCODE", client.MessageAfter (topUp.sendGiftCode));
+            Assert.DoesNotContain (client.Server.Log.GetRange (count, client.Server.Log.Count - count), l => l.Contains ("IAPPlugin"));
+            Assert.False (topUp.PopupArchiveVip.activeSelf);
+            client.Server.Command ("send GBVCharging {\"cmd\": 303, \"95\": 2}");
+            Assert.True (Runtime.RunUntil (() => topUp.PopupArchiveVip.activeSelf, 10));
+        }
+
+        [Fact]
         public void ExpLevelOpensFromTheNews ()
         {
             Save.lastScene = "SelectZone";

@@ -54,11 +54,16 @@ namespace CardClub.Tests
         }
 
         [Fact]
-        public void TheTransferPopupChecksItsFieldsAndSends ()
+        public void ATransferOfferOpensThePopupThatChecksItsFieldsAndSends ()
         {
-            ChuyenKhoanScript transfer = ChuyenKhoanScript.instance;
-            transfer.setShow (rewards.gameObject);
+            rewards.SendListItemChuyenKhoan ();
+            Assert.True (Runtime.RunUntil (() => rewards.gridTuyen.transform.childCount == 4, 10));
+            Assert.Equal ("500,000 VND", rewards.gridTuyen.transform.GetChild (2).GetChild (0).GetComponent<UILabel> ().text);
+            Commands.Click (rewards.gridTuyen.transform.GetChild (3).gameObject);
             Runtime.Frame (0.03f);
+
+            ChuyenKhoanScript transfer = ChuyenKhoanScript.instance;
+            Assert.True (transfer.gameObject.activeInHierarchy);
             Assert.Equal ("Bạn chưa nhập tên tài khoản !", client.MessageAfter (transfer.clickConfirmChuyenKhoan));
             string[] values = { "NGUYEN VAN NAM", "0123456789", "VCB", "Hà Nội", "0912345678" };
             string[] missing = { "Bạn chưa nhập số tài khoản !", "Bạn chưa nhập tên ngân hàng hoặc mã ngân hàng !",
@@ -71,18 +76,28 @@ namespace CardClub.Tests
             form.GetChild (4).GetComponent<UIInput> ().value = values [4];
 
             Assert.Equal ("Bạn đã chuyển khoản thành công !", client.MessageAfter (transfer.clickConfirmChuyenKhoan));
-            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":500") && l.Contains ("VCB"));
+            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":500") && l.Contains ("VCB") && l.Contains ("\"4\":32"));
         }
 
         [Fact]
         public void TheHistoryShowsTheRows ()
         {
-            Application.LoadLevel ("NhanThuong");
+            rewards.clickHuongDan ();
+            Assert.True (client.Sent ("\"cmd\":501"));
+            Assert.True (Runtime.RunUntil (() => GameInfo.listItemNhanThuong.Count == 2, 10));
+            rewards.back ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
+            Runtime.RunSeconds (0.2f);
+            GameObject.Find ("SelectZone").GetComponent<SelectZoneVC> ().SendTinTuc ();
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TinTuc", 10));
+            Runtime.RunSeconds (0.2f);
+            GameObject.Find ("TinTuc").GetComponent<TinTucVC> ().onClickNhanThuong ();
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "NhanThuong", 10));
             NhanThuongVC history = GameObject.Find ("NhanThuong").GetComponent<NhanThuongVC> ();
             Assert.True (Runtime.RunUntil (() => history.gridTuyen.transform.childCount == 2, 10));
 
             Transform row = history.gridTuyen.transform.GetChild (0);
+            Assert.Equal ("14/12/2026", row.GetChild (1).GetComponent<UILabel> ().text);
             Assert.Equal ("Mã thẻ : 1234\nSeri thẻ :5678", row.GetChild (3).GetComponent<UILabel> ().text);
             Assert.Equal ("Đã trả", row.GetChild (4).GetComponent<UILabel> ().text);
             Assert.Equal ("Xét duyệt", history.gridTuyen.transform.GetChild (1).GetChild (4).GetComponent<UILabel> ().text);
