@@ -21,12 +21,10 @@ namespace Electrotank.Electroserver5.Core
 
 	public class Server
 	{
-		public string Id { get; private set; }
 		internal readonly List<AvailableConnection> connections = new List<AvailableConnection>();
 
 		public Server(string id)
 		{
-			Id = id;
 		}
 
 		public void AddAvailableConnection(AvailableConnection connection)

@@ -4,14 +4,13 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, Loop }
 
 	public Style style = Style.Once;
 	public float duration = 1;
 	public float delay;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float elapsed;
-	bool forward = true;
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
@@ -23,7 +22,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void PlayForward()
 	{
-		forward = true;
 		elapsed = 0;
 		enabled = true;
 	}
@@ -37,17 +35,14 @@ public abstract class UITweener : MonoBehaviour
 		if (elapsed < delay)
 			return;
 		float f = duration > 0 ? Mathf.Clamp01((elapsed - delay) / duration) : 1;
-		Sample(forward ? f : 1 - f);
+		Sample(f);
 		if (f < 1)
 			return;
 		if (style == Style.Once) {
 			enabled = false;
 			EventDelegate.Execute(onFinished);
-		} else {
+		} else
 			elapsed = delay;
-			if (style == Style.PingPong)
-				forward = !forward;
-		}
 	}
 
 	protected abstract void Sample(float factor);

@@ -32,7 +32,7 @@ public class UISlider : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Overflow { ShrinkContent, ClampContent }
 
 	public string text = "";
 	public Overflow overflowMethod = Overflow.ShrinkContent;
@@ -64,7 +64,6 @@ public class UIButton : MonoBehaviour
 	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string normalSprite = "";
-	public bool isEnabled = true;
 	public Color defaultColor = Color.white;
 	public Color hover = Color.white;
 	public Color pressed = Color.white;

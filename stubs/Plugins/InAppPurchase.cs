@@ -1,5 +1,6 @@
-// Stand-in of Stan's Assets' in-app purchase managers (a billing service): the store opens, and every
-// purchase answers unpaid (BillingResult.isSuccess false); nothing is ever charged or credited.
+// Stand-in of Stan's Assets' in-app purchase managers (a billing service): the store opens, and a
+// purchase answers unpaid (BillingResult.isSuccess false); only a test's own call (paidPurchaseForTest)
+// makes one pay. Nothing is ever charged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

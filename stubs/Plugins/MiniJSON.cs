@@ -1,4 +1,4 @@
-// Replacement of MiniJSON: Json.Deserialize/Serialize through System.Text.Json, with MiniJSON's types
+// Replacement of MiniJSON: Json.Deserialize through System.Text.Json, with MiniJSON's types
 // (Dictionary<string, object>, List<object>, long, double, string, bool, null).
 using System.Collections.Generic;
 using System.Linq;
@@ -30,11 +30,6 @@ namespace MiniJSON
 			case JsonValueKind.False: return false;
 			default: return null;
 			}
-		}
-
-		public static string Serialize(object obj)
-		{
-			return JsonSerializer.Serialize(obj);
 		}
 	}
 }

@@ -26,12 +26,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float delay) { Runtime.Destroy(obj, delay); }
 		public static void DontDestroyOnLoad(Object obj) { Runtime.KeepOnLoad(obj); }
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Runtime.Instantiate(original, null);
-			Runtime.GameObjectOf(copy).transform.position = position;
-			return copy;
-		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Instantiate(original, null); }
 		public override string ToString() { return name; }
 	}
@@ -42,8 +36,6 @@ namespace UnityEngine
 		internal bool activeSelf_ = true;
 		internal bool prefab;
 		internal bool keep;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -80,8 +72,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-		public void SendMessage(string method) { Runtime.SendMessage(this, method, null); }
-		public void SendMessage(string method, object value) { Runtime.SendMessage(this, method, value); }
+		public void SendMessage(string method) { Runtime.SendMessage(this, method); }
 
 		/// <summary>An active object by name, or by a path of names from a root; null when there is none.</summary>
 		public static GameObject Find(string name) { return Runtime.Find(name); }
@@ -93,10 +84,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 	}
 
 	public class Behaviour : Component
@@ -124,9 +112,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
-		public Transform parent { get { return parent_; } set { SetParent(value); } }
-		public void SetParent(Transform value) { Runtime.SetParent(this, value); }
-		public void SetParent(Transform value, bool worldPositionStays) { Runtime.SetParent(this, value); }
+		public Transform parent { get { return parent_; } set { Runtime.SetParent(this, value); } }
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
 		public int childCount { get { return children.Count; } }
 

@@ -539,7 +539,7 @@ namespace UnityEngine
 		// ---- messages
 
 		/// <summary>Calls a method (public or not) by name; a method returning IEnumerator runs as a coroutine.</summary>
-		public static object Call(Component c, string method, object[] args)
+		static object Call(Component c, string method, object[] args)
 		{
 			int count = args == null ? 0 : args.Length;
 			string key = c.GetType().FullName + "." + method + "/" + count;
@@ -564,11 +564,10 @@ namespace UnityEngine
 			return result;
 		}
 
-		internal static void SendMessage(GameObject go, string method, object value)
+		internal static void SendMessage(GameObject go, string method)
 		{
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
-				if (Call(b, method, value == null ? null : new[] { value }) == null && value != null)
-					Call(b, method, null);
+				Call(b, method, null);
 		}
 
 		// ---- coroutines

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, WP8Player }
+	public enum RuntimePlatform { OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, WP8Player }
 
 	public static class Application
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return Runtime.LoadedScene; } }
 		public static bool isLoadingLevel { get { return Runtime.IsLoading; } }
 		public static void LoadLevel(string name) { Runtime.RequestScene(name, null); }
-		public static void LoadLevel(int index) { Runtime.RequestScene(Runtime.Scenes[index], null); }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation operation = new AsyncOperation();
@@ -80,16 +79,9 @@ namespace UnityEngine
 	{
 		/// <summary>The prefab of that name from Scenes.txt; null when there is none.</summary>
 		public static Object Load(string path) { return Runtime.LoadPrefab(path); }
-		public static Object Load(string path, Type type) { return Load<Object>(path); }
-		public static T Load<T>(string path) where T : Object
-		{
-			if (typeof(T) == typeof(Texture2D) || typeof(T) == typeof(Texture))
-				return (T)(Object)new Texture2D(1, 1);
-			return Load(path) as T;
-		}
 	}
 
-	public enum TextureFormat { RGB24, ARGB32, RGBA32 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture : Object
 	{
@@ -142,7 +134,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>The device's Java side: android.os.Environment answers "mounted" and a storage folder in the data folder.</summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
@@ -165,8 +157,6 @@ namespace UnityEngine
 				return (T)(object)new AndroidJavaObject("java.io.File");
 			throw new NotSupportedException(className + "." + method + " is not in the device stand-in");
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

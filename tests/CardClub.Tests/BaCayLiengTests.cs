@@ -22,10 +22,7 @@ namespace CardClub.Tests
         /// <summary>The table's roster, then the user's own join, as the server sends them.</summary>
         void Enter (string game, int rosterCmd, string scene)
         {
-            client.Lobby ();
-            Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/" + game + "/bt"));
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
-            Runtime.RunSeconds (0.2f);
+            client.Tables (game);
             Commands.Click (GameObject.Find ("SelectRoom/gridRoom/100005000/child0"));
             Runtime.RunSeconds (0.3f);
             client.Push ("{\"cmd\": " + rosterCmd + ", " + Roster + "}");

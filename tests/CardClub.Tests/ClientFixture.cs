@@ -98,13 +98,20 @@ namespace CardClub.Tests
             return GameObject.Find ("SelectZone").GetComponent<SelectZoneVC> ();
         }
 
-        /// <summary>From the lobby, a game's button and the 5,000 table, up to its scene.</summary>
-        public void SitAtTable (string game, string scene)
+        /// <summary>From the lobby, a game's button, up to its table list.</summary>
+        public SelectRoomVC Tables (string game)
         {
             Lobby ();
             UnityPlayer.Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/" + game + "/bt"));
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
             Runtime.RunSeconds (0.2f);
+            return GameObject.Find ("SelectRoom").GetComponent<SelectRoomVC> ();
+        }
+
+        /// <summary>From the lobby, a game's button and the 5,000 table, up to its scene.</summary>
+        public void SitAtTable (string game, string scene)
+        {
+            Tables (game);
             UnityPlayer.Commands.Click (GameObject.Find ("SelectRoom/gridRoom/100005000/child0"));
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == scene, 10));
             Runtime.RunSeconds (0.3f);
@@ -114,6 +121,12 @@ namespace CardClub.Tests
         public bool Sent (string text, int from = 0)
         {
             return Runtime.RunUntil (() => Server.Log.FindIndex (from, l => l.Contains (text)) >= 0, 10);
+        }
+
+        /// <summary>The number of cards (children) of a card row.</summary>
+        public static int Cards (string path)
+        {
+            return GameObject.Find (path).transform.childCount;
         }
 
         /// <summary>Pushes a NodePlugin message from the server's console and lets it arrive.</summary>

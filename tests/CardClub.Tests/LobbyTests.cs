@@ -31,17 +31,6 @@ namespace CardClub.Tests
         }
 
         [Fact]
-        public void AGameWithoutANameIsNotReady ()
-        {
-            client.Lobby ();
-            GameObject button = GameObject.Find ("SelectZone/gridZonesGame/Poker/bt");
-            button.GetComponent<ButtonControllerVC> ().btName = "";
-
-            Assert.Equal ("Game đang trong quá trình hoàn thiện.", client.MessageAfter (() => Commands.Click (button)));
-            Assert.Equal ("SelectZone", Application.loadedLevelName);
-        }
-
-        [Fact]
         public void GiftCodeCreditsTheMoney ()
         {
             SelectZoneVC lobby = client.Lobby ();

@@ -91,11 +91,10 @@ namespace CardClub.Tests
         [Fact]
         public void ExpLevelOpensFromTheNews ()
         {
-            Save.lastScene = "SelectZone";
-            Application.LoadLevel ("ExpLevel");
+            news.onClickExp ();
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "ExpLevel", 10));
             GameObject.Find ("ExpLevel").GetComponent<ExpLevel> ().back ();
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TinTuc", 10));
         }
     }
 }

@@ -18,15 +18,10 @@ namespace CardClub.Tests
             table = GameObject.Find ("Phom").GetComponent<PhomVC> ();
         }
 
-        static int Cards (string row)
-        {
-            return GameObject.Find ("Phom/" + row).transform.childCount;
-        }
-
         void Deal ()
         {
             client.Push ("{\"cmd\": 20, \"20\": [8, 9, 10, 21, 25, 33, 40, 44, 50], \"46\": [{\"47\": [8, 9, 10]}]}");
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 9, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("Phom/mePhom") == 9, 10));
         }
 
         [Fact]
@@ -37,20 +32,21 @@ namespace CardClub.Tests
             table.bocBai ();
             Assert.True (client.Sent ("\"28\":3"));
             client.Push ("{\"cmd\": 19, \"5\": \"nam123\", \"19\": 30, \"46\": [{\"47\": [8, 9, 10]}]}");
-            Assert.Equal (10, Cards ("mePhom"));
+            Assert.Equal (10, ClientFixture.Cards ("Phom/mePhom"));
 
             Commands.Click (GameObject.Find ("Phom/mePhom/30"));
             table.danhBai ();
             Assert.True (client.Sent ("\"28\":4,\"19\":30"));
             client.Push ("{\"cmd\": 23, \"5\": \"nam123\", \"19\": 30}");
-            Assert.Equal (1, Cards ("Ghe1/goPhomDrop"));
-            Assert.Equal (9, Cards ("mePhom"));
+            Assert.Equal (1, ClientFixture.Cards ("Phom/Ghe1/goPhomDrop"));
+            Assert.Equal (9, ClientFixture.Cards ("Phom/mePhom"));
 
-            table.mePhom.GetComponent<TUPhom> ().pushPhom (new[] { 8, 9, 10 });
+            client.Push ("{\"cmd\": 65, \"46\": [{\"47\": [8, 9, 10]}]}");
+            Runtime.RunSeconds (0.5f);
             table.haBai ();
             Assert.True (client.Sent ("\"52\":[8,9,10]"));
             client.Push ("{\"cmd\": 62, \"5\": \"nam123\", \"46\": [{\"47\": [8, 9, 10]}], \"48\": []}");
-            Assert.Equal (3, Cards ("Ghe1/goPhomCatch"));
+            Assert.Equal (3, ClientFixture.Cards ("Phom/Ghe1/goPhomCatch"));
 
             client.Push ("{\"cmd\": 27, \"41\": 1, \"18\": [{\"u\": \"nam123\", \"5\": \"nam123\", \"6\": \"1260000\", \"11\": true, \"40\": \"10000\", \"42\": 1, \"53\": 12, \"44\": [21, 25]}]}");
             Assert.Equal ("nam123", GameObject.Find ("Phom/KetQua1/lbName").GetComponent<UILabel> ().text);
@@ -73,14 +69,14 @@ namespace CardClub.Tests
             client.Push ("{\"cmd\": 15, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"95000\", \"9\": 1, \"11\": false}");
             Deal ();
             client.Push ("{\"cmd\": 23, \"5\": \"lan\", \"19\": 22}");
-            Assert.Equal (1, Cards ("Ghe2/goPhomDrop"));
+            Assert.Equal (1, ClientFixture.Cards ("Phom/Ghe2/goPhomDrop"));
 
             table.AnBai ();
             Assert.True (client.Sent ("\"28\":5"));
             client.Push ("{\"cmd\": 63, \"5\": \"nam123\", \"50\": \"lan\", \"19\": 22, \"46\": [{\"47\": [21, 22, 23]}]}");
 
-            Assert.Equal (0, Cards ("Ghe2/goPhomDrop"));
-            Assert.Equal (10, Cards ("mePhom"));
+            Assert.Equal (0, ClientFixture.Cards ("Phom/Ghe2/goPhomDrop"));
+            Assert.Equal (10, ClientFixture.Cards ("Phom/mePhom"));
         }
 
         [Fact]
@@ -90,7 +86,7 @@ namespace CardClub.Tests
             Deal ();
             client.Push ("{\"cmd\": 69, \"5\": \"lan\", \"46\": [{\"47\": [0, 4, 12]}, {\"47\": [16, 17, 18]}], \"48\": [4]}");
 
-            Assert.Equal (6, Cards ("Ghe2/goPhomCatch"));
+            Assert.Equal (6, ClientFixture.Cards ("Phom/Ghe2/goPhomCatch"));
         }
 
         [Fact]
@@ -101,9 +97,9 @@ namespace CardClub.Tests
                 + " \"18\": [{\"5\": \"nam123\", \"u\": \"nam123\", \"6\": \"1250000\", \"9\": 0, \"11\": true, \"48\": [], \"49\": [3], \"52\": [], \"iL\": false,"
                 + " \"20\": [40, 8, 9, 10, 2], \"46\": [{\"47\": [8, 9, 10]}]}]}");
 
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 5, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("Phom/mePhom") == 5, 10));
             Assert.Equal ("8", GameObject.Find ("Phom/mePhom").transform.GetChild (0).name);
-            Assert.Equal (1, Cards ("Ghe1/goPhomDrop"));
+            Assert.Equal (1, ClientFixture.Cards ("Phom/Ghe1/goPhomDrop"));
         }
     }
 }

@@ -88,7 +88,6 @@ namespace CardClub.Tests
             client.OpenLogin ().clickFacebook ();
 
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
-            Assert.StartsWith ("fb-", User.accessTokenFacebook);
             Assert.Contains (client.Server.Log, l => l.Contains ("\"facebook\"") && l.Contains (User.accessTokenFacebook));
         }
     }

@@ -16,19 +16,10 @@ namespace CardClub.Tests
             client.NewDevice ();
         }
 
-        SelectRoomVC Tables ()
-        {
-            client.Lobby ();
-            Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/DemLa/bt"));
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
-            Runtime.RunSeconds (0.2f);
-            return GameObject.Find ("SelectRoom").GetComponent<SelectRoomVC> ();
-        }
-
         [Fact]
         public void ATableClickSeatsTheUserInTheGame ()
         {
-            SelectRoomVC room = Tables ();
+            client.Tables ("DemLa");
             Assert.Equal ("5,000 V", GameObject.Find ("SelectRoom/gridRoom/100005000/child1").GetComponent<UILabel> ().text);
             Assert.Equal ("0/4", GameObject.Find ("SelectRoom/gridRoom/100005000/child2").GetComponent<UILabel> ().text);
 
@@ -43,7 +34,7 @@ namespace CardClub.Tests
         [Fact]
         public void LiveUpdatesRedrawTheGrid ()
         {
-            SelectRoomVC room = Tables ();
+            client.Tables ("DemLa");
             client.Server.Command ("send NodePlugin {\"cmd\": 32, \"3\": 12}");
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("SelectRoom/gridRoom/100005000") == null, 10));
             client.Server.Command ("send NodePlugin {\"cmd\": 29, \"3\": 11, \"4\": 3}");
@@ -54,7 +45,7 @@ namespace CardClub.Tests
         [Fact]
         public void JoinRefusalsShowTheirText ()
         {
-            Tables ();
+            client.Tables ("DemLa");
             Assert.Equal ("Bạn không đủ tiền để tham gia phòng.", client.MessageAfter (() => client.Server.Command ("send NodePlugin {\"cmd\": 48}")));
             Assert.Equal ("Bàn chơi đã đầy.", client.MessageAfter (() => client.Server.Command ("send NodePlugin {\"cmd\": 4, \"ec\": 82}")));
         }
@@ -62,7 +53,7 @@ namespace CardClub.Tests
         [Fact]
         public void LeavingGoesBackToTheLobby ()
         {
-            Tables ().outPhong ();
+            client.Tables ("DemLa").outPhong ();
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectZone", 10));
         }
     }

@@ -35,11 +35,7 @@ namespace CardClub.Tests
         [Fact]
         public void AReceivedInvitationIsAccepted ()
         {
-            client.Lobby ();
-            Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/DemLa/bt"));
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));
-            Runtime.RunSeconds (0.2f);
-            SelectRoomVC room = GameObject.Find ("SelectRoom").GetComponent<SelectRoomVC> ();
+            SelectRoomVC room = client.Tables ("DemLa");
 
             client.Server.Command ("event PrivateMessageEvent {\"UserName\": \"lan\", \"Message\": \"invite|20000|30|13|lan\"}");
             UILabel invitation = room.go_moichoi.transform.GetChild (0).GetComponent<UILabel> ();

@@ -16,17 +16,12 @@ namespace CardClub.Tests
             client.SitAtTable ("DemLa", "TlmnDemLa");
         }
 
-        static int Cards (string row)
-        {
-            return GameObject.Find ("TlmnDemLa/" + row).transform.childCount;
-        }
-
         [Fact]
         public void ARoundIsDealtPlayedAndScored ()
         {
             Assert.Equal ("nam123", GameObject.Find ("TlmnDemLa/Ghe1/forView/username").GetComponent<UILabel> ().text);
             client.Push ("{\"cmd\": 20, \"20\": [12, 5, 40, 33, 0, 17, 22, 9, 50, 28, 44, 3, 14]}");
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 13, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("TlmnDemLa/mePhom") == 13, 10));
             client.Push ("{\"cmd\": 26, \"5\": \"nam123\"}");
 
             Commands.Click (GameObject.Find ("TlmnDemLa/mePhom/12"));
@@ -35,8 +30,8 @@ namespace CardClub.Tests
             Assert.True (Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains ("\"28\":4,\"45\":[12,14]")), 10));
 
             client.Push ("{\"cmd\": 23, \"5\": \"nam123\", \"19\": [12, 14]}");
-            Assert.Equal (2, Cards ("otherPhom"));
-            Assert.Equal (11, Cards ("mePhom"));
+            Assert.Equal (2, ClientFixture.Cards ("TlmnDemLa/otherPhom"));
+            Assert.Equal (11, ClientFixture.Cards ("TlmnDemLa/mePhom"));
 
             client.Push ("{\"cmd\": 27, \"41\": 7777, \"18\": [{\"u\": \"nam123\", \"5\": \"nam123\", \"6\": \"1255000\", \"11\": true, \"40\": \"5000\", \"44\": []},"
                 + " {\"u\": \"lan\", \"5\": \"lan\", \"6\": \"95000\", \"11\": false, \"40\": \"-5000\", \"44\": [7, 8]}]}");
@@ -58,14 +53,13 @@ namespace CardClub.Tests
         public void PassLowersTheRaisedCards ()
         {
             client.Push ("{\"cmd\": 20, \"20\": [12, 5, 40, 33, 0, 17, 22, 9, 50, 28, 44, 3, 14]}");
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 13, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("TlmnDemLa/mePhom") == 13, 10));
             Commands.Click (GameObject.Find ("TlmnDemLa/mePhom/40"));
-            TUPhom hand = GameObject.Find ("TlmnDemLa/mePhom").GetComponent<TUPhom> ();
-            Assert.Equal (new[] { 40 }, hand.getArrCardPush ());
-
             client.Push ("{\"cmd\": 44, \"5\": \"nam123\"}");
+            int count = client.Server.Log.Count;
+            GameObject.Find ("TlmnDemLa").GetComponent<TienLenVC> ().danhBai ();
 
-            Assert.Empty (hand.getArrCardPush ());
+            Assert.True (client.Sent ("\"45\":[]", count));
             Assert.Equal ("Bỏ lượt", GameObject.Find ("TlmnDemLa/Ghe1/textChat").GetComponent<UILabel> ().text);
         }
 
@@ -76,7 +70,7 @@ namespace CardClub.Tests
                 + " \"18\": [{\"nCs\": 3, \"5\": \"nam123\", \"u\": \"nam123\", \"6\": \"1250000\", \"9\": 0, \"cB\": \"\", \"11\": true, \"20\": [30, 2, 45]},"
                 + " {\"nCs\": 9, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"90000\", \"9\": 1, \"cB\": \"\", \"11\": false}], \"cDC\": [8, 9]}");
 
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 3, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("TlmnDemLa/mePhom") == 3, 10));
             Assert.Equal ("lan", GameObject.Find ("TlmnDemLa/Ghe2/forView/username").GetComponent<UILabel> ().text);
         }
     }

@@ -18,16 +18,11 @@ namespace CardClub.Tests
             table = GameObject.Find ("GameXam").GetComponent<XamVC> ();
         }
 
-        static int Cards (string row)
-        {
-            return GameObject.Find ("GameXam/" + row).transform.childCount;
-        }
-
         [Fact]
         public void ARoundWithSamAnnouncedIsPlayedAndScored ()
         {
             client.Push ("{\"cmd\": 20, \"20\": [12, 13, 14, 40, 41, 8, 9, 22, 33, 50]}");
-            Assert.True (Runtime.RunUntil (() => Cards ("mePhom") == 10, 10));
+            Assert.True (Runtime.RunUntil (() => ClientFixture.Cards ("GameXam/mePhom") == 10, 10));
             client.Push ("{\"cmd\": 112}");
             Assert.True (table.goClock.activeSelf);
             table.clickBaoXam ();
@@ -41,7 +36,7 @@ namespace CardClub.Tests
             table.danhBai ();
             Assert.True (Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains ("\"45\":[12,13]")), 10));
             client.Push ("{\"cmd\": 23, \"5\": \"nam123\", \"19\": [12, 13]}");
-            Assert.Equal (2, Cards ("otherPhom"));
+            Assert.Equal (2, ClientFixture.Cards ("GameXam/otherPhom"));
 
             client.Push ("{\"cmd\": 6, \"18\": [{\"u\": \"nam123\", \"5\": \"nam123\", \"6\": \"1290000\", \"40\": \"40000\", \"41\": 8, \"44\": []},"
                 + " {\"u\": \"lan\", \"5\": \"lan\", \"6\": \"60000\", \"40\": \"-40000\", \"41\": 11, \"44\": [7, 9, 10]}]}");
