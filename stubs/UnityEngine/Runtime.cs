@@ -147,8 +147,8 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray()) {
 				foreach (var kv in spec.Elements) {
 					FieldInfo f = c.GetType().GetField(kv.Key);
-					GameObject target = kv.Value[0].StartsWith("@") ? ByPath(kv.Value[0].Substring(1), prefab) : null;
-					if (f != null && target != null)
+					GameObject target = f != null && kv.Value[0].StartsWith("@") ? ByPath(kv.Value[0].Substring(1), prefab) : null;
+					if (target != null)
 						f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
 					else if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string)))
 						f.SetValue(c, Convert.ChangeType(kv.Value[0], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
