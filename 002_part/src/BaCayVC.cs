@@ -154,6 +154,7 @@ public class BaCayVC : MonoBehaviour {
 		foreach (Player item in _arrPlayers) {
 			if(!item.uuid.Equals(User.uuid)) {
 				GameObject Ghe = getGheFromName(item.uuid);
+				if(Ghe == null) continue;
 				// Same placeholder trio as in the deal. Only the local user's cards come back on
 				// reconnect.
 				int [] mangBaqui = new int[]{1,2,3};
@@ -403,6 +404,7 @@ public class BaCayVC : MonoBehaviour {
 				// Other players' real cards are not sent with the deal. A fixed placeholder trio
 				// fills their hand until a reveal ("37") or the match end ("20") supplies the real
 				// values.
+				if(Ghe == null) continue;
 				int [] mangBaqui = new int[]{1,2,3};
 				Ghe.GetComponent<playView>().goOnHandCardView.GetComponent<TUPhom>().arrNumberCards = mangBaqui;
 				Ghe.GetComponent<playView>().goOnHandCardView.GetComponent<TUPhom>().clearTuPhom();
@@ -540,7 +542,7 @@ public class BaCayVC : MonoBehaviour {
 			foreach (Player _player in _arrPlayers) 
 			{
 				if(_player.userName.Equals(camerIdSuccess)) {
-					GameObject Ghe = arrPlayerView[_player.position];
+					GameObject Ghe = arrPlayerView[_player.positionNew];
 					Ghe.GetComponent<playView>().player = null;
 					Ghe.GetComponent<playView>().goTuRound.GetComponent<TuProcessRound>().timeRun = 0;
 					break;

@@ -19,6 +19,6 @@ public class btnClick : MonoBehaviour {
 		GetComponent<UIWidget>().color = Color.green;
 	}
 	void makeRed(){
-		GetComponent<UIWidget>().color = Color.blue;
+		GetComponent<UIWidget>().color = Color.red;
 	}
 }

@@ -49,7 +49,10 @@ public class DanhSachMoiChoi : MonoBehaviour
         panelDanhSachMoiChoi.transform.localScale = new Vector3(1f, 1f, 1f);
         // The handler is attached before the request goes out, so the reply has a listener when it
         // arrives.
+        // A handler left by an earlier setShow whose panel never opened is removed first, so
+        // there is only ever one.
         goSocket = GameObject.Find("PelviRexSocket");
+        goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage -= new PelviRexSocket.DelegatePluginMessageOnProcess(onPluginMessageEvent);
         goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage += new PelviRexSocket.DelegatePluginMessageOnProcess(onPluginMessageEvent);
         // The panel stays inactive until a non-empty list comes back; DrawList then activates it.
         goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.GetListInvite(GameInfo.zoneID, GameInfo.roomID));

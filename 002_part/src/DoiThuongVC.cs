@@ -194,8 +194,8 @@ public class DoiThuongVC : MonoBehaviour
 	private void reloadGird(List<EsObject> listItem, int type)
 	{
 
-		// The last grid built decides the exchange type sent by clickXacNhan: 1 card, 2 item, 3
-		// transfer.
+		// The grid built or shown last decides the exchange type sent by clickXacNhan: 1 card, 2
+		// item, 3 transfer.
 		typeXacNhan = type;
 		string nhacungcap = string.Empty;
 		string linkimgs = string.Empty;
@@ -717,6 +717,7 @@ public class DoiThuongVC : MonoBehaviour
 		if (GameInfo.listCardOut.Count > 0)
 		{
 			// With a cached card list no request is sent and the grid keeps its existing cells.
+			typeXacNhan = 1;
 			StartCoroutine(deleteItem(GameInfo.listCardOut, 1));
 		}
 		else
@@ -746,6 +747,7 @@ public class DoiThuongVC : MonoBehaviour
 		// add mang chua card trong ListCardOut
 		if (GameInfo.listItemVatPham.Count > 0)
 		{
+			typeXacNhan = 2;
 		}
 		else
 		{

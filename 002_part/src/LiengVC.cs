@@ -295,6 +295,10 @@ public class LiengVC : MonoBehaviour
             else
             {
                 GameObject ghe = getGheFromName(p.uuid);
+                if (ghe == null)
+                {
+                    continue;
+                }
                 int[] arr = new int[3] { 1, 2, 3 };
                 ghe.GetComponent<playView>().goOnHandCardView.GetComponent<TUPhom>().arrNumberCards = arr;
                 ghe.GetComponent<playView>().goOnHandCardView.GetComponent<TUPhom>().clearTuPhom();
@@ -325,8 +329,12 @@ public class LiengVC : MonoBehaviour
         int type3 = arrCard[2] % 4;
 
         int tongDiem = num1 + num2 + num3;
-        // At most 20 is removed, so 21 becomes 1 and 27 becomes 7.
-        if (tongDiem > 20)
+        // The tens are removed down to 1 to 10, so 21 becomes 1, 27 becomes 7 and 36 becomes 6.
+        if (tongDiem > 30)
+        {
+            tongDiem -= 30;
+        }
+        else if (tongDiem > 20)
         {
             tongDiem -= 20;
         }
@@ -455,7 +463,7 @@ public class LiengVC : MonoBehaviour
             {
                 if (p.userName.Equals(name))
                 {
-                    GameObject ghe = arrPlayerView[p.position];
+                    GameObject ghe = arrPlayerView[p.positionNew];
                     ghe.GetComponent<playView>().player = null;
                     ghe.GetComponent<playView>().goTuRound.GetComponent<TuProcessRound>().timeRun = 0f;
                     break;

@@ -52,7 +52,8 @@ public class Loadding : MonoBehaviour
         if (www.error == null)
         {
             Util.Log("WWW Ok!: " + www.text);
-			isDisConnect = false;
+			// Stays set when the body can't be read, so Update asks for the config again.
+			isDisConnect = true;
 			isShowAlert = true;
 			var jsonData = Json.Deserialize(www.text) as Dictionary<string, object>; 
 			var ip = (string)jsonData["ip"];
@@ -73,6 +74,7 @@ public class Loadding : MonoBehaviour
 			User.charing = charing;
             Debug.Log("CHARING ON 3 : " + User.charing);
 			User.email = email;
+			isDisConnect = false;
 
 			_timer = new Timer(10);	
 			_timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);

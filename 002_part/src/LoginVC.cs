@@ -714,7 +714,7 @@ public class LoginVC : MonoBehaviour
 						PelviRexMess.instance.setText ("Tên tài khoản chỉ cho phép A-Z a-z 0-9");
 				} else if (tfMkRe.GetComponent<UIInput> ().value.Equals (string.Empty)) {
 						PelviRexMess.instance.setText ("Nhập mật khẩu");
-				} else if (tfMkRe.GetComponent<UIInput> ().value.Length <= 5 || tfMkRe.GetComponent<UIInput> ().value.Length >= 32) {
+				} else if (tfMkRe.GetComponent<UIInput> ().value.Length <= 5 || tfMkRe.GetComponent<UIInput> ().value.Length > 32) {
 						PelviRexMess.instance.setText ("Mật khẩu phải từ (6-32 kí tự)");
 				} else if (!Regex.IsMatch (tfMkRe.GetComponent<UIInput> ().value, @"[a-z]", RegexOptions.CultureInvariant) && !Regex.IsMatch (tfMkRe.GetComponent<UIInput> ().value, @"[A-Z]", RegexOptions.CultureInvariant) || !Regex.IsMatch (tfMkRe.GetComponent<UIInput> ().value, @"[\d]", RegexOptions.CultureInvariant)) {
 						PelviRexMess.instance.setText ("Mật khẩu phải bao gồm cả số và chữ.");

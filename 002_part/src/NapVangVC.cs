@@ -191,6 +191,15 @@ public class NapVangVC : MonoBehaviour {
 
 	}
 
+	// The socket and the billing events outlive this screen, so its handlers go with it.
+	void OnDestroy() {
+		if(goSocket != null) {
+			goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage -= onPluginMessageEvent;
+		}
+		AndroidInAppPurchaseManager.ActionProductPurchased -= OnProductPurchased;
+		AndroidInAppPurchaseManager.ActionBillingSetupFinished -= OnBillingConnected;
+	}
+
 	#region test IOS
 	void OnStoreKitInited  (ISN_Result result) {
 
@@ -295,9 +304,9 @@ public class NapVangVC : MonoBehaviour {
 		PelviRexLoadView.instance.hiddenLoading();
 
 		if(result.isSuccess) {
-			// The purchase callback hides the spinner and then shows it again, so it stays visible
-			// until the server answers.
-			PelviRexLoadView.instance.showLoading();
+			// The purchase callback hides the spinner and then shows it again when the receipt
+			// goes out, so it stays visible until the server answers.
+			if(!isOneReceive && !arrSend.Contains(result.purchase.signature+result.purchase.originalJson)) PelviRexLoadView.instance.showLoading();
 			androidSendReceiptToServer(result.purchase.signature,result.purchase.originalJson);
 		} else {
 			// On this response code the SKU is consumed and no receipt is sent.

@@ -1291,6 +1291,7 @@ public class PelviRexBussinessMessage : MonoBehaviour
         EsObject esObjectParam = new EsObject();
         esObjectParam.setInteger("cmd", 30);
         esObjectParam.setInteger("28", 9);
+        esObjectParam.setIntegerArray("45", arrCard);
         mess.Parameters = esObjectParam;
      
         

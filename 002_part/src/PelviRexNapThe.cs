@@ -187,6 +187,17 @@ public class PelviRexNapThe : MonoBehaviour {
 		}
 	}
 
+	// The socket and the billing events outlive the screen this popup is on, so its handlers go
+	// with it.
+	void OnDestroy()
+	{
+		if (goSocket != null) {
+			goSocket.GetComponent<PelviRexSocket> ().MyEventPluginMessage -= new PelviRexSocket.DelegatePluginMessageOnProcess (onPluginMessageEvent);
+		}
+		AndroidInAppPurchaseManager.ActionProductPurchased -= OnProductPurchased;
+		AndroidInAppPurchaseManager.ActionBillingSetupFinished -= OnBillingConnected;
+	}
+
 	void OnStoreKitInited()
 	{
 		if (arrChuaMuaDc.Count > 0) {
@@ -267,7 +278,9 @@ public class PelviRexNapThe : MonoBehaviour {
 	void OnProductPurchased(BillingResult result) {
 		PelviRexLoadView.instance.hiddenLoading ();
 		if (result.isSuccess) {
-			PelviRexLoadView.instance.showLoading ();
+			// The loading view waits for the server's answer, so it is shown only when the receipt
+			// goes out.
+			if(!arrSend.Contains(result.purchase.signature+result.purchase.originalJson)) PelviRexLoadView.instance.showLoading ();
 			if (goSocket == null) {
 				goSocket = GameObject.Find ("PelviRexSocket");
 				goSocket.GetComponent<PelviRexSocket> ().eser.Engine.PluginMessageEvent += new Electrotank.Electroserver5.Core.EsEngine.EsDelegate<Electrotank.Electroserver5.Api.PluginMessageEvent> (onPluginMessageEvent);
@@ -292,10 +305,11 @@ public class PelviRexNapThe : MonoBehaviour {
 
 	void OnBillingConnected(BillingResult result) {
 		if (result.isSuccess) {
-			// Replays every queued product each time billing connects successfully.
+			// Replays the queued products once billing connects, then empties the queue.
 			foreach (string productId in arrChuaMuaDc) {
 				SA_Singleton<AndroidInAppPurchaseManager>.instance.purchase (productId, "store_payload");
 			}
+			arrChuaMuaDc.Clear ();
 		}
 	}
 

@@ -28,6 +28,6 @@ public class PelviRexOnGame : MonoBehaviour {
 	}
 	void OnDestroy(){
 		Util.Log ("HUY BEN CUA CHU " + Application.loadedLevelName);
-		goSocket.GetComponent<PelviRexSocket>().eser.Engine.PluginMessageEvent -=  onPluginMessageEvent ;
+		goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage -=  onPluginMessageEvent ;
 	}
 }

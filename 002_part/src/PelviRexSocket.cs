@@ -156,6 +156,7 @@ using System.Threading;
 				isReconnect = true ;
 				User.isReconnect = true ;
 				timeoutReconnect = 10f;
+				isTimeout = false;
 				PelviRexLoadView.instance.showLoading();
 				PelviRexLoadView.instance.setText("Đang kết nối lại...");
 				connectEs222 ();
@@ -239,6 +240,7 @@ using System.Threading;
 		if (gen.ErrorType == ErrorType.UserAlreadyInRoom) {
 			isReconnect = true ;
 			timeoutReconnect = 10f;
+			isTimeout = false;
 			PelviRexLoadView.instance.showLoading();
 			PelviRexLoadView.instance.setText("Đang kết nối lại...");
 			connectEs222 ();

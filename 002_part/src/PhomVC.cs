@@ -1057,7 +1057,7 @@ public class PhomVC: MonoBehaviour {
 				gheNguoiDanh.GetComponent<playView>().goPhomDrop.GetComponent<TUPhom> ().removeCardsPush(arrConBaiAn);
 				gheNGuoiChi.GetComponent<playView>().goPhomCatch.GetComponent<TUPhom>().insertTuCard(arrcard,false,true);
 			}else{
-				gheNGuoiChi.GetComponent<TUPhom> ().insertNumberFromOther ( arrConBaiAn,false,gheNguoiDanh.GetComponent<playView>().goPosition.transform.localPosition,false);
+				gheNGuoiChi.GetComponent<playView>().goPhomCatch.GetComponent<TUPhom> ().insertNumberFromOther ( arrConBaiAn,false,gheNguoiDanh.GetComponent<playView>().goPosition.transform.localPosition,false);
 			}
 		}
 	}
@@ -1540,7 +1540,7 @@ public class PhomVC: MonoBehaviour {
 						goTextChat.GetComponent<UILabel>().alpha=0.5F;
 						TweenAlpha.Begin(goTextChat,2,1);
 						if (uuidChat.Equals(User.uuid)) {
-							User.money =(System.Convert.ToInt32(item.money)+System.Convert.ToInt32(valueChat))+"";
+							User.money = item.money;
 							Vector3 audr = goTextChat.transform.localPosition;
 							TweenPosition.Begin(goTextChat,2 , new Vector3(audr.x, 70 , 0));
 						} else {
@@ -1563,7 +1563,7 @@ public class PhomVC: MonoBehaviour {
 						goTextChat.GetComponent<UILabel>().alpha=0.5F;
 						TweenAlpha.Begin(goTextChat,2,1);
 						if (uuidBechat.Equals(User.uuid)) {
-							User.money =(System.Convert.ToInt32(item.money)-System.Convert.ToInt32(valueBechat))+"";
+							User.money = item.money;
 							Vector3 audr = goTextChat.transform.localPosition;
 							TweenPosition.Begin(goTextChat,2 , new Vector3(audr.x, 70 , 0));
 						} else {

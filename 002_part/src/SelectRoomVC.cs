@@ -186,7 +186,7 @@ public class SelectRoomVC : MonoBehaviour
 
     public void notReciewInvite()
     {
-        enterGame = true;
+        enterGame = false;
         GameInfo.notReceiInvite = true;
         go_moichoi.SetActive(false);
     }
@@ -2039,6 +2039,7 @@ public class SelectRoomVC : MonoBehaviour
             goSocket.GetComponent<PelviRexSocket>().MyEventPluginMessage -= new PelviRexSocket.DelegatePluginMessageOnProcess(onPluginMessageEvent);
             goSocket.GetComponent<PelviRexSocket>().MyLeaveRoomEvent -= new PelviRexSocket.DelegateLeaveRoomEvent(onLeveRoom);
             goSocket.GetComponent<PelviRexSocket>().MyPrivateMessageEvent -= new PelviRexSocket.DelegatePrivateMessageEvent(onPrivateMessageEvent);
+            goSocket.GetComponent<PelviRexSocket>().MyJoinRoomEvent -= new PelviRexSocket.DelegateJoinRoomEvent(onJoinRoomEvent);
         }
     }
 }

@@ -343,13 +343,14 @@ public class TaiXiuVC : MonoBehaviour
 		_lbAllIn.GetComponent<UILabel>().gradientTop = Color.white;
 		_lbAllIn.GetComponent<UILabel>().text = "0 V";
 		_goSliderBet.GetComponent<UISlider>().value = 0f;
-		moneyBetGame = minMoneyBet;
 		// value3 is computed here, but no label receives it.
 		float value = 0.3f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
 		float value2 = 0.6f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
 		float value3 = 0.8f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
 		goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(value);
 		goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(value2);
+		// Set after the marks, because convertMoney stores every amount it formats.
+		moneyBetGame = minMoneyBet;
 	}
 
 	public void selectSub()
@@ -374,10 +375,10 @@ public class TaiXiuVC : MonoBehaviour
 		if (maxMoneyBet > minMoneyBet)
 		{
 			float num = value * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
-			_lbAllIn.GetComponent<UILabel>().text = convertMoney(maxMoneyBet);
+			// convertMoney also sets moneyBetGame to the rounded slider amount, and sendBanCua
+			// reads that field.
+			_lbAllIn.GetComponent<UILabel>().text = convertMoney(num);
 			Util.Log("moneyRate " + num);
-			// This log call also sets moneyBetGame to the rounded slider amount, and sendBanCua
-			// reads that field. Removing or moving the call changes the stored amount.
 			Util.Log("_lbAllIn  " + convertMoney(num));
 		}
 	}
@@ -538,6 +539,7 @@ public class TaiXiuVC : MonoBehaviour
 		resetAllFloor();
 		if (User.isReconnect)
 		{
+			_arrPlayers = GameInfo.arrPlayer;
 			setUpEventClickButton();
 			if (GameInfo.evReconnect != null)
 			{
@@ -2654,7 +2656,7 @@ public class TaiXiuVC : MonoBehaviour
 	{
 		transfer[1] = (int)moneyBetGame;
 		PelviRexLoadView.instance.showLoading();
-		goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.banCuaXocDia(GameInfo.zoneID, GameInfo.roomID, transfer[0]));
+		goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.banCuaXocDia(GameInfo.zoneID, GameInfo.roomID, transfer));
 		goBanCua.SetActive(false);
 	}
 

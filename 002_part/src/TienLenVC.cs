@@ -1330,7 +1330,10 @@ public class TienLenVC : MonoBehaviour
             ghe.GetComponent<playView>().textChat.GetComponent<UILabel>().color = new Color(255f / 255f, 255 / 255f, 255f / 255f, 255 / 255f);
         }
         Debug.Log("4");
-        ghe.GetComponent<playView>().setTextChat("Bỏ lượt");
+        if (ghe != null)
+        {
+            ghe.GetComponent<playView>().setTextChat("Bỏ lượt");
+        }
         Debug.Log("5");
         if (uuid.Equals(User.uuid))
         {

@@ -298,8 +298,8 @@ public class VongQuayGiaiDenVC : MonoBehaviour {
 		code=ev.Parameters.getInteger("code",0);
 		Util.Log("CODE LA "+code);
 
-		// A negative code leaves the wheel still, but the turn count and balance below are still
-		// updated.
+		// A negative code leaves the wheel still and the spin button usable again, but the turn
+		// count and balance below are still updated.
 		if(code>=0){
 			// The int overload excludes its upper bound, so goc is 10 to 19.
 			int goc=UnityEngine.Random.Range(10,20);
@@ -311,6 +311,8 @@ public class VongQuayGiaiDenVC : MonoBehaviour {
 			_btQuay.GetComponent<UIPlayTween>().enabled = true;
 			_btQuay.GetComponent<UIPlayTween>().Play(true);
 			go_banhxe.GetComponent<TweenRotation>().AddOnFinished(finishQuay);
+		} else {
+			_btQuay.GetComponent<BoxCollider>().enabled=true;
 		}
 		if(!ev.Parameters.getString("6","999999999999999").Equals ("999999999999999")) {
 			User.money=ev.Parameters.getString("6","0");

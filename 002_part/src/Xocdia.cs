@@ -198,12 +198,13 @@ public class Xocdia : MonoBehaviour {
         _lbAllIn.GetComponent<UILabel>().gradientTop=Color.white;
         _lbAllIn.GetComponent<UILabel>().text = "0 V";
         _goSliderBet.GetComponent<UISlider>().value = 0f;
-        moneyBetGame = minMoneyBet;
         float scor1 = 0.3f*(maxMoneyBet-minMoneyBet)+ minMoneyBet;
         float scor2 = 0.6f*(maxMoneyBet-minMoneyBet)+ minMoneyBet;
         float scor3 = 0.8f*(maxMoneyBet-minMoneyBet)+ minMoneyBet;
         goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(scor1);
         goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(scor2);
+        // Set after the marks, because convertMoney stores every amount it formats.
+        moneyBetGame = minMoneyBet;
     }
     //Slider
     public void selectSub()
@@ -1311,7 +1312,8 @@ public class Xocdia : MonoBehaviour {
   	}
 
 	/// <summary>
-	/// Does nothing when my stake is zero or less. A total of 0 is raised to 1.
+	/// Does nothing when my stake is zero or less. A total of 0 is raised to 1. Only my chips
+	/// that lie on that side fly back.
 	/// </summary>
 	private void layLaiTienDaDat(GameObject goGoGo, long me, long total){
 
@@ -1327,7 +1329,9 @@ public class Xocdia : MonoBehaviour {
 			int numberEnd = 0;
 
 			foreach (GameObject xeng in listXengMe) {
-				MoveMoney_FromCuaTuyen (goGoGo, xeng, 1);
+				if (xeng.transform.parent == goGoGo.transform) {
+					MoveMoney_FromCuaTuyen (goGoGo, xeng, 1);
+				}
 			}
 				}
 	}
@@ -2132,6 +2136,8 @@ public class Xocdia : MonoBehaviour {
 		threeWhiteMe = 0;
 		fourBlackMe = 0;
 		fourWhiteMe = 0;
+		// My chips go back to the pool below, so they are no longer mine to fly back.
+		listXengMe.Clear ();
 
 		evenOtherOld = 0;
 		oddOtherOld = 0;

@@ -42,7 +42,7 @@ public class playView : MonoBehaviour {
     private Player _player;
 	
 	public void setTextMoney(String moneyStr){
-		money.text = Save.convertMoney(player.money);
+		money.text = Save.convertMoney(moneyStr);
 	}
 	
 	public void setPlayerGameState(String message){
@@ -168,11 +168,11 @@ public class playView : MonoBehaviour {
 				{
 					if (player.isBanker)
 					{ 
-						_imgBanker.SetActive (false);
+						_imgBanker.SetActive (true);
 					} 
 					else
 					{
-						_imgBanker.SetActive(true);
+						_imgBanker.SetActive(false);
 					}
 				}
             }

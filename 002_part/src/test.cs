@@ -69,7 +69,7 @@ public class test : MonoBehaviour {
 			Debug.Log("connect success "+e.Successful);
 			LoginRequest req = new LoginRequest();
 			req.UserName = "demo_user";
-			req.UserName = GetMd5Hash("PASSWORD_PLACEHOLDER");
+			req.Password = GetMd5Hash("PASSWORD_PLACEHOLDER");
 			EsObject eo = new EsObject();
 			eo.setString("pid","0");
 			System.Collections.Generic.Dictionary<string, EsObject> userVariables = new System.Collections.Generic.Dictionary<string, EsObject>();

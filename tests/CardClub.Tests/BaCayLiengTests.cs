@@ -85,9 +85,11 @@ namespace CardClub.Tests
             Assert.Equal ("5_0", Sprite ("Lieng", 0));
 
             client.Push ("{\"cmd\": 900, \"ps\": [{\"5\": \"nam123\", \"mX\": \"5000\", \"rH\": 1, \"20\": [16, 21, 30], \"u\": \"nam123\", \"6\": \"1255000\", \"11\": true},"
-                + " {\"5\": \"lan\", \"mX\": \"-5000\", \"rH\": 0, \"20\": [3, 7, 11], \"u\": \"lan\", \"6\": \"85000\", \"11\": false}]}");
+                + " {\"5\": \"lan\", \"mX\": \"-5000\", \"rH\": 0, \"20\": [3, 7, 11], \"u\": \"lan\", \"6\": \"85000\", \"11\": false},"
+                + " {\"5\": \"hoa\", \"mX\": \"0\", \"rH\": 0, \"20\": [40, 44, 48], \"u\": \"hoa\", \"6\": \"80000\", \"11\": false}]}");
             Assert.Equal ("9 Điểm", Rank ("Lieng", 1));
             Assert.Equal ("6 Át cụ", Rank ("Lieng", 2));
+            Assert.Equal ("6 Điểm", Rank ("Lieng", 3));
 
             GameObject.Find ("Lieng").GetComponent<LiengVC> ().quytGame ();
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "SelectRoom", 10));

@@ -34,15 +34,22 @@ namespace CardClub.Tests
         {
             string config = Path.Combine (client.Www, "1", "android2.json");
             string saved = File.ReadAllText (config);
-            File.Delete (config);
-            try {
-                Runtime.LoadScene ("Loadding");
-                Assert.True (Runtime.RunUntil (() => GameObject.Find ("Main Camera/goAlert") != null, 10));
-                Assert.Equal ("Loadding", Application.loadedLevelName);
-            } finally {
-                File.WriteAllText (config, saved);
+            // No config at all, then a config that is not what the client reads.
+            foreach (string body in new [] { null, "{}" }) {
+                if (body == null)
+                    File.Delete (config);
+                else
+                    File.WriteAllText (config, body);
+                try {
+                    Runtime.LoadScene ("Loadding");
+                    Runtime.RunSeconds (1);
+                    Assert.NotNull (GameObject.Find ("Main Camera/goAlert"));
+                    Assert.Equal ("Loadding", Application.loadedLevelName);
+                } finally {
+                    File.WriteAllText (config, saved);
+                }
+                Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 20));
             }
-            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 20));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +70,20 @@ namespace CardClub.Tests
             Assert.True (Runtime.RunUntil (() => client.Server.Log.FindAll (l => l.Contains ("\"UserName\":\"nam123\"")).Count > logins, 10));
             Assert.True (Runtime.RunUntil (() => client.Server.Log [client.Server.Log.Count - 1].Contains ("JoinRoomRequest")
                 || client.Server.Log.FindLastIndex (l => l.Contains ("JoinRoomRequest")) > client.Server.Log.FindLastIndex (l => l.Contains ("\"UserName\":\"nam123\"")), 10));
+
+            // A second drop, with the server out of reach this time: the wait runs out and Login opens.
+            int port = User.port;
+            TcpListener unused = new TcpListener (IPAddress.Loopback, 0);
+            unused.Start ();
+            User.port = ((IPEndPoint) unused.LocalEndpoint).Port;
+            unused.Stop ();
+            try {
+                client.Server.Command ("close");
+                Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "Login", 20));
+            } finally {
+                User.port = port;
+            }
+            Assert.Equal ("Không thể kết nối đến máy chủ !", client.Message ());
         }
 
         [Fact]
@@ -77,6 +93,17 @@ namespace CardClub.Tests
 
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TlmnDemLa", 10));
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("TlmnDemLa/mePhom").transform.childCount == 2, 10));
+        }
+
+        [Fact]
+        public void ARejoinedTaiXiuTableSeatsWhoSitsDown ()
+        {
+            client.SubmitLogin ("comebacktx", "abc123");
+            Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "TaiXiu", 10));
+            Runtime.RunSeconds (0.3f);
+
+            client.Push ("{\"cmd\": 98, \"5\": \"lan\", \"u\": \"lan\", \"6\": \"90000\", \"9\": 1}");
+            Assert.Equal ("lan", GameObject.Find ("TaiXiu/Ghe2").GetComponent<playView> ().player.userName);
         }
 
         [Fact]

@@ -16,9 +16,10 @@ namespace CardClub.Tests
             client.NewDevice ();
         }
 
-        void OpenFromTheLobby ()
+        void OpenFromTheLobby (string account = "nam123")
         {
-            client.Lobby ();
+            client.LogIn (account, "abc123");
+            Runtime.RunSeconds (0.2f);
             Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/VQGD/bt"));
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "VongQuayGiaiDen", 10));
             Runtime.RunSeconds (0.3f);
@@ -50,6 +51,18 @@ namespace CardClub.Tests
             int[] codes = { 77, 79, 83, 84 };
             for (int i = 0; i < codes.Length; i++)
                 Assert.Equal (texts [i], client.MessageAfter (() => client.Server.Command ("send LuckyCyclePlugin {\"cmd\": 4, \"ec\": " + codes [i] + "}")));
+        }
+
+        [Fact]
+        public void ASpinAnsweredWithANegativeCodeCanBeTriedAgain ()
+        {
+            OpenFromTheLobby ("xui");
+            client.MessageAfter (wheel.clickMua1);
+            wheel.clickQuay ();
+            Assert.False (wheel._btQuay.GetComponent<BoxCollider> ().enabled);
+
+            Assert.True (Runtime.RunUntil (() => wheel._btQuay.GetComponent<BoxCollider> ().enabled, 5));
+            Assert.Equal ("0", wheel._btLuotQuay.transform.GetChild (0).GetComponent<UILabel> ().text);
         }
 
         [Fact]

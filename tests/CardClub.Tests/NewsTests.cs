@@ -86,6 +86,15 @@ namespace CardClub.Tests
             Assert.False (topUp.PopupArchiveVip.activeSelf);
             client.Server.Command ("send GBVCharging {\"cmd\": 303, \"95\": 2}");
             Assert.True (Runtime.RunUntil (() => topUp.PopupArchiveVip.activeSelf, 10));
+
+            // A paid purchase sends its receipt once; delivered again, it leaves no loading view up.
+            for (int i = 0; i < 2; i++) {
+                SA_Singleton<AndroidInAppPurchaseManager>.instance.paidPurchaseForTest = new GooglePurchaseTemplate { signature = "sig-2", originalJson = "{\"orderId\":\"GPA.2\"}" };
+                topUp.clickMua1 ();
+                Runtime.RunSeconds (0.3f);
+            }
+            Assert.Single (client.Server.Log.FindAll (l => l.Contains ("\"signature\":\"sig-2\"")));
+            Assert.False (PelviRexLoadView.instance.gameObject.activeSelf);
         }
 
         [Fact]

@@ -47,6 +47,10 @@ namespace CardClub.Tests
             Assert.True (client.Sent ("\"52\":[8,9,10]"));
             client.Push ("{\"cmd\": 62, \"5\": \"nam123\", \"46\": [{\"47\": [8, 9, 10]}], \"48\": []}");
             Assert.Equal (3, ClientFixture.Cards ("Phom/Ghe1/goPhomCatch"));
+            client.Push ("{\"cmd\": 70, \"45\": [21]}");
+            Runtime.RunSeconds (0.3f);
+            table.guiBai ();
+            Assert.True (client.Sent ("\"28\":9,\"45\":[21]"));
 
             client.Push ("{\"cmd\": 27, \"41\": 1, \"18\": [{\"u\": \"nam123\", \"5\": \"nam123\", \"6\": \"1260000\", \"11\": true, \"40\": \"10000\", \"42\": 1, \"53\": 12, \"44\": [21, 25]}]}");
             Assert.Equal ("nam123", GameObject.Find ("Phom/KetQua1/lbName").GetComponent<UILabel> ().text);
@@ -77,6 +81,16 @@ namespace CardClub.Tests
 
             Assert.Equal (0, ClientFixture.Cards ("Phom/Ghe2/goPhomDrop"));
             Assert.Equal (10, ClientFixture.Cards ("Phom/mePhom"));
+
+            // The eaten card is paid for once, to and then by the user.
+            client.Push ("{\"cmd\": 46, \"37\": \"nam123\", \"38\": \"lan\", \"39\": \"5000\", \"40\": \"5000\"}");
+            Assert.Equal ("1255000", User.money);
+            client.Push ("{\"cmd\": 46, \"37\": \"lan\", \"38\": \"nam123\", \"39\": \"5000\", \"40\": \"5000\"}");
+            Assert.Equal ("1250000", User.money);
+
+            // lan eats a card that is not in the user's drop pile: it lands in lan's catch row.
+            client.Push ("{\"cmd\": 63, \"5\": \"lan\", \"50\": \"nam123\", \"19\": 7, \"46\": [{\"47\": [5, 6, 7]}]}");
+            Assert.Equal (1, ClientFixture.Cards ("Phom/Ghe2/goPhomCatch"));
         }
 
         [Fact]

@@ -23,6 +23,10 @@ namespace CardClub.Tests
         [Fact]
         public void ACardOfferIsExchangedForThePhone ()
         {
+            // Back from the item tab, the cached card list is shown again and exchanged as a card (type 1).
+            rewards.SendListItem ();
+            Assert.True (Runtime.RunUntil (() => rewards.gridVatPham.transform.childCount == 1, 10));
+            rewards.SendListCard ();
             Assert.Equal ("50,000 VNĐ", rewards.gridTuyen.transform.GetChild (0).GetChild (1).GetComponent<UILabel> ().text);
             Commands.Click (rewards.gridTuyen.transform.GetChild (0).GetChild (0).gameObject);
             Assert.True (rewards.panelDoi.activeSelf);
@@ -32,7 +36,7 @@ namespace CardClub.Tests
 
             Assert.True (Runtime.RunUntil (() => rewards.panelDoithanhcong.activeSelf, 10));
             Assert.Equal ("1190000", User.money);
-            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":500") && l.Contains ("0912345678") && l.Contains ("\"4\":11"));
+            Assert.Contains (client.Server.Log, l => l.Contains ("\"cmd\":500") && l.Contains ("{\"1\":1,") && l.Contains ("0912345678") && l.Contains ("\"4\":11"));
         }
 
         [Fact]

@@ -34,7 +34,11 @@ namespace CardClub.Tests
         [Fact]
         public void LiveUpdatesRedrawTheGrid ()
         {
-            client.Tables ("DemLa");
+            SelectRoomVC room = client.Tables ("DemLa");
+            // A declined invitation leaves the list updating.
+            client.Server.Command ("event PrivateMessageEvent {\"UserName\": \"lan\", \"Message\": \"invite|20000|30|13|lan\"}");
+            Assert.True (Runtime.RunUntil (() => room.go_moichoi.activeSelf, 10));
+            room.notReciewInvite ();
             client.Server.Command ("send NodePlugin {\"cmd\": 32, \"3\": 12}");
             Assert.True (Runtime.RunUntil (() => GameObject.Find ("SelectRoom/gridRoom/100005000") == null, 10));
             client.Server.Command ("send NodePlugin {\"cmd\": 29, \"3\": 11, \"4\": 3}");

@@ -80,6 +80,11 @@ namespace CardClub.Tests
             Assert.True (client.Sent ("\"28\":20"));
             client.Push ("{\"cmd\": 81, \"5\": \"nam123\", \"6\": \"1250000\", \"u\": \"nam123\"}");
             Assert.True (table._btnHuyCai.activeSelf);
+
+            // The banker's sale sends the side and the amount.
+            table.clickBanCuaLe ();
+            table.sendBanCua ();
+            Assert.True (client.Sent ("\"28\":19,\"63\":[2,0]"));
         }
 
         [Fact]

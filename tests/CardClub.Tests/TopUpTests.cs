@@ -52,6 +52,14 @@ namespace CardClub.Tests
 
             Assert.True (Runtime.RunUntil (() => client.Server.Log.Exists (l => l.Contains ("IAPPlugin") && l.Contains ("\"signature\":\"sig-1\"")), 10));
             Assert.Equal ("Bạn đã nạp thêm 100,000 V trong tài khoản", client.Message ());
+
+            // The same purchase delivered again sends nothing, and nothing waits for an answer.
+            int count = client.Server.Log.Count;
+            SA_Singleton<AndroidInAppPurchaseManager>.instance.paidPurchaseForTest = new GooglePurchaseTemplate { signature = "sig-1", originalJson = "{\"orderId\":\"GPA.1\"}" };
+            shop.clickMua2 ();
+            Runtime.RunSeconds (0.3f);
+            Assert.False (PelviRexLoadView.instance.gameObject.activeSelf);
+            Assert.DoesNotContain (client.Server.Log.GetRange (count, client.Server.Log.Count - count), l => l.Contains ("IAPPlugin"));
         }
 
         [Fact]

@@ -50,6 +50,10 @@ namespace CardClub.Tests
             client.Push ("{\"cmd\": 87, \"21\": \"30000\", \"22\": \"0\", \"23\": \"0\", \"24\": \"0\", \"25\": \"0\", \"26\": \"0\"}");
             table.clickBanCuaChan ();
             Assert.Equal ("9 K", table.goMuc1.transform.GetChild (0).GetComponent<UILabel> ().text);
+            // Sent as the dialog shows it, with the slider untouched: nothing.
+            table.sendBanCua ();
+            Assert.True (client.Sent ("\"28\":19,\"63\":[1,0]"));
+            table.clickBanCuaChan ();
             table.selectall ();
             Assert.Equal ("30 K", table._lbAllIn.GetComponent<UILabel> ().text);
             table.sendBanCua ();
