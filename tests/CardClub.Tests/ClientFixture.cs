@@ -91,9 +91,9 @@ namespace CardClub.Tests
         }
 
         /// <summary>Logged in, in the lobby, once it has settled.</summary>
-        public SelectZoneVC Lobby ()
+        public SelectZoneVC Lobby (string account = "nam123")
         {
-            LogIn ("nam123", "abc123");
+            LogIn (account, "abc123");
             Runtime.RunSeconds (0.2f);
             return GameObject.Find ("SelectZone").GetComponent<SelectZoneVC> ();
         }

@@ -18,8 +18,7 @@ namespace CardClub.Tests
 
         void OpenFromTheLobby (string account = "nam123")
         {
-            client.LogIn (account, "abc123");
-            Runtime.RunSeconds (0.2f);
+            client.Lobby (account);
             Commands.Click (GameObject.Find ("SelectZone/gridZonesGame/VQGD/bt"));
             Assert.True (Runtime.RunUntil (() => Application.loadedLevelName == "VongQuayGiaiDen", 10));
             Runtime.RunSeconds (0.3f);
