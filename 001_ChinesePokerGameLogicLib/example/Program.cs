@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CardGameCommonLib.En;
-using ChinesePokerGameLogicLib;
 
 namespace ChinesePokerGameLogicLib.Example
 {

@@ -386,7 +386,7 @@ namespace ChinesePokerGameLogicLib
                 }
             }
 
-            return numPairs == 6 ? true : false;
+            return numPairs == 6;
         }
 
         // return 0; not
