@@ -343,12 +343,12 @@ public class TaiXiuVC : MonoBehaviour
 		_lbAllIn.GetComponent<UILabel>().gradientTop = Color.white;
 		_lbAllIn.GetComponent<UILabel>().text = "0 V";
 		_goSliderBet.GetComponent<UISlider>().value = 0f;
-		// value3 is computed here, but no label receives it.
-		float value = 0.3f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
-		float value2 = 0.6f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
-		float value3 = 0.8f * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
-		goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(value);
-		goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(value2);
+		// scor3 is computed here, but no label receives it.
+		float scor1 = 0.3f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
+		float scor2 = 0.6f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
+		float scor3 = 0.8f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
+		goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(scor1);
+		goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(scor2);
 		// Set after the marks, because convertMoney stores every amount it formats.
 		moneyBetGame = minMoneyBet;
 	}
@@ -374,12 +374,12 @@ public class TaiXiuVC : MonoBehaviour
 		float value = _goSliderBet.GetComponent<UISlider>().value;
 		if (maxMoneyBet > minMoneyBet)
 		{
-			float num = value * (float)(maxMoneyBet - minMoneyBet) + (float)minMoneyBet;
+			float moneyRegister = value * (maxMoneyBet - minMoneyBet) + minMoneyBet;
 			// convertMoney also sets moneyBetGame to the rounded slider amount, and sendBanCua
 			// reads that field.
-			_lbAllIn.GetComponent<UILabel>().text = convertMoney(num);
-			Util.Log("moneyRate " + num);
-			Util.Log("_lbAllIn  " + convertMoney(num));
+			_lbAllIn.GetComponent<UILabel>().text = convertMoney(moneyRegister);
+			Util.Log("moneyRate " + moneyRegister);
+			Util.Log("_lbAllIn  " + convertMoney(moneyRegister));
 		}
 	}
 
@@ -391,48 +391,48 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private string convertMoney(float moneyRate)
 	{
-		string empty = string.Empty;
-		float num = 0f;
+		string strMoney = string.Empty;
+		float money = 0f;
 		if (moneyRate < 1000f)
 		{
 			donvi = 1;
 			nameDonvi = string.Empty;
 			if (moneyRate >= 100f)
 			{
-				num = (float)Math.Round(moneyRate / 100f, 0) * 100f;
+				money = (float)Math.Round(moneyRate / 100f, 0) * 100f;
 			}
 			else if (moneyRate >= 10f)
 			{
-				num = (float)Math.Round(moneyRate / 10f, 0) * 10f;
+				money = (float)Math.Round(moneyRate / 10f, 0) * 10f;
 			}
 			else
 			{
-				num = (float)Math.Round(moneyRate, 0);
+				money = (float)Math.Round(moneyRate, 0);
 			}
 		}
 		else if (moneyRate >= 1000f && moneyRate < 1000000f)
 		{
 			donvi = 1000;
 			nameDonvi = " K";
-			num = (float)Math.Round(moneyRate / 1000f, 0);
+			money = (float)Math.Round(moneyRate / 1000f, 0);
 		}
 		else if (moneyRate >= 1000000f && moneyRate < 1E+09f)
 		{
 			donvi = 1000000;
 			nameDonvi = " M";
-			num = (float)Math.Round(moneyRate / 1000000f, 0);
+			money = (float)Math.Round(moneyRate / 1000000f, 0);
 		}
 		else if (moneyRate >= 1E+09f)
 		{
 			donvi = 1000000000;
 			nameDonvi = " B";
-			num = (float)Math.Round(moneyRate / 1E+09f, 0);
+			money = (float)Math.Round(moneyRate / 1E+09f, 0);
 		}
-		moneyBetGame = num * (float)donvi;
-		empty = num + nameDonvi;
-		Util.Log("ket qua " + num * (float)donvi);
-		Util.Log("ket qua strMoney " + empty);
-		return empty;
+		moneyBetGame = money * donvi;
+		strMoney = money + nameDonvi;
+		Util.Log("ket qua " + money * donvi);
+		Util.Log("ket qua strMoney " + strMoney);
+		return strMoney;
 	}
 
 	/// <summary>
@@ -441,48 +441,48 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private string convertMoney1(float moneyRate)
 	{
-		string empty = string.Empty;
-		float num = 0f;
+		string strMoney = string.Empty;
+		float money = 0f;
 		if (moneyRate < 1000f)
 		{
 			donvi = 1;
 			nameDonvi = string.Empty;
 			if (moneyRate >= 100f)
 			{
-				num = moneyRate / 100f * 100f;
+				money = moneyRate / 100f * 100f;
 			}
 			else if (moneyRate >= 10f)
 			{
-				num = moneyRate / 10f * 10f;
+				money = moneyRate / 10f * 10f;
 			}
 			else
 			{
-				num = moneyRate;
+				money = moneyRate;
 			}
 		}
 		else if (moneyRate >= 1000f && moneyRate < 1000000f)
 		{
 			donvi = 1000;
 			nameDonvi = " K";
-			num = moneyRate / 1000f;
+			money = moneyRate / 1000f;
 		}
 		else if (moneyRate >= 1000000f && moneyRate < 1E+09f)
 		{
 			donvi = 1000000;
 			nameDonvi = " M";
-			num = moneyRate / 1000000f;
+			money = moneyRate / 1000000f;
 		}
 		else if (moneyRate >= 1E+09f)
 		{
 			donvi = 1000000000;
 			nameDonvi = " B";
-			num = moneyRate / 1E+09f;
+			money = moneyRate / 1E+09f;
 		}
-		moneyBetGame = num * (float)donvi;
-		empty = num + nameDonvi;
-		Util.Log("ket qua1 " + num * (float)donvi);
-		Util.Log("ket qua strMoney1 " + empty);
-		return empty;
+		moneyBetGame = money * donvi;
+		strMoney = money + nameDonvi;
+		Util.Log("ket qua1 " + money * donvi);
+		Util.Log("ket qua strMoney1 " + strMoney);
+		return strMoney;
 	}
 
 	/// <summary>
@@ -571,11 +571,10 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private void fillPosition()
 	{
-		GameObject[] array = arrPlayerView;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject ghe in arrPlayerView)
 		{
-			gameObject.GetComponent<playView>().player = null;
-			gameObject.GetComponent<playView>().bg_ghe.SetActive(false);
+			ghe.GetComponent<playView>().player = null;
+			ghe.GetComponent<playView>().bg_ghe.SetActive(false);
 		}
 		if (_arrPlayers == null)
 		{
@@ -585,9 +584,9 @@ public class TaiXiuVC : MonoBehaviour
 		{
 			Player player = _arrPlayers[j];
 			// Seats are placed by the server's position, not by list order.
-			GameObject gameObject2 = arrPlayerView[player.position];
-			gameObject2.GetComponent<playView>().player = player;
-			gameObject2.GetComponent<playView>().bg_ghe.SetActive(true);
+			GameObject ghe = arrPlayerView[player.position];
+			ghe.GetComponent<playView>().player = player;
+			ghe.GetComponent<playView>().bg_ghe.SetActive(true);
 		}
 	}
 
@@ -744,12 +743,12 @@ public class TaiXiuVC : MonoBehaviour
 			goNotify.SetActive(true);
 			lbNotify.text = ev.Message;
 			// The scroll starts half the label width plus 500 off centre on each side, and its
-			// duration grows with the distance. A 400-wide label gives num 700 and a 14 s tween.
+			// duration grows with the distance. A 400-wide label gives width 700 and a 14 s tween.
 			// The notice itself is hidden after 10 s by onFinishNotify.
-			float num = (float)(lbNotify.GetComponent<UILabel>().width / 2 + 500);
-			lbNotify.GetComponent<TweenPosition>().from = new Vector3(num, 0f, 0f);
-			lbNotify.GetComponent<TweenPosition>().to = new Vector3(0f - num, 0f, 0f);
-			lbNotify.GetComponent<TweenPosition>().duration = 10f * num / 500f;
+			float width = lbNotify.GetComponent<UILabel>().width / 2 + 500;
+			lbNotify.GetComponent<TweenPosition>().from = new Vector3(width, 0f, 0f);
+			lbNotify.GetComponent<TweenPosition>().to = new Vector3(0f - width, 0f, 0f);
+			lbNotify.GetComponent<TweenPosition>().duration = 10f * width / 500f;
 			StartCoroutine(onFinishNotify());
 		}
 	}
@@ -1032,11 +1031,11 @@ public class TaiXiuVC : MonoBehaviour
 				gheFromName.GetComponent<playView>().player = null;
 				// Removing inside foreach is followed straight away by break. Continuing the
 				// enumeration after Remove would throw.
-				foreach (Player arrPlayer in _arrPlayers)
+				foreach (Player player in _arrPlayers)
 				{
-					if (arrPlayer.userName.Equals(string3))
+					if (player.userName.Equals(string3))
 					{
-						_arrPlayers.Remove(arrPlayer);
+						_arrPlayers.Remove(player);
 						break;
 					}
 				}
@@ -1101,11 +1100,11 @@ public class TaiXiuVC : MonoBehaviour
 		if (gheFromName != null)
 		{
 			gheFromName.GetComponent<playView>().player = null;
-			foreach (Player arrPlayer in _arrPlayers)
+			foreach (Player player in _arrPlayers)
 			{
-				if (arrPlayer.userName.Equals(@string))
+				if (player.userName.Equals(@string))
 				{
-					_arrPlayers.Remove(arrPlayer);
+					_arrPlayers.Remove(player);
 					break;
 				}
 			}
@@ -1118,12 +1117,11 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private GameObject getGheFromName(string userName)
 	{
-		GameObject[] array = arrPlayerView;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject ghe in arrPlayerView)
 		{
-			if (gameObject.GetComponent<playView>().player != null && gameObject.GetComponent<playView>().player.userName.Equals(userName))
+			if (ghe.GetComponent<playView>().player != null && ghe.GetComponent<playView>().player.userName.Equals(userName))
 			{
-				return gameObject;
+				return ghe;
 			}
 		}
 		return null;
@@ -1132,11 +1130,11 @@ public class TaiXiuVC : MonoBehaviour
 	private Player getPlayer(string userName)
 	{
 		Player result = null;
-		foreach (Player arrPlayer in _arrPlayers)
+		foreach (Player player in _arrPlayers)
 		{
-			if (arrPlayer.userName.Equals(userName))
+			if (player.userName.Equals(userName))
 			{
-				result = arrPlayer;
+				result = player;
 				break;
 			}
 		}
@@ -1189,11 +1187,11 @@ public class TaiXiuVC : MonoBehaviour
 		Util.Log("setUpEventClickButton ");
 		for (int j = 0; j < listCua.Count; j++)
 		{
-			GameObject gameObject = listCua[j];
+			GameObject goCua = listCua[j];
 			// The list index becomes the spot number that OnClickCua sends, so listCua order must
 			// match the server's spot numbering.
-			gameObject.transform.GetComponent<MyButtonData>().ButtonIntValue = j;
-			EventDelegate.Add(gameObject.transform.GetComponent<UIButton>().onClick, OnClickCua);
+			goCua.transform.GetComponent<MyButtonData>().ButtonIntValue = j;
+			EventDelegate.Add(goCua.transform.GetComponent<UIButton>().onClick, OnClickCua);
 		}
 	}
 
@@ -1228,14 +1226,14 @@ public class TaiXiuVC : MonoBehaviour
 			}
 			for (int j = 0; j < arrPlayer.Length; j++)
 			{
-				EsObject esObject = arrPlayer[j];
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("pf_userOther"));
-				gameObject.transform.GetChild(0).GetComponent<MyButtonData>().ButtonIntValue = j;
-				gameObject.transform.GetChild(1).GetComponent<UILabel>().text = esObject.getString("u", string.Empty);
-				gameObject.transform.GetChild(2).GetComponent<UILabel>().text = Save.convertMoney(esObject.getString("6", string.Empty));
-				gameObject.transform.parent = gridUser.transform;
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				EventDelegate.Add(gameObject.transform.GetChild(0).GetComponent<UIButton>().onClick, onClickRoom);
+				EsObject item = arrPlayer[j];
+				GameObject _goItem = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("pf_userOther"));
+				_goItem.transform.GetChild(0).GetComponent<MyButtonData>().ButtonIntValue = j;
+				_goItem.transform.GetChild(1).GetComponent<UILabel>().text = item.getString("u", string.Empty);
+				_goItem.transform.GetChild(2).GetComponent<UILabel>().text = Save.convertMoney(item.getString("6", string.Empty));
+				_goItem.transform.parent = gridUser.transform;
+				_goItem.transform.localScale = new Vector3(1f, 1f, 1f);
+				EventDelegate.Add(_goItem.transform.GetChild(0).GetComponent<UIButton>().onClick, onClickRoom);
 			}
 		}
 		int maxPerLine = 2;
@@ -1254,12 +1252,12 @@ public class TaiXiuVC : MonoBehaviour
 			}
 			for (int j = 0; j < GameInfo.arrChatRoom.Count; j++)
 			{
-				EsObject esObject = GameInfo.arrChatRoom[j];
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("tf_content_item_chat"));
-				gameObject.transform.GetChild(0).GetComponent<UILabel>().text = esObject.getString("u", string.Empty);
-				gameObject.transform.GetChild(1).GetComponent<UILabel>().text = esObject.getString("m", string.Empty);
-				gameObject.transform.parent = gridChat.transform;
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+				EsObject item = GameInfo.arrChatRoom[j];
+				GameObject _goItem = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("tf_content_item_chat"));
+				_goItem.transform.GetChild(0).GetComponent<UILabel>().text = item.getString("u", string.Empty);
+				_goItem.transform.GetChild(1).GetComponent<UILabel>().text = item.getString("m", string.Empty);
+				_goItem.transform.parent = gridChat.transform;
+				_goItem.transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
 		int maxPerLine = 1;
@@ -1291,32 +1289,32 @@ public class TaiXiuVC : MonoBehaviour
 				NGUITools.Destroy(gridChanLe.transform.GetChild(0).gameObject);
 			}
 		}
-		int num = 0;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("pf_dot_taixiu"));
-		Debug.Log("totalXiNgau" + num);
+		int totalXiNgau = 0;
+		GameObject _goItem = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("pf_dot_taixiu"));
+		Debug.Log("totalXiNgau" + totalXiNgau);
 		for (int j = 0; j < xiNgau.Length; j++)
 		{
-			num += xiNgau[j];
+			totalXiNgau += xiNgau[j];
 			// Prefab children 0 to 2 are the dice, child 3 is the total and child 4 is the TÀI/XỈU
 			// label.
-			gameObject.transform.GetChild(j).GetComponent<UIButton>().normalSprite = "gp_xx" + xiNgau[j];
+			_goItem.transform.GetChild(j).GetComponent<UIButton>().normalSprite = "gp_xx" + xiNgau[j];
 		}
-		Debug.Log("totalXiNgau" + num);
-		gameObject.transform.GetChild(3).GetComponent<UILabel>().text = num.ToString();
+		Debug.Log("totalXiNgau" + totalXiNgau);
+		_goItem.transform.GetChild(3).GetComponent<UILabel>().text = totalXiNgau.ToString();
 		// A total above 10 is TÀI. For example, 4+5+2 = 11 is TÀI and 3+3+4 = 10 is XỈU.
-		if (num > 10)
+		if (totalXiNgau > 10)
 		{
-			gameObject.transform.GetChild(4).GetComponent<UILabel>().text = "TÀI";
-			gameObject.transform.GetChild(4).GetComponent<UILabel>().color = new Color32(31, 181, 16, byte.MaxValue);
+			_goItem.transform.GetChild(4).GetComponent<UILabel>().text = "TÀI";
+			_goItem.transform.GetChild(4).GetComponent<UILabel>().color = new Color32(31, 181, 16, byte.MaxValue);
 		}
 		else
 		{
-			gameObject.transform.GetChild(4).GetComponent<UILabel>().color = new Color32(244, 186, 1, byte.MaxValue);
-			gameObject.transform.GetChild(4).GetComponent<UILabel>().text = "XỈU";
+			_goItem.transform.GetChild(4).GetComponent<UILabel>().color = new Color32(244, 186, 1, byte.MaxValue);
+			_goItem.transform.GetChild(4).GetComponent<UILabel>().text = "XỈU";
 		}
-		Debug.Log("totalXiNga2u" + num);
-		gameObject.transform.parent = gridChanLe.transform;
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+		Debug.Log("totalXiNga2u" + totalXiNgau);
+		_goItem.transform.parent = gridChanLe.transform;
+		_goItem.transform.localScale = new Vector3(1f, 1f, 1f);
 		int maxPerLine = 1;
 		gridChanLe.GetComponent<UIGrid>().maxPerLine = maxPerLine;
 		gridChanLe.GetComponent<UIGrid>().repositionNow = true;
@@ -1461,12 +1459,12 @@ public class TaiXiuVC : MonoBehaviour
 			{
 				// One chip per rangeBetting[3] of others' money, with at least one. With a total
 				// of 25000, 5000 of it mine and a top chip of 10000, this gives 2 chips.
-				int num = (int)(betAll[l] - betMe[l]) / GameInfo.rangeBetting[3];
-				if (num == 0)
+				int numberXeng = (int)(betAll[l] - betMe[l]) / GameInfo.rangeBetting[3];
+				if (numberXeng == 0)
 				{
-					num = 1;
+					numberXeng = 1;
 				}
-				for (int m = 0; m < num; m++)
+				for (int m = 0; m < numberXeng; m++)
 				{
 					MoveMoney_ToCua_Tuyen(l, m % 4, 2);
 				}
@@ -1590,18 +1588,18 @@ public class TaiXiuVC : MonoBehaviour
 				total = 1L;
 			}
 			Util.Log("TOTAL > 0");
-			int num = goGoGo.transform.childCount - 3;
-			int num2 = (int)me * num / (int)total;
-			int num3 = 0;
-			foreach (Transform item in goGoGo.transform)
+			int totalItem = goGoGo.transform.childCount - 3;
+			int numberBack = (int)me * totalItem / (int)total;
+			int numberEnd = 0;
+			foreach (Transform child in goGoGo.transform)
 			{
-				if (!item.gameObject.name.Equals("total") && !item.gameObject.name.Equals("userTotal") && !item.gameObject.name.Equals("name"))
+				if (!child.gameObject.name.Equals("total") && !child.gameObject.name.Equals("userTotal") && !child.gameObject.name.Equals("name"))
 				{
-					if (num3 < num2)
+					if (numberEnd < numberBack)
 					{
-						MoveMoney_FromCua(goGoGo, item.gameObject, 1);
+						MoveMoney_FromCua(goGoGo, child.gameObject, 1);
 					}
-					num3++;
+					numberEnd++;
 				}
 			}
 		}
@@ -1869,10 +1867,9 @@ public class TaiXiuVC : MonoBehaviour
 			{
 				GameInfo.listBanTrongPhong.Clear();
 			}
-			EsObject[] arrPhong = GameInfo.arrPhong;
-			foreach (EsObject value in arrPhong)
+			foreach (EsObject item in GameInfo.arrPhong)
 			{
-				GameInfo.listBanTrongPhong.Add(value);
+				GameInfo.listBanTrongPhong.Add(item);
 			}
 			Save.isQuitGame = true;
 			Application.LoadLevel("SelectRoom");
@@ -2072,22 +2069,22 @@ public class TaiXiuVC : MonoBehaviour
 	{
 		if (total > 0)
 		{
-			int num = goGoGo.transform.childCount - 3;
-			int num2 = (int)me * num / (int)total;
-			int num3 = 0;
-			foreach (Transform item in goGoGo.transform)
+			int totalItem = goGoGo.transform.childCount - 3;
+			int numberBack = (int)me * totalItem / (int)total;
+			int numberEnd = 0;
+			foreach (Transform child in goGoGo.transform)
 			{
-				if (!item.gameObject.name.Equals("total") && !item.gameObject.name.Equals("userTotal") && !item.gameObject.name.Equals("name"))
+				if (!child.gameObject.name.Equals("total") && !child.gameObject.name.Equals("userTotal") && !child.gameObject.name.Equals("name"))
 				{
-					if (num3 < num2)
+					if (numberEnd < numberBack)
 					{
-						MoveMoney_FromCua(goGoGo, item.gameObject, 1);
+						MoveMoney_FromCua(goGoGo, child.gameObject, 1);
 					}
 					else
 					{
-						MoveMoney_FromCua(goGoGo, item.gameObject, 2);
+						MoveMoney_FromCua(goGoGo, child.gameObject, 2);
 					}
-					num3++;
+					numberEnd++;
 				}
 			}
 		}
@@ -2314,48 +2311,48 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private void MoveMoney_ToCua_Tuyen(int typeCua, int typeMoney, int typeFrom)
 	{
-		GameObject gameObject = listCua[typeCua];
-		GameObject gameObject2 = useObjectInPool();
-		bool flag = false;
-		if (gameObject2 == null)
+		GameObject goCua = listCua[typeCua];
+		GameObject xeng = useObjectInPool();
+		bool isCreat = false;
+		if (xeng == null)
 		{
-			flag = true;
-			gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
-			gameObject2.transform.parent = gameObject.transform;
+			isCreat = true;
+			xeng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
+			xeng.transform.parent = goCua.transform;
 		}
-		gameObject2.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
-		gameObject2.GetComponent<UIWidget>().width = 50;
-		gameObject2.GetComponent<UIWidget>().height = 50;
-		gameObject2.GetComponent<UISprite>().depth = gameObject.transform.childCount + 10;
-		GameObject gameObject3;
+		xeng.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
+		xeng.GetComponent<UIWidget>().width = 50;
+		xeng.GetComponent<UIWidget>().height = 50;
+		xeng.GetComponent<UISprite>().depth = goCua.transform.childCount + 10;
+		GameObject goFrom;
 		if (typeFrom == 0)
 		{
-			gameObject3 = GetTypeMoney(typeMoney);
+			goFrom = GetTypeMoney(typeMoney);
 		}
 		else if (typeFrom == 1)
 		{
-			gameObject3 = goGheMe;
+			goFrom = goGheMe;
 		}
 		else if (typeFrom == 2)
 		{
-			gameObject3 = goMomeyOther;
+			goFrom = goMomeyOther;
 		}
 		else
 		{
-			gameObject3 = goNhaCai;
+			goFrom = goNhaCai;
 		}
-		if (flag)
+		if (isCreat)
 		{
-			Vector3 localPosition = gameObject3.transform.localPosition;
-			gameObject2.transform.localPosition = new Vector3(localPosition.x, localPosition.y, 0f);
+			Vector3 localPosition = goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(localPosition.x, localPosition.y, 0f);
 		}
 		else
 		{
-			moveChild2Parent(gameObject2, gameObject, new Vector3(0f, 0f, 0f));
-			Vector3 localPosition2 = gameObject3.transform.localPosition;
-			gameObject2.transform.localPosition = new Vector3(localPosition2.x, localPosition2.y, 0f);
+			moveChild2Parent(xeng, goCua, new Vector3(0f, 0f, 0f));
+			Vector3 localPosition = goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(localPosition.x, localPosition.y, 0f);
 		}
-		Debug.Log("xeng >>>" + gameObject3.name);
+		Debug.Log("xeng >>>" + goFrom.name);
 		Vector3 position;
 		if (typeCua == 0 || typeCua == 1)
 		{
@@ -2367,14 +2364,14 @@ public class TaiXiuVC : MonoBehaviour
 		}
 		if (typeCua == 28 || typeCua == 29)
 		{
-			TweenPosition.Begin(gameObject2, 0.4f, new Vector3((float)gameObject.transform.position.x - gameObject.transform.GetComponent<UISprite>().width / 3, gameObject.transform.position.y, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 3, goCua.transform.position.y, 0f));
 		}
 		else
 		{
-			TweenPosition.Begin(gameObject2, 0.4f, new Vector3((float)gameObject.transform.position.x - gameObject.transform.GetComponent<UISprite>().width / 3, (float)gameObject.transform.position.y - gameObject.transform.GetComponent<UISprite>().height / 5, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 3, goCua.transform.position.y - goCua.transform.GetComponent<UISprite>().height / 5, 0f));
 		}
 		float delay = UnityEngine.Random.Range(0f, 3f);
-		gameObject2.GetComponent<TweenPosition>().delay = delay;
+		xeng.GetComponent<TweenPosition>().delay = delay;
 	}
 
 	/// <summary>
@@ -2384,55 +2381,55 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private void MoveMoney_ToCua(int typeCua, int typeMoney, int typeFrom)
 	{
-		GameObject gameObject = listCua[typeCua];
-		GameObject gameObject2 = useObjectInPool();
-		bool flag = false;
-		if (gameObject2 == null)
+		GameObject goCua = listCua[typeCua];
+		GameObject xeng = useObjectInPool();
+		bool isCreat = false;
+		if (xeng == null)
 		{
-			flag = true;
-			gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
-			gameObject2.transform.parent = gameObject.transform;
+			isCreat = true;
+			xeng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
+			xeng.transform.parent = goCua.transform;
 		}
 		if (Save.isSound)
 		{
 			goMomey1.GetComponent<AudioSource>().Play();
 		}
-		gameObject2.transform.parent = gameObject.transform;
-		gameObject2.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
-		gameObject2.GetComponent<UIWidget>().width = 50;
-		gameObject2.GetComponent<UIWidget>().height = 50;
-		gameObject2.GetComponent<UISprite>().depth = gameObject.transform.childCount + 10;
-		GameObject gameObject3;
+		xeng.transform.parent = goCua.transform;
+		xeng.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
+		xeng.GetComponent<UIWidget>().width = 50;
+		xeng.GetComponent<UIWidget>().height = 50;
+		xeng.GetComponent<UISprite>().depth = goCua.transform.childCount + 10;
+		GameObject goFrom;
 		if (typeFrom == 0)
 		{
-			gameObject3 = GetTypeMoney(typeMoney);
+			goFrom = GetTypeMoney(typeMoney);
 		}
 		else if (typeFrom == 1)
 		{
-			gameObject3 = goGheMe;
+			goFrom = goGheMe;
 		}
 		else if (typeFrom == 2)
 		{
-			gameObject3 = goMomeyOther;
+			goFrom = goMomeyOther;
 		}
 		else if (typeFrom == 11)
 		{
-			gameObject3 = goPositionGheCuoc;
+			goFrom = goPositionGheCuoc;
 		}
 		else
 		{
-			gameObject3 = goNhaCai;
+			goFrom = goNhaCai;
 		}
-		if (flag)
+		if (isCreat)
 		{
-			Vector3 localPosition = gameObject.transform.localPosition - gameObject3.transform.localPosition;
-			gameObject2.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
+			Vector3 localPosition = goCua.transform.localPosition - goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
 		}
 		else
 		{
-			moveChild2Parent(gameObject2, gameObject, new Vector3(0f, -6000f, 0f));
-			Vector3 localPosition2 = gameObject.transform.localPosition - gameObject3.transform.localPosition;
-			gameObject2.transform.localPosition = new Vector3(0f - localPosition2.x, 0f - localPosition2.y, 0f);
+			moveChild2Parent(xeng, goCua, new Vector3(0f, -6000f, 0f));
+			Vector3 localPosition = goCua.transform.localPosition - goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
 		}
 		Vector3 position;
 		if (typeCua == 0 || typeCua == 1)
@@ -2445,59 +2442,59 @@ public class TaiXiuVC : MonoBehaviour
 		}
 		if (typeCua == 28 || typeCua == 29)
 		{
-			TweenPosition.Begin(gameObject2, 0.4f, new Vector3((float)gameObject.transform.position.x - gameObject.transform.GetComponent<UISprite>().width / 3 + 10f, gameObject.transform.position.y, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 3 + 10f, goCua.transform.position.y, 0f));
 		}
 		else
 		{
-			TweenPosition.Begin(gameObject2, 0.4f, new Vector3((float)gameObject.transform.position.x - gameObject.transform.GetComponent<UISprite>().width / 2 + 10f, (float)gameObject.transform.position.y - (float)gameObject.transform.GetComponent<UISprite>().height / 3.5f + 5f, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 2 + 10f, goCua.transform.position.y - goCua.transform.GetComponent<UISprite>().height / 3.5f + 5f, 0f));
 		}
 	}
 
 	private void MoveMoneyBet(int typeCua, int typeMoney, bool isMe, bool isNhacai)
 	{
-		GameObject typeCua2 = GetTypeCua(typeCua);
-		GameObject gameObject = useObjectInPool();
-		bool flag = false;
-		if (gameObject == null)
+		GameObject goCua = GetTypeCua(typeCua);
+		GameObject xeng = useObjectInPool();
+		bool isCreat = false;
+		if (xeng == null)
 		{
-			flag = true;
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
-			gameObject.transform.parent = typeCua2.transform;
+			isCreat = true;
+			xeng = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("xeng"));
+			xeng.transform.parent = goCua.transform;
 		}
-		gameObject.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
-		gameObject.transform.parent = typeCua2.transform;
-		gameObject.transform.localScale = new Vector3(0.3f, 0.3f, 1f);
-		gameObject.GetComponent<UIWidget>().width = 50;
-		gameObject.GetComponent<UIWidget>().height = 50;
-		gameObject.GetComponent<UISprite>().depth = typeCua2.transform.childCount + 10;
-		GameObject gameObject2;
+		xeng.GetComponent<UISprite>().spriteName = GetNameMoney(typeMoney);
+		xeng.transform.parent = goCua.transform;
+		xeng.transform.localScale = new Vector3(0.3f, 0.3f, 1f);
+		xeng.GetComponent<UIWidget>().width = 50;
+		xeng.GetComponent<UIWidget>().height = 50;
+		xeng.GetComponent<UISprite>().depth = goCua.transform.childCount + 10;
+		GameObject goFrom;
 		if (isMe)
 		{
-			gameObject2 = GetTypeMoney(typeMoney);
+			goFrom = GetTypeMoney(typeMoney);
 		}
 		else if (isMain)
 		{
-			gameObject2 = goGheMe;
+			goFrom = goGheMe;
 		}
 		else if (isNhacai)
 		{
 			Util.Log("CHUYEN TU NHA CAI");
-			gameObject2 = goNhaCai;
+			goFrom = goNhaCai;
 		}
 		else
 		{
-			gameObject2 = goMomeyOther;
+			goFrom = goMomeyOther;
 		}
-		if (flag)
+		if (isCreat)
 		{
-			Vector3 localPosition = typeCua2.transform.localPosition - gameObject2.transform.localPosition;
-			gameObject.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
+			Vector3 localPosition = goCua.transform.localPosition - goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
 		}
 		else
 		{
-			moveChild2Parent(gameObject, typeCua2, new Vector3(0f, 0f, 0f));
-			Vector3 localPosition2 = typeCua2.transform.localPosition - gameObject2.transform.localPosition;
-			gameObject.transform.localPosition = new Vector3(0f - localPosition2.x, 0f - localPosition2.y, 0f);
+			moveChild2Parent(xeng, goCua, new Vector3(0f, 0f, 0f));
+			Vector3 localPosition = goCua.transform.localPosition - goFrom.transform.localPosition;
+			xeng.transform.localPosition = new Vector3(0f - localPosition.x, 0f - localPosition.y, 0f);
 		}
 		Vector3 position;
 		if (typeCua == 0 || typeCua == 1)
@@ -2510,11 +2507,11 @@ public class TaiXiuVC : MonoBehaviour
 		}
 		if (typeCua == 28 || typeCua == 29)
 		{
-			TweenPosition.Begin(gameObject, 0.4f, new Vector3((float)typeCua2.transform.position.x - typeCua2.transform.GetComponent<UISprite>().width / 3, typeCua2.transform.position.y, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 3, goCua.transform.position.y, 0f));
 		}
 		else
 		{
-			TweenPosition.Begin(gameObject, 0.4f, new Vector3((float)typeCua2.transform.position.x - typeCua2.transform.GetComponent<UISprite>().width / 3, (float)typeCua2.transform.position.y - typeCua2.transform.GetComponent<UISprite>().height / 3, 0f));
+			TweenPosition.Begin(xeng, 0.4f, new Vector3(goCua.transform.position.x - goCua.transform.GetComponent<UISprite>().width / 3, goCua.transform.position.y - goCua.transform.GetComponent<UISprite>().height / 3, 0f));
 		}
 	}
 
@@ -2589,8 +2586,8 @@ public class TaiXiuVC : MonoBehaviour
 					if (betOld[j] > 0)
 					{
 						Util.Log("CO DAT !!!!");
-						int num = (int)betOld[j] / GameInfo.rangeBetting[2];
-						for (int k = 0; k < num; k++)
+						int numberXeng = (int)betOld[j] / GameInfo.rangeBetting[2];
+						for (int k = 0; k < numberXeng; k++)
 						{
 							// Random.Range(0, 3) chooses chip sprite 0, 1 or 2.
 							MoveMoney_ToCua(j, UnityEngine.Random.Range(0, 3), 0);
