@@ -787,7 +787,7 @@ public class TaiXiuVC : MonoBehaviour
 		EsObject parameters = ev.Parameters;
 		string pluginName = ev.PluginName;
 		// 7777 is the default used when the message has no "cmd" key. handleXocDia ignores it.
-		int integer = ev.Parameters.getInteger("cmd", 7777);
+		int cmd = ev.Parameters.getInteger("cmd", 7777);
 		if (ev.PluginName.Equals("LaGenteCore"))
 		{
 			// A core "l" == "ok" reply is a re-login and is passed to the socket without further
@@ -797,7 +797,7 @@ public class TaiXiuVC : MonoBehaviour
 				goSocket.GetComponent<PelviRexSocket>().handleLoginAgain(ev);
 				return;
 			}
-			if (integer == 5)
+			if (cmd == 5)
 			{
 				Application.LoadLevel("SelectZone");
 				return;
@@ -810,7 +810,7 @@ public class TaiXiuVC : MonoBehaviour
 		else if (pluginName.Contains("LuckyCyclePlugin"))
 		{
 			PelviRexLoadView.instance.hiddenLoading();
-			switch (integer)
+			switch (cmd)
 			{
 			case 706:
 				GameInfo.arrPacks = parameters.getEsObjectArray("packs");
@@ -823,7 +823,7 @@ public class TaiXiuVC : MonoBehaviour
 			}
 		}
 		// Checked for every plugin, after the routing above.
-		if (integer == 127)
+		if (cmd == 127)
 		{
 			OnStartAnimation();
 		}
@@ -849,12 +849,12 @@ public class TaiXiuVC : MonoBehaviour
 	private void handleXocDia(PluginMessageEvent ev)
 	{
 		EsObject parameters = ev.Parameters;
-		int integer = ev.Parameters.getInteger("cmd", 7777);
-		if (integer == 7777)
+		int cmd = ev.Parameters.getInteger("cmd", 7777);
+		if (cmd == 7777)
 		{
 			return;
 		}
-		switch (integer)
+		switch (cmd)
 		{
 		case 4:
 			PelviRexLoadView.instance.hiddenLoading();
@@ -896,16 +896,16 @@ public class TaiXiuVC : MonoBehaviour
 			_btnXinCai.SetActive(false);
 			// "5" is the banker's uuid and is compared with User.uuid to detect the local user.
 			// "6" is that player's balance.
-			string @string = parameters.getString("5", string.Empty);
-			string string2 = parameters.getString("6", string.Empty);
-			string string3 = parameters.getString("u", string.Empty);
-			go_Deal.GetChild(0).GetComponent<UILabel>().text = "Nhà cái: " + string3;
-			if (User.uuid.Equals(@string))
+			string uid = parameters.getString("5", string.Empty);
+			string newMoney = parameters.getString("6", string.Empty);
+			string uName = parameters.getString("u", string.Empty);
+			go_Deal.GetChild(0).GetComponent<UILabel>().text = "Nhà cái: " + uName;
+			if (User.uuid.Equals(uid))
 			{
 				PelviRexMess.instance.setText("Bạn đã trở thành nhà cái.");
 				setVisibleButton(true);
 				isMain = true;
-				User.money = string2;
+				User.money = newMoney;
 				goGheMe.GetComponent<playView>().money.text = convertMoney(User.money);
 			}
 			else
@@ -919,8 +919,8 @@ public class TaiXiuVC : MonoBehaviour
 			Util.Log("BỎ CÁI THÀNH CÔNG");
 			GameInfo.hasBanker = false;
 			go_Deal.GetChild(0).GetComponent<UILabel>().text = "Nhà cái:  Luca";
-			string string4 = parameters.getString("5", string.Empty);
-			if (User.uuid.Equals(string4))
+			string uidOut = parameters.getString("5", string.Empty);
+			if (User.uuid.Equals(uidOut))
 			{
 				isMain = false;
 				setVisibleButton(false);
@@ -969,12 +969,12 @@ public class TaiXiuVC : MonoBehaviour
 		{
 			Util.Log("ON CHATROM");
 			string userName = ev.Parameters.getString("u", string.Empty);
-			int integer2 = ev.Parameters.getInteger("27", 0);
-			string @string2 = ev.Parameters.getString("m", string.Empty);
+			int typeChat = ev.Parameters.getInteger("27", 0);
+			string message = ev.Parameters.getString("m", string.Empty);
 			GameObject gheFromName = getGheFromName(userName);
 			// Chat messages of type "27" == 2 are not listed. Every other chat clears the input
 			// field, including messages from other players.
-			if (integer2 != 2)
+			if (typeChat != 2)
 			{
 				Util.Log("RUN CHTA 1");
 				tfContentChat.GetComponent<UIInput>().value = string.Empty;
@@ -993,16 +993,16 @@ public class TaiXiuVC : MonoBehaviour
 			Util.Log("on mua cua thanh cong");
 			goMuaChan.SetActive(false);
 			goMuaLe.SetActive(false);
-			string string5 = ev.Parameters.getString("100", string.Empty);
-			string string6 = ev.Parameters.getString("6", string.Empty);
+			string moneyBuy = ev.Parameters.getString("100", string.Empty);
+			string newMoney = ev.Parameters.getString("6", string.Empty);
 			// An empty "100" means nothing was bought, and the balance is left unchanged.
-			if (!string5.Equals(string.Empty))
+			if (!moneyBuy.Equals(string.Empty))
 			{
-				User.money = string6;
+				User.money = newMoney;
 				goGheMe.GetComponent<playView>().money.text = convertMoney(User.money);
-				PelviRexMess.instance.setText("Bạn đã mua thành công " + convertMoney(string5));
+				PelviRexMess.instance.setText("Bạn đã mua thành công " + convertMoney(moneyBuy));
 				GameObject textChat = goGheMe.GetComponent<playView>().textChat;
-				goGheMe.GetComponent<playView>().setTextChat("-" + convertMoney(string5));
+				goGheMe.GetComponent<playView>().setTextChat("-" + convertMoney(moneyBuy));
 				textChat.GetComponent<UILabel>().gradientTop = new Color32(0, 0, 0, byte.MaxValue);
 				textChat.GetComponent<UILabel>().gradientBottom = new Color32(184, 184, 184, byte.MaxValue);
 				textChat.transform.localPosition = new Vector3(textChat.transform.localPosition.x, -90f, 0f);
@@ -1017,12 +1017,12 @@ public class TaiXiuVC : MonoBehaviour
 			GameInfo.userOnline = parameters.getInteger("4", 0);
 			lbUserOnline.text = GameInfo.userOnline + "/30";
 			Util.Log("CO NGUOI ROI PHONG");
-			string string3 = ev.Parameters.getString("u", string.Empty);
-			if (string3.Equals(User.userName))
+			string uName = ev.Parameters.getString("u", string.Empty);
+			if (uName.Equals(User.userName))
 			{
 			}
-			GameObject gheFromName = getGheFromName(string3);
-			if (User.userName.Equals(string3))
+			GameObject gheFromName = getGheFromName(uName);
+			if (User.userName.Equals(uName))
 			{
 				isSitDown = false;
 			}
@@ -1033,7 +1033,7 @@ public class TaiXiuVC : MonoBehaviour
 				// enumeration after Remove would throw.
 				foreach (Player player in _arrPlayers)
 				{
-					if (player.userName.Equals(string3))
+					if (player.userName.Equals(uName))
 					{
 						_arrPlayers.Remove(player);
 						break;
@@ -1045,10 +1045,10 @@ public class TaiXiuVC : MonoBehaviour
 		}
 		case 120:
 		{
-			int integer3 = ev.Parameters.getInteger("1", 0);
-			int integer4 = ev.Parameters.getInteger("2", 0);
-			int zoneID = GameInfo.zoneID;
-			int roomID = GameInfo.roomID;
+			int zoneID = ev.Parameters.getInteger("1", 0);
+			int roomID = ev.Parameters.getInteger("2", 0);
+			int curZoneId = GameInfo.zoneID;
+			int curroomId = GameInfo.roomID;
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(ev.Parameters.getInteger("1", 0), ev.Parameters.getInteger("2", 0)));
 			break;
 		}
@@ -1088,12 +1088,12 @@ public class TaiXiuVC : MonoBehaviour
 	private void onPlayerLeaveRoom(PluginMessageEvent ev)
 	{
 		Util.Log("CO NGUOI ROI PHONG");
-		string @string = ev.Parameters.getString("u", string.Empty);
-		if (@string.Equals(User.userName))
+		string uName = ev.Parameters.getString("u", string.Empty);
+		if (uName.Equals(User.userName))
 		{
 		}
-		GameObject gheFromName = getGheFromName(@string);
-		if (User.userName.Equals(@string))
+		GameObject gheFromName = getGheFromName(uName);
+		if (User.userName.Equals(uName))
 		{
 			isSitDown = false;
 		}
@@ -1102,7 +1102,7 @@ public class TaiXiuVC : MonoBehaviour
 			gheFromName.GetComponent<playView>().player = null;
 			foreach (Player player in _arrPlayers)
 			{
-				if (player.userName.Equals(@string))
+				if (player.userName.Equals(uName))
 				{
 					_arrPlayers.Remove(player);
 					break;
@@ -1149,14 +1149,14 @@ public class TaiXiuVC : MonoBehaviour
 	{
 		if (type == 29)
 		{
-			int integer = ev.Parameters.getInteger("3", 0);
+			int index1 = ev.Parameters.getInteger("3", 0);
 			for (int j = 0; j < GameInfo.listBanTrongPhong.Count; j++)
 			{
-				EsObject esObject = GameInfo.listBanTrongPhong[j];
-				if (esObject.getInteger("3") == integer)
+				EsObject ban1 = GameInfo.listBanTrongPhong[j];
+				if (ban1.getInteger("3") == index1)
 				{
-					esObject.setInteger("4", ev.Parameters.getInteger("4", 0));
-					GameInfo.listBanTrongPhong[j] = esObject;
+					ban1.setInteger("4", ev.Parameters.getInteger("4", 0));
+					GameInfo.listBanTrongPhong[j] = ban1;
 					break;
 				}
 			}
@@ -1164,21 +1164,21 @@ public class TaiXiuVC : MonoBehaviour
 		else if (type == 32)
 		{
 			Util.Log("XOA BAN NHE");
-			int integer2 = ev.Parameters.getInteger("3");
+			int index1 = ev.Parameters.getInteger("3");
 			for (int k = 0; k < GameInfo.listBanTrongPhong.Count; k++)
 			{
-				EsObject esObject2 = GameInfo.listBanTrongPhong[k];
-				if (esObject2.getInteger("3") == integer2)
+				EsObject ban1 = GameInfo.listBanTrongPhong[k];
+				if (ban1.getInteger("3") == index1)
 				{
-					GameInfo.listBanTrongPhong.Remove(esObject2);
+					GameInfo.listBanTrongPhong.Remove(ban1);
 					break;
 				}
 			}
 		}
 		else if (type == 31)
 		{
-			EsObject value = ev.Parameters.getEsObject("data", null);
-			GameInfo.listBanTrongPhong.Add(value);
+			EsObject obj = ev.Parameters.getEsObject("data", null);
+			GameInfo.listBanTrongPhong.Add(obj);
 		}
 	}
 
@@ -1370,8 +1370,8 @@ public class TaiXiuVC : MonoBehaviour
 	private void onGameState(PluginMessageEvent ev)
 	{
 		EsObject parameters = ev.Parameters;
-		int integer = ev.Parameters.getInteger("15", 0);
-		switch (integer)
+		int state = ev.Parameters.getInteger("15", 0);
+		switch (state)
 		{
 		case 9:
 			_btnXinCai.SetActive(false);
@@ -1490,30 +1490,30 @@ public class TaiXiuVC : MonoBehaviour
 	private void onDatCuocThanhCong(PluginMessageEvent ev)
 	{
 		EsObject parameters = ev.Parameters;
-		string @string = parameters.getString("5", string.Empty);
-		string string2 = parameters.getString("u", string.Empty);
-		int integer = parameters.getInteger("27", 0);
-		int integer2 = parameters.getInteger("b", 0);
-		if (User.userName.Equals(string2))
+		string uid = parameters.getString("5", string.Empty);
+		string uName = parameters.getString("u", string.Empty);
+		int cua = parameters.getInteger("27", 0);
+		int betValue = parameters.getInteger("b", 0);
+		if (User.userName.Equals(uName))
 		{
 			StartCoroutine(onFinishDatcuoc());
 			User.money = parameters.getString("6", string.Empty);
 			goGheMe.GetComponent<playView>().money.text = convertMoney(User.money);
-			MoveMoney_ToCua(integer, typeMoney, 0);
+			MoveMoney_ToCua(cua, typeMoney, 0);
 			// "61" is the player's total on this spot and "60" is the table total. The label reads
 			// "mine / total".
-			betMe[integer] = Convert.ToInt64(parameters.getInteger("61", 0));
-			listCua[integer].transform.GetChild(0).GetComponent<UILabel>().text = convertMoney1(float.Parse(parameters.getInteger("61", 0).ToString())) + " / ";
-			listCua[integer].transform.GetChild(1).GetComponent<UILabel>().text = string.Empty + convertMoney1(float.Parse(parameters.getInteger("60", 0).ToString()));
+			betMe[cua] = Convert.ToInt64(parameters.getInteger("61", 0));
+			listCua[cua].transform.GetChild(0).GetComponent<UILabel>().text = convertMoney1(float.Parse(parameters.getInteger("61", 0).ToString())) + " / ";
+			listCua[cua].transform.GetChild(1).GetComponent<UILabel>().text = string.Empty + convertMoney1(float.Parse(parameters.getInteger("60", 0).ToString()));
 		}
 		else
 		{
-			gheNgoiCuoc = getGheFromName(string2);
+			gheNgoiCuoc = getGheFromName(uName);
 			if (gheNgoiCuoc != null)
 			{
 				goPositionGheCuoc = gheNgoiCuoc.GetComponent<playView>().goPosition;
 			}
-			Player player = getPlayer(string2);
+			Player player = getPlayer(uName);
 			if (player != null)
 			{
 				player.money = parameters.getString("6", string.Empty);
@@ -1524,32 +1524,32 @@ public class TaiXiuVC : MonoBehaviour
 			}
 			// Chooses the chip sprite from the bet value "b", leaving the user's own chip as it is.
 			int typeMoney = this.typeMoney;
-			if (integer2 == GameInfo.rangeBetting[0])
+			if (betValue == GameInfo.rangeBetting[0])
 			{
 				typeMoney = 0;
 			}
-			else if (integer2 == GameInfo.rangeBetting[1])
+			else if (betValue == GameInfo.rangeBetting[1])
 			{
 				typeMoney = 1;
 			}
-			else if (integer2 == GameInfo.rangeBetting[2])
+			else if (betValue == GameInfo.rangeBetting[2])
 			{
 				typeMoney = 2;
 			}
-			else if (integer2 == GameInfo.rangeBetting[3])
+			else if (betValue == GameInfo.rangeBetting[3])
 			{
 				typeMoney = 3;
 			}
-			else if (integer2 == GameInfo.rangeBetting[4])
+			else if (betValue == GameInfo.rangeBetting[4])
 			{
 				typeMoney = 4;
 			}
 			// Only seated bettors are animated, because typeFrom 11 starts from goPositionGheCuoc.
 			if (gheNgoiCuoc != null)
 			{
-				MoveMoney_ToCua(integer, typeMoney, 11);
-				betOld[integer] = Convert.ToInt64(parameters.getInteger("61", 0));
-				listCua[integer].transform.GetChild(1).GetComponent<UILabel>().text = Save.convertMoney(parameters.getInteger("60", 0) + string.Empty);
+				MoveMoney_ToCua(cua, typeMoney, 11);
+				betOld[cua] = Convert.ToInt64(parameters.getInteger("61", 0));
+				listCua[cua].transform.GetChild(1).GetComponent<UILabel>().text = Save.convertMoney(parameters.getInteger("60", 0) + string.Empty);
 			}
 		}
 	}
@@ -1694,13 +1694,13 @@ public class TaiXiuVC : MonoBehaviour
 				Util.Log("GIONG TEN TUI ");
 				User.money = esObject.getString("6", string.Empty);
 				goGheMe.GetComponent<playView>().money.text = convertMoney(User.money);
-				string string2 = esObject.getString("40", string.Empty);
+				string strSubMoney = esObject.getString("40", string.Empty);
 				GameObject textChat = goGheMe.GetComponent<playView>().textChat;
-				if (!string2.Equals("0"))
+				if (!strSubMoney.Equals("0"))
 				{
 					Util.Log("GIONG TEN TUI 1");
-					goGheMe.GetComponent<playView>().setTextChat(convertMoneyNew(string2) + " V");
-					if (string2.Contains("-"))
+					goGheMe.GetComponent<playView>().setTextChat(convertMoneyNew(strSubMoney) + " V");
+					if (strSubMoney.Contains("-"))
 					{
 						textChat.GetComponent<UILabel>().gradientTop = new Color32(0, 0, 0, byte.MaxValue);
 						textChat.GetComponent<UILabel>().gradientBottom = new Color32(184, 184, 184, byte.MaxValue);
@@ -1726,17 +1726,17 @@ public class TaiXiuVC : MonoBehaviour
 				player.userName = esObject.getString("u", string.Empty);
 				player.money = esObject.getString("6", string.Empty);
 				player.isOwner = esObject.getBoolean("11", false);
-				string string3 = esObject.getString("40", string.Empty);
+				string strSubMoney = esObject.getString("40", string.Empty);
 				Util.Log("KHAC TEN TUI ");
 				GameObject gheFromName = getGheFromName(player.userName);
 				if (gheFromName != null)
 				{
 					gheFromName.GetComponent<playView>().player = player;
-					if (!string3.Equals("0") & !player.userName.Equals(User.userName))
+					if (!strSubMoney.Equals("0") & !player.userName.Equals(User.userName))
 					{
-						gheFromName.GetComponent<playView>().setTextChat(string3.Contains("-") ? Save.convertMoney(string3) : ("+" + Save.convertMoney(string3)));
+						gheFromName.GetComponent<playView>().setTextChat(strSubMoney.Contains("-") ? Save.convertMoney(strSubMoney) : ("+" + Save.convertMoney(strSubMoney)));
 						GameObject textChat2 = gheFromName.GetComponent<playView>().textChat;
-						if (string3.Contains("-"))
+						if (strSubMoney.Contains("-"))
 						{
 							textChat2.GetComponent<UILabel>().gradientTop = new Color32(0, 0, 0, byte.MaxValue);
 							textChat2.GetComponent<UILabel>().gradientBottom = new Color32(184, 184, 184, byte.MaxValue);
@@ -1758,8 +1758,8 @@ public class TaiXiuVC : MonoBehaviour
 
 	private void onError(PluginMessageEvent ev)
 	{
-		int integer = ev.Parameters.getInteger("ec", 0);
-		switch (integer)
+		int errorCode = ev.Parameters.getInteger("ec", 0);
+		switch (errorCode)
 		{
 		case 10:
 			PelviRexMess.instance.setText("Chỉ chủ phòng mới được  thực hiện");
