@@ -1,6 +1,6 @@
 /// <summary>
-/// The server's message numbers, table states and error codes of Xóc Đĩa; the values are those
-/// TaiXiuVC uses as literals for the same messages.
+/// The server's message numbers, table states and error codes of Xóc Đĩa, which Tài Xỉu's table
+/// shares.
 /// </summary>
 public class ServerResoucesConfig
 {

@@ -678,7 +678,7 @@ public class TaiXiuVC : MonoBehaviour
 	{
 		switch (state)
 		{
-		case 9:
+		case (int)ServerResoucesConfig.state.S_BET_CAN_CONTINUE:
 			_btnXinCai.SetActive(false);
 			_btnHuyCai.SetActive(false);
 			goTalkAlert.GetComponent<TapTalk>().setText("Đặt cược đi anh ơi!");
@@ -692,16 +692,16 @@ public class TaiXiuVC : MonoBehaviour
 				_btnHuyCuoc.SetActive(true);
 			}
 			break;
-		case 12:
+		case (int)ServerResoucesConfig.state.S_END:
 			goTalkAlert.GetComponent<TapTalk>().setText("Tính tiền");
 			break;
-		case 8:
+		case (int)ServerResoucesConfig.state.S_BET:
 			_btnXinCai.SetActive(false);
 			goTalkAlert.GetComponent<TapTalk>().setText("Nhà cái xóc đĩa.");
 			goTimer.GetComponent<TimerProgress>().setTimer(5);
 			SocLo();
 			break;
-		case 3:
+		case (int)ServerResoucesConfig.state.S_START:
 			_btnDatLai.SetActive(false);
 			_btnHuyCuoc.SetActive(false);
 			isCaiRoiCho = false;
@@ -713,7 +713,7 @@ public class TaiXiuVC : MonoBehaviour
 			resetAllFloor();
 			ResetGame();
 			break;
-		case 10:
+		case (int)ServerResoucesConfig.state.S_WAIT_RESULT:
 			goTalkAlert.GetComponent<TapTalk>().setText("Thời gian cái thừa thiếu ...");
 			_btnDatLai.SetActive(false);
 			_btnHuyCuoc.SetActive(false);
@@ -812,7 +812,7 @@ public class TaiXiuVC : MonoBehaviour
 			PelviRexLoadView.instance.hiddenLoading();
 			switch (cmd)
 			{
-			case 706:
+			case ServerResoucesConfig.MSG_GET_ITEM_LUCKY_CYCLE_RESULT:
 				GameInfo.arrPacks = parameters.getEsObjectArray("packs");
 				if (GameInfo.arrPacks != null)
 				{
@@ -856,40 +856,40 @@ public class TaiXiuVC : MonoBehaviour
 		}
 		switch (cmd)
 		{
-		case 4:
+		case ServerResoucesConfig.MSG_ERROR_RESULT:
 			PelviRexLoadView.instance.hiddenLoading();
 			onError(ev);
 			break;
-		case 5:
+		case ServerResoucesConfig.MSG_QUIT_GAME_RESULT:
 			onQuitGame(ev);
 			break;
-		case 16:
+		case ServerResoucesConfig.MSG_GAME_STATE:
 			Util.Log("TRẠNG THÁI BÀN CHƠI");
 			onGameState(ev);
 			break;
-		case 29:
-			updateRoom(ev, 29);
+		case ServerResoucesConfig.MSG_UPDATE_ROOM_STATE:
+			updateRoom(ev, ServerResoucesConfig.MSG_UPDATE_ROOM_STATE);
 			break;
-		case 31:
-			updateRoom(ev, 31);
+		case ServerResoucesConfig.MSG_ADD_ROOM:
+			updateRoom(ev, ServerResoucesConfig.MSG_ADD_ROOM);
 			break;
-		case 32:
+		case ServerResoucesConfig.MSG_REMOVE_ROOM:
 			Util.Log("XOA BAN");
-			updateRoom(ev, 32);
+			updateRoom(ev, ServerResoucesConfig.MSG_REMOVE_ROOM);
 			break;
-		case 93:
+		case ServerResoucesConfig.MSG_RECONNECT_SUCCESS:
 			handelePluginReconnect(ev);
 			break;
-		case 27:
+		case ServerResoucesConfig.MSG_END_MATCH:
 			Util.Log("KẾT THÚC VÁN ĐẤU NHA CAI");
 			onMatchEndDealer(ev);
 			break;
-		case 80:
+		case ServerResoucesConfig.MSG_XOCDIA_BET_SUCCESS:
 			Util.Log("ĐẶT CƯỢC THÀNH CÔNG");
 			onDatCuocThanhCong(ev);
 			isCaiRoiCho = false;
 			break;
-		case 81:
+		case ServerResoucesConfig.MSG_XOCDIA_BANKER_SUCCESS:
 		{
 			Util.Log("Xin cái thành công");
 			GameInfo.hasBanker = true;
@@ -914,7 +914,7 @@ public class TaiXiuVC : MonoBehaviour
 			}
 			break;
 		}
-		case 82:
+		case ServerResoucesConfig.MSG_XOCDIA_BANKER_OUT_SUCCESS:
 		{
 			Util.Log("BỎ CÁI THÀNH CÔNG");
 			GameInfo.hasBanker = false;
@@ -930,28 +930,28 @@ public class TaiXiuVC : MonoBehaviour
 			isCaiRoiCho = true;
 			break;
 		}
-		case 83:
+		case ServerResoucesConfig.MSG_XOCDIA_BETRESULT_SUCCESS:
 			Util.Log("KẾT QUẢ TRẬN ĐẤU");
 			goTimer.GetComponent<TimerProgress>().setTimer(0);
 			onResult(ev);
 			break;
-		case 84:
+		case ServerResoucesConfig.MSG_XOCDIA_BANCUA_SUCCESS:
 			Util.Log("BANS CUA THANH CONG");
 			goBanCua.SetActive(false);
 			break;
-		case 85:
+		case ServerResoucesConfig.MSG_XOCDIA_HUYCUOC_SUCCESS:
 			Util.Log("HUY CUOC THANH CONG");
 			onHuyCuocThanhCong(ev);
 			break;
-		case 86:
+		case ServerResoucesConfig.MSG_XOCDIA_CHANGEBANKER_REQUEST:
 			Util.Log("MOI LAM NHA CAi");
 			_btnXinCai.SetActive(true);
 			break;
-		case 87:
+		case ServerResoucesConfig.MSG_XOCDIA_NEWBET:
 			Util.Log("NGUOI KHAC CUOC");
 			onDatCuocByOther(ev);
 			break;
-		case 88:
+		case ServerResoucesConfig.MSG_XOCDIA_USER_LIST:
 			Util.Log("DANH SACHS USER");
 			arrPlayer = parameters.getEsObjectArray("18");
 			goUserInfor.SetActive(true);
@@ -1043,7 +1043,7 @@ public class TaiXiuVC : MonoBehaviour
 			fillPosition();
 			break;
 		}
-		case 120:
+		case ServerResoucesConfig.MSG_JOIN_ZONE:
 		{
 			int zoneID = ev.Parameters.getInteger("1", 0);
 			int roomID = ev.Parameters.getInteger("2", 0);
@@ -1052,7 +1052,7 @@ public class TaiXiuVC : MonoBehaviour
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(ev.Parameters.getInteger("1", 0), ev.Parameters.getInteger("2", 0)));
 			break;
 		}
-		case 121:
+		case ServerResoucesConfig.MSG_JOIN_ZONE_ERROR:
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(ev.Parameters.getInteger("1", 0), ev.Parameters.getInteger("2", 0)));
 			break;
 		}
@@ -1147,7 +1147,7 @@ public class TaiXiuVC : MonoBehaviour
 	/// </summary>
 	private void updateRoom(PluginMessageEvent ev, int type)
 	{
-		if (type == 29)
+		if (type == ServerResoucesConfig.MSG_UPDATE_ROOM_STATE)
 		{
 			int index1 = ev.Parameters.getInteger("3", 0);
 			for (int j = 0; j < GameInfo.listBanTrongPhong.Count; j++)
@@ -1161,7 +1161,7 @@ public class TaiXiuVC : MonoBehaviour
 				}
 			}
 		}
-		else if (type == 32)
+		else if (type == ServerResoucesConfig.MSG_REMOVE_ROOM)
 		{
 			Util.Log("XOA BAN NHE");
 			int index1 = ev.Parameters.getInteger("3");
@@ -1175,7 +1175,7 @@ public class TaiXiuVC : MonoBehaviour
 				}
 			}
 		}
-		else if (type == 31)
+		else if (type == ServerResoucesConfig.MSG_ADD_ROOM)
 		{
 			EsObject obj = ev.Parameters.getEsObject("data", null);
 			GameInfo.listBanTrongPhong.Add(obj);
@@ -1373,7 +1373,7 @@ public class TaiXiuVC : MonoBehaviour
 		int state = ev.Parameters.getInteger("15", 0);
 		switch (state)
 		{
-		case 9:
+		case (int)ServerResoucesConfig.state.S_BET_CAN_CONTINUE:
 			_btnXinCai.SetActive(false);
 			_btnHuyCai.SetActive(false);
 			goTalkAlert.GetComponent<TapTalk>().setText("Đặt cược đi anh ơi!");
@@ -1385,16 +1385,16 @@ public class TaiXiuVC : MonoBehaviour
 				_btnHuyCuoc.SetActive(true);
 			}
 			break;
-		case 12:
+		case (int)ServerResoucesConfig.state.S_END:
 			goTalkAlert.GetComponent<TapTalk>().setText("Tính tiền");
 			break;
-		case 8:
+		case (int)ServerResoucesConfig.state.S_BET:
 			_btnXinCai.SetActive(false);
 			goTalkAlert.GetComponent<TapTalk>().setText("Nhà cái xóc đĩa.");
 			goTimer.GetComponent<TimerProgress>().setTimer(3);
 			SocLo();
 			break;
-		case 3:
+		case (int)ServerResoucesConfig.state.S_START:
 			_btnDatLai.SetActive(false);
 			_btnHuyCuoc.SetActive(false);
 			isCaiRoiCho = false;
@@ -1406,7 +1406,7 @@ public class TaiXiuVC : MonoBehaviour
 			resetAllFloor();
 			ResetGame();
 			break;
-		case 10:
+		case (int)ServerResoucesConfig.state.S_WAIT_RESULT:
 			goTalkAlert.GetComponent<TapTalk>().setText("Thời gian cái thừa thiếu ...");
 			_btnDatLai.SetActive(false);
 			_btnHuyCuoc.SetActive(false);
@@ -1421,9 +1421,9 @@ public class TaiXiuVC : MonoBehaviour
 				_btnBanCuaLe.SetActive(true);
 			}
 			break;
-		case 0:
+		case (int)ServerResoucesConfig.state.S_WAITTING:
 			break;
-		case 4:
+		case (int)ServerResoucesConfig.state.S_PLAYING:
 			break;
 		case 11:
 			goTimer.GetComponent<TimerProgress>().setTimer(10);
@@ -1761,70 +1761,70 @@ public class TaiXiuVC : MonoBehaviour
 		int errorCode = ev.Parameters.getInteger("ec", 0);
 		switch (errorCode)
 		{
-		case 10:
+		case (int)ServerResoucesConfig.error.ERROR_NOT_MAIN:
 			PelviRexMess.instance.setText("Chỉ chủ phòng mới được  thực hiện");
 			break;
-		case 11:
+		case (int)ServerResoucesConfig.error.ERROR_NOT_REMAIN_1_CARD:
 			PelviRexMess.instance.setText("Phải đánh cây/bộ bài chứa cây nhỏ nhất.");
 			break;
-		case 12:
+		case (int)ServerResoucesConfig.error.ERROR_ROUND_NEW_CANT_MISS:
 			PelviRexMess.instance.setText("Vòng mới không được bỏ lượt.");
 			break;
-		case 13:
+		case (int)ServerResoucesConfig.error.ERROR_UN_ENOUGH:
 			PelviRexMess.instance.setText("Không đủ người chơi để bắt đầu");
 			break;
-		case 14:
+		case (int)ServerResoucesConfig.error.ERROR_NOT_READY:
 			PelviRexMess.instance.setText("Bàn chơi chưa sẵn sàng để bắt đầu");
 			break;
-		case 15:
+		case (int)ServerResoucesConfig.error.ERROR_INVALID_TURN:
 			PelviRexMess.instance.setText("Chưa đến lượt");
 			break;
-		case 16:
+		case (int)ServerResoucesConfig.error.ERROR_INVALID_ATTACK:
 			PelviRexMess.instance.setText("Bài đánh không hợp lệ.");
 			break;
-		case 20:
+		case (int)ServerResoucesConfig.error.ERROR_CANT_DRAW:
 			PelviRexMess.instance.setText("Không thể ăn bài.");
 			break;
-		case 21:
+		case (int)ServerResoucesConfig.error.ERROR_INVALID_ATTACK_LEVEL:
 			PelviRexMess.instance.setText("Hạ bài không hợp lệ..");
 			break;
-		case 30:
+		case (int)ServerResoucesConfig.error.ERROR_MONEY_OVER_RESGISTER:
 			PelviRexMess.instance.setText("Cược vượt quá cho phép");
 			break;
-		case 31:
+		case (int)ServerResoucesConfig.error.ERROR_INVALID_ZONE:
 			PelviRexMess.instance.setText("Cửa đặt không xác định");
 			break;
-		case 32:
+		case (int)ServerResoucesConfig.error.ERROR_INVALID_AS:
 			PelviRexMess.instance.setText("Cửa đặt không xác định");
 			break;
-		case 33:
+		case (int)ServerResoucesConfig.error.ERROR_BANKER_IS_NOT_ENOUGH_COIN:
 			PelviRexMess.instance.setText("Không đủ tiền để làm nhà cái ");
 			break;
-		case 34:
+		case (int)ServerResoucesConfig.error.ERROR_ACCOUNT_IS_NOT_BANKER:
 			PelviRexMess.instance.setText("Nhà cái mới được bán cửa.");
 			break;
-		case 35:
+		case (int)ServerResoucesConfig.error.ERROR_BANKER_IS_EXIST:
 			PelviRexMess.instance.setText("Nhà cái đã tồn tại ");
 			break;
-		case 36:
+		case (int)ServerResoucesConfig.error.ERROR_NOT_READY_BET:
 			PelviRexMess.instance.setText("Chưa sẵn sàng để đặt cược");
 			break;
-		case 37:
+		case (int)ServerResoucesConfig.error.ERROR_SWEEP_EVENODD:
 			PelviRexMess.instance.setText("Bán chẵn/lẻ không thành công ");
 			break;
-		case 38:
+		case (int)ServerResoucesConfig.error.ERROR_SWEEP_EVENODD_ALREADY:
 			PelviRexMess.instance.setText("Bạn đã bán chẵn/lẻ rồi ");
 			break;
-		case 39:
+		case (int)ServerResoucesConfig.error.ERROR_SWEEP_EVENODD_MONEY:
 			PelviRexMess.instance.setText("Số tiền bán chẵn/lẻ không hợp lệ");
 			break;
-		case 40:
+		case (int)ServerResoucesConfig.error.ERROR_CANCLE_BET:
 			PelviRexMess.instance.setText("Hủy cược không thành công");
 			break;
-		case 41:
+		case (int)ServerResoucesConfig.error.ERROR_BANKER_CANT_BET:
 			PelviRexMess.instance.setText("Nhà cái không thể đặt cược ");
 			break;
-		case 42:
+		case (int)ServerResoucesConfig.error.ERROR_BANKER_NOT_EXIST:
 			PelviRexMess.instance.setText("Hủy cái không thành công. ");
 			break;
 		case 90:
